@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using FingerGestures;
 
 public class GameImagePhotoSceneManager : GamePhotoSceneManager
 {
@@ -542,8 +541,8 @@ public class GameImagePhotoSceneManager : GamePhotoSceneManager
 
 		switch(pSwipeGesture.Direction)
 		{
-		case SwipeDirection.Left:
-		case SwipeDirection.Right:
+		case FingerGestures.SwipeDirection.Left:
+		case FingerGestures.SwipeDirection.Right:
 			float	verticity = pSwipeGesture.Velocity;
 			Vector3	screenBackgroundPos = mMainCamera.WorldToScreenPoint(mBackgroundRootTrans.position);
 			// Faster swipes scroll quicker. Velocity/500 is clamped to 1..3, giving 1 to 3
@@ -552,7 +551,7 @@ public class GameImagePhotoSceneManager : GamePhotoSceneManager
 
 			// scroll movement is the half size of the swipe velocity
 			verticity *= 0.5f;
-			if(pSwipeGesture.Direction == SwipeDirection.Left)
+			if(pSwipeGesture.Direction == FingerGestures.SwipeDirection.Left)
 			{
 				verticity = -verticity;
 				--mBackgroundMaxPageCount;

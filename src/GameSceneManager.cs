@@ -12,6 +12,13 @@ public enum GameSceneId
 	Dress,
 	Photo,
 	Gif,
+	Photo_Image,
+	Photo_Camera,
+	Store,
+	Wedding_Church,
+	Wedding_Outdoor,
+	Wedding_Select,
+	Non = None, // the name GameMainController uses for no scene
 }
 
 public enum GameTransitionId

@@ -25,7 +25,7 @@ public class GameWeddingRolePackInfo : GameWeddingContentPackInfo
       TallenorRoleIdleAnimData pBasicIdleAnimData, List<TallenorRoleIdleAnimData> pAvailableIdleAnimDatas,
       Vector3 pIdlePos, Vector3 pIdleAngle,
       GameWeddingContentIdleFollowType pFollowType,
-      Vector3 pPhotoIdlePos)
+      Vector3 pPhotoIdlePos = default(Vector3))
       : base(pContents)
   {
     RootBoneName = pRootBoneName;

@@ -89,7 +89,7 @@ public class GameWeddingSelectSceneManager : GameSceneManagerBase {
 			
 			TallenorUILockSwitchSpriteButtonWithStringID switchButton = childObj.GetComponent<TallenorUILockSwitchSpriteButtonWithStringID>();
 			
-			switchButton.contentData = roleInfo.UiData;
+			switchButton.contentData = (TallenorUISwitchSpriteButtonData)roleInfo.UiData;
 			switchButton.StringIdentifier = contentID;
 			switchButton.IsOn = false;
 			switchButton.IsLocked = roleInfo.IsLocked;
@@ -125,7 +125,7 @@ public class GameWeddingSelectSceneManager : GameSceneManagerBase {
 			
 			TallenorUILockSpriteButtonWithStringID spriteButton = childObj.GetComponent<TallenorUILockSpriteButtonWithStringID>();
 			
-			spriteButton.contentData = sceneInfo.UiData;
+			spriteButton.contentData = (TallenorUISpriteButtonData)sceneInfo.UiData;
 			spriteButton.StringIdentifier = contentID;
 			spriteButton.IsLocked = sceneInfo.IsLocked;
 			spriteButton.name = (sceneInfo.IsLocked ? string.Empty : "_") + "button [scene] - " + contentID;

@@ -131,11 +131,11 @@ public class TallenorUIFrameSpriteButtonData : TallenorUIWidgetData
     public string frameSelectedSprite;
 
     #region Contructors
-    public TallenorUIFrameSpriteButtonData( string pSprite, string pFrameNormalSprite, string pFrameSelectSprite )
+    public TallenorUIFrameSpriteButtonData( string OverrideStateSpriteName, string InitStateSpriteName = "dressup_btn_normal", string DisabledStateSpriteName = "dressup_btn_select" )
     {
-        sprite = pSprite;
-        frameNormalSprite = pFrameNormalSprite;
-        frameSelectedSprite = pFrameSelectSprite;
+        sprite = OverrideStateSpriteName;
+        frameNormalSprite = InitStateSpriteName;
+        frameSelectedSprite = DisabledStateSpriteName;
     }
     #endregion
 

@@ -128,7 +128,7 @@ public class TallenorUISpriteButtonData : TallenorUIWidgetData
     public string selectedSprite;
 
     #region Contructors
-    public TallenorUISpriteButtonData( string pNomalSprite, string pSelectSprite )
+    public TallenorUISpriteButtonData( string pNomalSprite, string pSelectSprite = null )
     {
         normalSprite = pNomalSprite;
         selectedSprite = pSelectSprite;

@@ -29,7 +29,7 @@ public class UIDressCategoryItem : TallenorUIFrameSpriteButton
 		set
 		{
 			mCategoryData									= value;
-			TallenorUIFrameSpriteButtonData uiData				= mCategoryData.uiItemData;
+			TallenorUIFrameSpriteButtonData uiData				= (TallenorUIFrameSpriteButtonData)mCategoryData.uiItemData;
 			
 			// Dynamically Loading Support.
 			contentData.sprite								= uiData.sprite;

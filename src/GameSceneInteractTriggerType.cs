@@ -1,0 +1,13 @@
+using System;
+
+/// <summary>
+/// How an interaction is triggered: by entering its area, or by reaching its exact location. The
+/// values are bits.
+/// </summary>
+[Flags]
+public enum GameSceneInteractTriggerType
+{
+    None = 0,
+    InArea = 0x1,
+    ReachLocation = 0x1 << 1,
+}

@@ -1,0 +1,26 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+/// <summary>
+/// One idle animation of a role: the clip name, the audio played with it and the contents appended
+/// to the role while it plays. Audio and appends may be null.
+/// </summary>
+public class TallenorRoleIdleAnimData
+{
+    private string mAnimName;
+    // the audio and appends are for the idle player (later, issue 4)
+    private TallenorRoleIdleAnimAudioData mAudioData;
+    private List<TallenorRoleIdleAnimAppendContentData> mAppends;
+
+    public TallenorRoleIdleAnimData(string animationName, TallenorRoleIdleAnimAudioData audioData, List<TallenorRoleIdleAnimAppendContentData> appends)
+    {
+        mAnimName = animationName;
+        mAudioData = audioData;
+        mAppends = appends;
+    }
+
+    public string AnimName
+    {
+        get { return mAnimName; }
+    }
+}

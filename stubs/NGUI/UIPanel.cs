@@ -1,0 +1,79 @@
+// Stand-in for NGUI's UIPanel (NGUI is not available here): the group that draws the widgets under
+// it; keeps its depth, alpha and clipping (region, softness and offset). Nothing is drawn or clipped.
+using System;
+using UnityEngine;
+
+public class UIPanel : MonoBehaviour
+{
+    [HideInInspector][SerializeField] float mAlpha = 1f;
+    [HideInInspector][SerializeField] UIDrawCall.Clipping mClipping = UIDrawCall.Clipping.None;
+    [HideInInspector][SerializeField] Vector4 mClipRange = new Vector4(0f, 0f, 300f, 200f);
+    [HideInInspector][SerializeField] Vector2 mClipSoftness = new Vector2(4f, 4f);
+    [HideInInspector][SerializeField] Vector2 mClipOffset = Vector2.zero;
+    [HideInInspector][SerializeField] int mDepth = 0;
+
+    public float alpha
+    {
+        get { return mAlpha; }
+        set { mAlpha = Mathf.Clamp01(value); }
+    }
+
+    public int depth
+    {
+        get { return mDepth; }
+        set { mDepth = value; }
+    }
+
+    public UIDrawCall.Clipping clipping
+    {
+        get { return mClipping; }
+        set { mClipping = value; }
+    }
+
+    /// <summary>The clipped region (centre x, y and size) before the offset.</summary>
+    public Vector4 baseClipRegion
+    {
+        get { return mClipRange; }
+        set { mClipRange = value; }
+    }
+
+    /// <summary>The clipped region with the offset added.</summary>
+    public Vector4 finalClipRegion
+    {
+        get { return new Vector4(mClipRange.x + mClipOffset.x, mClipRange.y + mClipOffset.y, mClipRange.z, mClipRange.w); }
+    }
+
+    public Vector2 clipSoftness
+    {
+        get { return mClipSoftness; }
+        set { mClipSoftness = value; }
+    }
+
+    /// <summary>How far the clipped region is moved (a scroll view scrolls by it).</summary>
+    public Vector2 clipOffset
+    {
+        get { return mClipOffset; }
+        set { mClipOffset = value; }
+    }
+
+    public bool hasClipping
+    {
+        get { return mClipping == UIDrawCall.Clipping.SoftClip || mClipping == UIDrawCall.Clipping.TextureMask; }
+    }
+
+    public void Refresh()
+    {
+    }
+}
+
+/// <summary>NGUI's draw call; here only its clipping kinds.</summary>
+public class UIDrawCall : MonoBehaviour
+{
+    public enum Clipping
+    {
+        None = 0,
+        TextureMask = 1,
+        SoftClip = 3,
+        ConstrainButDontClip = 4,
+    }
+}

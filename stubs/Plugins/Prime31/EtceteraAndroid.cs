@@ -1,0 +1,81 @@
+// Stand-in for Prime31 Etcetera's EtceteraAndroid (Prime31 Etcetera is not available here): the
+// phone's dialogs, web view, mail and gallery. Each request is logged; a dialog waits for the user
+// (EtceteraAndroidManager gets the answer), the others are done at once.
+using System;
+using System.IO;
+using UnityEngine;
+
+public static class EtceteraAndroid
+{
+    private static void Log(string pMessage)
+    {
+        Engine.Log("plugin", "EtceteraAndroid." + pMessage);
+    }
+
+    /// <summary>Logs a dialog; its answer will come to the manager object, which is made now.</summary>
+    private static void ShowDialog(string pMessage)
+    {
+        if (EtceteraAndroidManager.Instance != null) Log(pMessage);
+    }
+
+    public static void initTTS()
+    {
+        Log("initTTS");
+    }
+
+    public static void setAlertDialogTheme(int pTheme)
+    {
+        Log("setAlertDialogTheme " + pTheme);
+    }
+
+    /// <summary>Shows an alert with one button; the answer comes through EtceteraAndroidManager.</summary>
+    public static void showAlert(string pTitle, string pMessage, string pPositiveButton)
+    {
+        ShowDialog("showAlert title=\"" + pTitle + "\" message=\"" + pMessage + "\" buttons=\"" + pPositiveButton + "\"");
+    }
+
+    /// <summary>Shows an alert with two buttons; the answer comes through EtceteraAndroidManager.</summary>
+    public static void showAlert(string pTitle, string pMessage, string pPositiveButton, string pNegativeButton)
+    {
+        ShowDialog("showAlert title=\"" + pTitle + "\" message=\"" + pMessage + "\" buttons=\"" + pPositiveButton + "\",\"" + pNegativeButton + "\"");
+    }
+
+    /// <summary>Opens the album picker; the chosen file comes through EtceteraAndroidManager.</summary>
+    public static void promptForPictureFromAlbum(string pName)
+    {
+        ShowDialog("promptForPictureFromAlbum " + pName);
+    }
+
+    public static void promptToTakePhoto(string pName)
+    {
+        ShowDialog("promptToTakePhoto " + pName);
+    }
+
+    /// <summary>Adds the image file to the gallery; false when there is no such file.</summary>
+    public static bool saveImageToGallery(string pPathToPhoto, string pTitle)
+    {
+        bool tExists = !string.IsNullOrEmpty(pPathToPhoto) && File.Exists(pPathToPhoto);
+        Log("saveImageToGallery " + pPathToPhoto + " \"" + pTitle + "\" -> " + (tExists ? "saved" : "no such file"));
+        return tExists;
+    }
+
+    public static void showEmailComposer(string pToAddress, string pSubject, string pText, bool pIsHTML)
+    {
+        showEmailComposer(pToAddress, pSubject, pText, pIsHTML, null);
+    }
+
+    public static void showEmailComposer(string pToAddress, string pSubject, string pText, bool pIsHTML, string pAttachmentFilePath)
+    {
+        Log("showEmailComposer to=" + pToAddress + " subject=\"" + pSubject + "\" html=" + pIsHTML + " attachment=" + pAttachmentFilePath);
+    }
+
+    public static void showWebView(string pUrl)
+    {
+        Log("showWebView " + pUrl);
+    }
+
+    public static void showToast(string pText, bool pUseShortDuration)
+    {
+        Log("showToast \"" + pText + "\"");
+    }
+}

@@ -1,0 +1,7 @@
+// Stand-in for Unibill's UnibillState (Unibill is not available here): how the biller's start went.
+public enum UnibillState
+{
+    SUCCESS,
+    SUCCESS_WITH_ERRORS,
+    CRITICAL_ERROR,
+}

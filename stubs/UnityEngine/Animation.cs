@@ -1,0 +1,655 @@
+// Stand-in for Unity's legacy Animation (Unity is not available here): named clips whose lengths
+// come from the prefab play in the frame loop, a clip that does not loop ends at its length (then
+// isPlaying is false), and the clips' animation events are sent as messages. No curves are
+// sampled: the objects do not move.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public sealed class Animation : Behaviour, IEnumerable
+    {
+        [SerializeField] private AnimationClip m_Animation;
+        [SerializeField] private AnimationClip[] m_Animations = new AnimationClip[0];
+        [SerializeField] private WrapMode m_WrapMode = WrapMode.Default;
+        [SerializeField] private bool m_PlayAutomatically = true;
+        [SerializeField] private bool m_AnimatePhysics;
+        [SerializeField] private AnimationCullingType m_CullingType = AnimationCullingType.BasedOnRenderers;
+
+        private readonly List<AnimationState> mStates = new List<AnimationState>();
+        private readonly Queue<string> mQueued = new Queue<string>();
+
+        #region Settings
+        /// <summary>The default clip, played by Play() and when playAutomatically is on.</summary>
+        public AnimationClip clip
+        {
+            get { return m_Animation; }
+            set { m_Animation = value; }
+        }
+
+        public bool playAutomatically
+        {
+            get { return m_PlayAutomatically; }
+            set { m_PlayAutomatically = value; }
+        }
+
+        /// <summary>The wrap mode of the states whose clip has the Default wrap mode.</summary>
+        public WrapMode wrapMode
+        {
+            get { return m_WrapMode; }
+            set
+            {
+                m_WrapMode = value;
+                foreach (AnimationState tState in States) tState.wrapMode = value;
+            }
+        }
+
+        public bool animatePhysics
+        {
+            get { return m_AnimatePhysics; }
+            set { m_AnimatePhysics = value; }
+        }
+
+        public AnimationCullingType cullingType
+        {
+            get { return m_CullingType; }
+            set { m_CullingType = value; }
+        }
+        #endregion
+
+        #region States
+        /// <summary>One state for each clip (the default clip and the list), made when first needed.</summary>
+        private List<AnimationState> States
+        {
+            get
+            {
+                if (m_Animations == null) m_Animations = new AnimationClip[0];
+                if (m_Animation != null && !HasStateOf(m_Animation)) AddState(m_Animation, m_Animation.name);
+                foreach (AnimationClip tClip in m_Animations)
+                {
+                    if (tClip != null && !HasStateOf(tClip)) AddState(tClip, tClip.name);
+                }
+                return mStates;
+            }
+        }
+
+        private bool HasStateOf(AnimationClip pClip)
+        {
+            foreach (AnimationState tState in mStates)
+            {
+                if (ReferenceEquals(tState.clip, pClip)) return true;
+            }
+            return false;
+        }
+
+        private AnimationState FindState(string pName)
+        {
+            foreach (AnimationState tState in mStates)
+            {
+                if (tState.name == pName) return tState;
+            }
+            return null;
+        }
+
+        private AnimationState AddState(AnimationClip pClip, string pName)
+        {
+            AnimationState tState = new AnimationState(this, pClip, pName);
+            WrapMode tClipMode = pClip.wrapMode;
+            tState.wrapMode = tClipMode != WrapMode.Default ? tClipMode : m_WrapMode;
+            mStates.Add(tState);
+            return tState;
+        }
+
+        /// <summary>The state of a clip by name, or null.</summary>
+        public AnimationState this[string pName]
+        {
+            get
+            {
+                if (pName == null) return null;
+                List<AnimationState> tStates = States;
+                return FindState(pName);
+            }
+        }
+
+        public IEnumerator GetEnumerator()
+        {
+            return new List<AnimationState>(States).GetEnumerator();
+        }
+
+        public AnimationClip GetClip(string pName)
+        {
+            AnimationState tState = this[pName];
+            return tState == null ? null : tState.clip;
+        }
+
+        public int GetClipCount()
+        {
+            return States.Count;
+        }
+
+        public void AddClip(AnimationClip pClip, string pNewName)
+        {
+            if (pClip == null || pNewName == null) return;
+            AnimationState tOld = this[pNewName];
+            if (tOld != null) mStates.Remove(tOld);
+            AddState(pClip, pNewName);
+            if (Array.IndexOf(m_Animations, pClip) < 0)
+            {
+                // kept in the serialized list too, so that a copy of the object has the clip
+                AnimationClip[] tClips = new AnimationClip[m_Animations.Length + 1];
+                m_Animations.CopyTo(tClips, 0);
+                tClips[m_Animations.Length] = pClip;
+                m_Animations = tClips;
+            }
+        }
+
+        public void AddClip(AnimationClip pClip, string pNewName, int pFirstFrame, int pLastFrame)
+        {
+            AddClip(pClip, pNewName);
+        }
+
+        public void AddClip(AnimationClip pClip, string pNewName, int pFirstFrame, int pLastFrame, bool pAddLoopFrame)
+        {
+            AddClip(pClip, pNewName);
+        }
+
+        public void RemoveClip(string pName)
+        {
+            AnimationState tState = this[pName];
+            if (tState == null) return;
+            mStates.Remove(tState);
+            if (!HasStateOf(tState.clip))
+            {
+                m_Animations = Array.FindAll(m_Animations, delegate(AnimationClip pItem) { return !ReferenceEquals(pItem, tState.clip); });
+                if (ReferenceEquals(m_Animation, tState.clip)) m_Animation = null;
+            }
+        }
+
+        public void RemoveClip(AnimationClip pClip)
+        {
+            States.RemoveAll(delegate(AnimationState pState) { return pState.clip == pClip; });
+            m_Animations = Array.FindAll(m_Animations, delegate(AnimationClip pItem) { return pItem != pClip; });
+            if (m_Animation == pClip) m_Animation = null;
+        }
+        #endregion
+
+        #region Playing
+        public bool isPlaying
+        {
+            get
+            {
+                foreach (AnimationState tState in States)
+                {
+                    if (tState.enabled) return true;
+                }
+                return false;
+            }
+        }
+
+        public bool IsPlaying(string pName)
+        {
+            AnimationState tState = this[pName];
+            return tState != null && tState.enabled;
+        }
+
+        public bool Play()
+        {
+            return Play(PlayMode.StopSameLayer);
+        }
+
+        public bool Play(PlayMode pMode)
+        {
+            if (m_Animation == null) return false;
+            return Play(m_Animation.name, pMode);
+        }
+
+        public bool Play(string pName)
+        {
+            return Play(pName, PlayMode.StopSameLayer);
+        }
+
+        /// <summary>
+        /// Plays the named state from its current time (a stopped state is at its start), stopping
+        /// the others of its layer (or all).
+        /// </summary>
+        public bool Play(string pName, PlayMode pMode)
+        {
+            AnimationState tState = this[pName];
+            if (tState == null)
+            {
+                Debug.LogWarning("The animation state " + pName + " could not be played because it couldn't be found!\nPlease attach an animation clip with the name '" + pName + "' or call this function only for existing animations.");
+                return false;
+            }
+            foreach (AnimationState tOther in States)
+            {
+                if (tOther == tState) continue;
+                if (pMode == PlayMode.StopAll || tOther.layer == tState.layer) tOther.StopState();
+            }
+            tState.enabled = true;
+            tState.weight = 1f;
+            return true;
+        }
+
+        public void CrossFade(string pName)
+        {
+            Play(pName);
+        }
+
+        public void CrossFade(string pName, float pFadeLength)
+        {
+            Play(pName);
+        }
+
+        public void CrossFade(string pName, float pFadeLength, PlayMode pMode)
+        {
+            Play(pName, pMode);
+        }
+
+        /// <summary>Plays the state without stopping the others.</summary>
+        public void Blend(string pName)
+        {
+            Blend(pName, 1f);
+        }
+
+        public void Blend(string pName, float pTargetWeight)
+        {
+            AnimationState tState = this[pName];
+            if (tState == null) return;
+            tState.enabled = true;
+            tState.weight = pTargetWeight;
+        }
+
+        public void Blend(string pName, float pTargetWeight, float pFadeLength)
+        {
+            Blend(pName, pTargetWeight);
+        }
+
+        /// <summary>Plays the state once the others have finished.</summary>
+        public AnimationState PlayQueued(string pName)
+        {
+            AnimationState tState = this[pName];
+            if (tState == null) return null;
+            if (isPlaying) mQueued.Enqueue(pName);
+            else Play(pName);
+            return tState;
+        }
+
+        public AnimationState PlayQueued(string pName, QueueMode pQueue)
+        {
+            if (pQueue == QueueMode.PlayNow)
+            {
+                AnimationState tState = this[pName];
+                if (tState != null) Blend(pName);
+                return tState;
+            }
+            return PlayQueued(pName);
+        }
+
+        public AnimationState PlayQueued(string pName, QueueMode pQueue, PlayMode pMode)
+        {
+            return PlayQueued(pName, pQueue);
+        }
+
+        public AnimationState CrossFadeQueued(string pName)
+        {
+            return PlayQueued(pName);
+        }
+
+        public AnimationState CrossFadeQueued(string pName, float pFadeLength)
+        {
+            return PlayQueued(pName);
+        }
+
+        public AnimationState CrossFadeQueued(string pName, float pFadeLength, QueueMode pQueue)
+        {
+            return PlayQueued(pName, pQueue);
+        }
+
+        /// <summary>Stops every state and rewinds it.</summary>
+        public void Stop()
+        {
+            mQueued.Clear();
+            foreach (AnimationState tState in States) tState.StopState();
+        }
+
+        public void Stop(string pName)
+        {
+            AnimationState tState = this[pName];
+            if (tState != null) tState.StopState();
+        }
+
+        public void Rewind()
+        {
+            foreach (AnimationState tState in States) tState.time = 0f;
+        }
+
+        public void Rewind(string pName)
+        {
+            AnimationState tState = this[pName];
+            if (tState != null) tState.time = 0f;
+        }
+
+        /// <summary>Applies the current times to the object; there are no curves here.</summary>
+        public void Sample()
+        {
+        }
+
+        public void SyncLayer(int pLayer)
+        {
+        }
+        #endregion
+
+        #region Engine
+        internal override void OnEngineAwake()
+        {
+            Engine.AddTicker(this, Engine.TickPhase.AfterUpdate);
+            if (m_PlayAutomatically && m_Animation != null && m_Enabled) Play();
+        }
+
+        /// <summary>Advances the playing states by the frame's time; a clip that does not loop ends at its length.</summary>
+        internal override void OnEngineTick()
+        {
+            if (!m_Enabled) return;
+            float tDeltaTime = Time.deltaTime;
+            List<KeyValuePair<AnimationEvent, AnimationState>> tEvents = new List<KeyValuePair<AnimationEvent, AnimationState>>();
+            foreach (AnimationState tState in States.ToArray())
+            {
+                if (tState.enabled) Advance(tState, tDeltaTime, tEvents);
+            }
+            foreach (KeyValuePair<AnimationEvent, AnimationState> tEvent in tEvents)
+            {
+                if (mDestroyed || mGameObject == null) break;
+                Send(tEvent.Key);
+            }
+            if (!mDestroyed && mQueued.Count > 0 && !isPlaying) Play(mQueued.Dequeue());
+        }
+
+        private static void Advance(AnimationState pState, float pDeltaTime, List<KeyValuePair<AnimationEvent, AnimationState>> pEvents)
+        {
+            float tLength = pState.length;
+            float tFrom = pState.time;
+            float tTo = tFrom + pDeltaTime * pState.speed;
+            WrapMode tMode = pState.wrapMode;
+            AnimationClip tClip = pState.clip;
+
+            if (tMode == WrapMode.Loop || tMode == WrapMode.PingPong)
+            {
+                if (tLength > 0f && tTo > tFrom) CollectLooped(tClip, pState, tFrom, tTo, tLength, pEvents);
+                pState.time = tTo;
+                return;
+            }
+            if (tMode == WrapMode.ClampForever)
+            {
+                float tClamped = Mathf.Clamp(tTo, 0f, tLength);
+                if (tFrom < tLength || (tFrom == 0f && tLength == 0f)) Collect(tClip, pState, tFrom, tClamped, true, pEvents);
+                pState.time = tClamped;
+                return;
+            }
+            // Once, Clamp, Default: the state stops at the end and goes back to the start
+            if (pState.speed >= 0f && tTo >= tLength)
+            {
+                Collect(tClip, pState, tFrom, tLength, true, pEvents);
+                pState.StopState();
+            }
+            else if (pState.speed < 0f && tTo <= 0f)
+            {
+                Collect(tClip, pState, 0f, tFrom, true, pEvents);
+                pState.StopState();
+            }
+            else
+            {
+                if (pState.speed >= 0f) Collect(tClip, pState, tFrom, tTo, false, pEvents);
+                else Collect(tClip, pState, tTo, tFrom, false, pEvents);
+                pState.time = tTo;
+            }
+        }
+
+        /// <summary>The events with pFrom &lt;= time &lt; pTo (or &lt;= pTo at the end of the clip).</summary>
+        private static void Collect(AnimationClip pClip, AnimationState pState, float pFrom, float pTo, bool pIncludeEnd, List<KeyValuePair<AnimationEvent, AnimationState>> pEvents)
+        {
+            if (pClip == null) return;
+            List<AnimationEvent> tSorted = new List<AnimationEvent>(pClip.events);
+            tSorted.Sort(delegate(AnimationEvent pA, AnimationEvent pB) { return pA.time.CompareTo(pB.time); });
+            foreach (AnimationEvent tEvent in tSorted)
+            {
+                if (tEvent == null) continue;
+                if (tEvent.time >= pFrom && (tEvent.time < pTo || (pIncludeEnd && tEvent.time <= pTo)))
+                {
+                    pEvents.Add(new KeyValuePair<AnimationEvent, AnimationState>(tEvent, pState));
+                }
+            }
+        }
+
+        private static void CollectLooped(AnimationClip pClip, AnimationState pState, float pFrom, float pTo, float pLength, List<KeyValuePair<AnimationEvent, AnimationState>> pEvents)
+        {
+            float tRemaining = pTo - pFrom;
+            float tPosition = Mathf.Repeat(pFrom, pLength);
+            for (int i = 0; i < 1000 && tRemaining > 0f; ++i)
+            {
+                float tSegment = Math.Min(tRemaining, pLength - tPosition);
+                Collect(pClip, pState, tPosition, tPosition + tSegment, false, pEvents);
+                tRemaining -= tSegment;
+                tPosition = 0f;
+            }
+        }
+
+        private void Send(AnimationEvent pEvent)
+        {
+            if (string.IsNullOrEmpty(pEvent.functionName)) return;
+            object tValue = null;
+            if (pEvent.objectReferenceParameter != null) tValue = pEvent.objectReferenceParameter;
+            else if (!string.IsNullOrEmpty(pEvent.stringParameter)) tValue = pEvent.stringParameter;
+            else if (pEvent.floatParameter != 0f) tValue = pEvent.floatParameter;
+            else if (pEvent.intParameter != 0) tValue = pEvent.intParameter;
+            mGameObject.SendMessage(pEvent.functionName, tValue, pEvent.messageOptions);
+        }
+        #endregion
+    }
+
+    /// <summary>The playing state of one clip in an Animation.</summary>
+    public sealed class AnimationState
+    {
+        private readonly Animation mOwner;
+        private readonly AnimationClip mClip;
+        private readonly string mName;
+        private float mTime;
+
+        internal AnimationState(Animation pOwner, AnimationClip pClip, string pName)
+        {
+            mOwner = pOwner;
+            mClip = pClip;
+            mName = pName;
+            speed = 1f;
+            weight = 0f;
+            blendMode = AnimationBlendMode.Blend;
+        }
+
+        /// <summary>Whether the state is playing.</summary>
+        public bool enabled { get; set; }
+        public float weight { get; set; }
+        public WrapMode wrapMode { get; set; }
+        public float speed { get; set; }
+        public int layer { get; set; }
+        public AnimationBlendMode blendMode { get; set; }
+
+        public float time
+        {
+            get { return mTime; }
+            set { mTime = value; }
+        }
+
+        public float normalizedTime
+        {
+            get { return length > 0f ? mTime / length : 0f; }
+            set { mTime = value * length; }
+        }
+
+        public float normalizedSpeed
+        {
+            get { return length > 0f ? speed / length : 0f; }
+            set { speed = value * length; }
+        }
+
+        public float length
+        {
+            get { return mClip == null ? 0f : mClip.length; }
+        }
+
+        public AnimationClip clip
+        {
+            get { return mClip; }
+        }
+
+        public string name
+        {
+            get { return mName; }
+        }
+
+        internal void StopState()
+        {
+            enabled = false;
+            weight = 0f;
+            mTime = 0f;
+        }
+
+        public void AddMixingTransform(Transform pMix)
+        {
+        }
+
+        public void AddMixingTransform(Transform pMix, bool pRecursive)
+        {
+        }
+
+        public void RemoveMixingTransform(Transform pMix)
+        {
+        }
+    }
+
+    /// <summary>A clip: its name, length in seconds, wrap mode and events; no curves are kept.</summary>
+    public sealed class AnimationClip : Object
+    {
+        [SerializeField] private float m_Length;
+        [SerializeField] private float m_FrameRate = 60f;
+        [SerializeField] private WrapMode m_WrapMode = WrapMode.Default;
+        [SerializeField] private bool m_Legacy = true;
+        [SerializeField] private AnimationEvent[] m_Events = new AnimationEvent[0];
+
+        public AnimationClip()
+        {
+        }
+
+        internal AnimationClip(string pName, float pLength, WrapMode pWrapMode)
+        {
+            name = pName;
+            m_Length = Math.Max(0f, pLength);
+            m_WrapMode = pWrapMode;
+        }
+
+        public float length
+        {
+            get { return m_Length; }
+        }
+
+        public float frameRate
+        {
+            get { return m_FrameRate; }
+            set { m_FrameRate = value; }
+        }
+
+        public WrapMode wrapMode
+        {
+            get { return m_WrapMode; }
+            set { m_WrapMode = value; }
+        }
+
+        public bool legacy
+        {
+            get { return m_Legacy; }
+            set { m_Legacy = value; }
+        }
+
+        public AnimationEvent[] events
+        {
+            get { return (AnimationEvent[])m_Events.Clone(); }
+            set { m_Events = value == null ? new AnimationEvent[0] : (AnimationEvent[])value.Clone(); }
+        }
+
+        public void AddEvent(AnimationEvent pEvent)
+        {
+            if (pEvent == null) return;
+            AnimationEvent[] tEvents = new AnimationEvent[m_Events.Length + 1];
+            m_Events.CopyTo(tEvents, 0);
+            tEvents[m_Events.Length] = pEvent;
+            m_Events = tEvents;
+        }
+
+        /// <summary>A curve sets the clip's length to its last key; the values are not kept.</summary>
+        public void SetCurve(string pRelativePath, Type pType, string pPropertyName, AnimationCurve pCurve)
+        {
+            if (pCurve == null) return;
+            foreach (Keyframe tKey in pCurve.keys)
+            {
+                if (tKey.time > m_Length) m_Length = tKey.time;
+            }
+        }
+
+        public void ClearCurves()
+        {
+            m_Length = 0f;
+        }
+    }
+
+    /// <summary>A message sent to the animated object when a clip passes the event's time.</summary>
+    [Serializable]
+    public sealed class AnimationEvent
+    {
+        public string functionName = string.Empty;
+        public string stringParameter = string.Empty;
+        public float floatParameter;
+        public int intParameter;
+        public Object objectReferenceParameter;
+        public float time;
+        public SendMessageOptions messageOptions = SendMessageOptions.RequireReceiver;
+
+        public AnimationEvent()
+        {
+        }
+    }
+
+    public enum WrapMode
+    {
+        Once = 1,
+        Loop = 2,
+        PingPong = 4,
+        Default = 0,
+        ClampForever = 8,
+        Clamp = 1,
+    }
+
+    public enum PlayMode
+    {
+        StopSameLayer = 0,
+        StopAll = 4,
+    }
+
+    public enum QueueMode
+    {
+        CompleteOthers = 0,
+        PlayNow = 2,
+    }
+
+    public enum AnimationCullingType
+    {
+        AlwaysAnimate = 0,
+        BasedOnRenderers = 1,
+        BasedOnClipBounds = 2,
+        BasedOnUserBounds = 3,
+    }
+
+    public enum AnimationBlendMode
+    {
+        Blend = 0,
+        Additive = 1,
+    }
+}

@@ -1,0 +1,160 @@
+// Stand-in for UnityEngine.AnimationCurve (Unity is not available here): Hermite curve through keys.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    // Keys are kept sorted by time. Between two keys the curve is a cubic Hermite spline using
+    // the left key's outTangent and the right key's inTangent; outside the keys it is clamped.
+    [Serializable]
+    public class AnimationCurve
+    {
+        public Keyframe[] m_Keys;
+
+        public AnimationCurve()
+        {
+            m_Keys = new Keyframe[0];
+        }
+
+        public AnimationCurve(params Keyframe[] keys)
+        {
+            m_Keys = SortedCopy(keys);
+        }
+
+        // A copy of the keys (changing the returned array does not change the curve).
+        public Keyframe[] keys
+        {
+            get { return m_Keys == null ? new Keyframe[0] : (Keyframe[])m_Keys.Clone(); }
+            set { m_Keys = SortedCopy(value); }
+        }
+
+        public Keyframe this[int index]
+        {
+            get { return m_Keys[index]; }
+        }
+
+        public int length
+        {
+            get { return m_Keys == null ? 0 : m_Keys.Length; }
+        }
+
+        private static Keyframe[] SortedCopy(Keyframe[] keys)
+        {
+            if (keys == null) return new Keyframe[0];
+            List<Keyframe> list = new List<Keyframe>(keys);
+            // Stable sort by time.
+            Keyframe[] result = new Keyframe[list.Count];
+            int[] order = new int[list.Count];
+            for (int i = 0; i < order.Length; i++) order[i] = i;
+            Array.Sort(order, delegate (int a, int b)
+            {
+                int c = list[a].time.CompareTo(list[b].time);
+                return c != 0 ? c : a.CompareTo(b);
+            });
+            for (int i = 0; i < order.Length; i++) result[i] = list[order[i]];
+            return result;
+        }
+
+        public float Evaluate(float time)
+        {
+            Keyframe[] k = m_Keys;
+            if (k == null || k.Length == 0) return 0f;
+            if (k.Length == 1 || time <= k[0].time) return k[0].value;
+            Keyframe last = k[k.Length - 1];
+            if (time >= last.time) return last.value;
+
+            int i = 0;
+            while (i < k.Length - 2 && time >= k[i + 1].time) i++;
+            Keyframe k0 = k[i];
+            Keyframe k1 = k[i + 1];
+            float dt = k1.time - k0.time;
+            if (dt <= 0f) return k1.value;
+            if (float.IsInfinity(k0.outTangent) || float.IsInfinity(k1.inTangent))
+            {
+                // Stepped key.
+                return k0.value;
+            }
+            float s = (time - k0.time) / dt;
+            float s2 = s * s;
+            float s3 = s2 * s;
+            float h00 = 2f * s3 - 3f * s2 + 1f;
+            float h10 = s3 - 2f * s2 + s;
+            float h01 = -2f * s3 + 3f * s2;
+            float h11 = s3 - s2;
+            return h00 * k0.value + h10 * dt * k0.outTangent + h01 * k1.value + h11 * dt * k1.inTangent;
+        }
+
+        // Inserts the key in time order; returns its index, or -1 if a key already has that time.
+        public int AddKey(Keyframe key)
+        {
+            Keyframe[] k = m_Keys ?? new Keyframe[0];
+            int index = 0;
+            while (index < k.Length && k[index].time < key.time) index++;
+            if (index < k.Length && k[index].time == key.time) return -1;
+            Keyframe[] n = new Keyframe[k.Length + 1];
+            Array.Copy(k, 0, n, 0, index);
+            n[index] = key;
+            Array.Copy(k, index, n, index + 1, k.Length - index);
+            m_Keys = n;
+            return index;
+        }
+
+        // Adds a key with smooth tangents.
+        public int AddKey(float time, float value)
+        {
+            int index = AddKey(new Keyframe(time, value));
+            if (index >= 0) SmoothTangents(index, 0f);
+            return index;
+        }
+
+        public int MoveKey(int index, Keyframe key)
+        {
+            RemoveKey(index);
+            int added = AddKey(key);
+            return added;
+        }
+
+        public void RemoveKey(int index)
+        {
+            Keyframe[] k = m_Keys;
+            if (k == null || index < 0 || index >= k.Length) throw new ArgumentOutOfRangeException("index");
+            Keyframe[] n = new Keyframe[k.Length - 1];
+            Array.Copy(k, 0, n, 0, index);
+            Array.Copy(k, index + 1, n, index, k.Length - index - 1);
+            m_Keys = n;
+        }
+
+        // Sets both tangents of the key to the slope between its neighbours (weight is ignored).
+        public void SmoothTangents(int index, float weight)
+        {
+            Keyframe[] k = m_Keys;
+            if (k == null || index < 0 || index >= k.Length) return;
+            float slope = 0f;
+            if (k.Length > 1)
+            {
+                Keyframe prev = k[Math.Max(0, index - 1)];
+                Keyframe next = k[Math.Min(k.Length - 1, index + 1)];
+                float dt = next.time - prev.time;
+                if (dt > 0f) slope = (next.value - prev.value) / dt;
+            }
+            k[index].inTangent = slope;
+            k[index].outTangent = slope;
+        }
+
+        public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
+        {
+            float dt = timeEnd - timeStart;
+            float slope = dt != 0f ? (valueEnd - valueStart) / dt : 0f;
+            return new AnimationCurve(
+                new Keyframe(timeStart, valueStart, 0f, slope),
+                new Keyframe(timeEnd, valueEnd, slope, 0f));
+        }
+
+        public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd)
+        {
+            return new AnimationCurve(
+                new Keyframe(timeStart, valueStart, 0f, 0f),
+                new Keyframe(timeEnd, valueEnd, 0f, 0f));
+        }
+    }
+}

@@ -1,0 +1,211 @@
+// Stand-in for UnityEngine.AudioSource (Unity is not available here): which clip
+// plays, for how long and with which settings, advanced in the frame loop; nothing is heard.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public sealed class AudioSource : Behaviour
+    {
+        [SerializeField] private AudioClip m_AudioClip;
+        [SerializeField] private bool m_PlayOnAwake = true;
+        [SerializeField] private bool m_Loop;
+        [SerializeField] private bool m_Mute;
+        [SerializeField] private float m_Volume = 1f;
+        [SerializeField] private float m_Pitch = 1f;
+        [SerializeField] private int m_Priority = 128;
+        [SerializeField] private bool m_IgnoreListenerVolume;
+        [SerializeField] private bool m_IgnoreListenerPause;
+
+        private bool mPlaying;
+        private bool mPaused;
+        private float mTime;
+
+        /// <summary>The clips given to PlayOneShot, in order (for tests).</summary>
+        internal readonly List<AudioClip> mOneShots = new List<AudioClip>();
+
+        #region Settings
+        public AudioClip clip
+        {
+            get { return m_AudioClip; }
+            set
+            {
+                if (m_AudioClip == value) return;
+                m_AudioClip = value;
+                mPlaying = false;
+                mPaused = false;
+                mTime = 0f;
+            }
+        }
+
+        public bool playOnAwake
+        {
+            get { return m_PlayOnAwake; }
+            set { m_PlayOnAwake = value; }
+        }
+
+        public bool loop
+        {
+            get { return m_Loop; }
+            set { m_Loop = value; }
+        }
+
+        public bool mute
+        {
+            get { return m_Mute; }
+            set { m_Mute = value; }
+        }
+
+        public float volume
+        {
+            get { return m_Volume; }
+            set { m_Volume = Mathf.Clamp01(value); }
+        }
+
+        public float pitch
+        {
+            get { return m_Pitch; }
+            set { m_Pitch = value; }
+        }
+
+        public int priority
+        {
+            get { return m_Priority; }
+            set { m_Priority = value; }
+        }
+
+        public bool ignoreListenerVolume
+        {
+            get { return m_IgnoreListenerVolume; }
+            set { m_IgnoreListenerVolume = value; }
+        }
+
+        public bool ignoreListenerPause
+        {
+            get { return m_IgnoreListenerPause; }
+            set { m_IgnoreListenerPause = value; }
+        }
+        #endregion
+
+        #region Playing
+        /// <summary>True from Play until the clip's length has passed (never for a loop) or Stop/Pause.</summary>
+        public bool isPlaying
+        {
+            get { return mPlaying; }
+        }
+
+        /// <summary>Seconds into the clip.</summary>
+        public float time
+        {
+            get { return mTime; }
+            set { mTime = Mathf.Clamp(value, 0f, m_AudioClip == null ? 0f : m_AudioClip.length); }
+        }
+
+        public int timeSamples
+        {
+            get { return m_AudioClip == null ? 0 : (int)(mTime * m_AudioClip.frequency); }
+            set { time = m_AudioClip == null ? 0f : (float)value / m_AudioClip.frequency; }
+        }
+
+        /// <summary>Plays the clip from the start, or goes on after Pause.</summary>
+        public void Play()
+        {
+            if (m_AudioClip == null) return;
+            if (!isActiveAndEnabled)
+            {
+                Debug.LogWarning("Can not play a disabled audio source");
+                return;
+            }
+            if (!mPaused) mTime = 0f;
+            mPaused = false;
+            mPlaying = true;
+        }
+
+        public void Play(ulong pDelay)
+        {
+            Play();
+        }
+
+        public void PlayDelayed(float pDelay)
+        {
+            Play();
+        }
+
+        public void Stop()
+        {
+            mPlaying = false;
+            mPaused = false;
+            mTime = 0f;
+        }
+
+        public void Pause()
+        {
+            if (!mPlaying) return;
+            mPlaying = false;
+            mPaused = true;
+        }
+
+        /// <summary>Plays a clip once on top of the source's own clip; isPlaying does not change.</summary>
+        public void PlayOneShot(AudioClip pClip)
+        {
+            PlayOneShot(pClip, 1f);
+        }
+
+        public void PlayOneShot(AudioClip pClip, float pVolumeScale)
+        {
+            if (pClip == null || !isActiveAndEnabled) return;
+            mOneShots.Add(pClip);
+        }
+
+        public static void PlayClipAtPoint(AudioClip pClip, Vector3 pPosition)
+        {
+        }
+
+        public static void PlayClipAtPoint(AudioClip pClip, Vector3 pPosition, float pVolume)
+        {
+        }
+        #endregion
+
+        #region Engine
+        internal override void OnEngineAwake()
+        {
+            Engine.AddTicker(this, Engine.TickPhase.AfterUpdate);
+            if (m_PlayOnAwake && m_Enabled) Play();
+        }
+
+        /// <summary>Switched off, the source stops; switched on again, it plays if playOnAwake.</summary>
+        internal override void OnEngineEnabledChanged()
+        {
+            if (!isActiveAndEnabled)
+            {
+                Stop();
+            }
+            else if (m_PlayOnAwake && !mPlaying)
+            {
+                Play();
+            }
+        }
+
+        internal override void OnEngineTick()
+        {
+            if (!mPlaying || !m_Enabled) return;
+            if (m_AudioClip == null)
+            {
+                Stop();
+                return;
+            }
+            float tLength = m_AudioClip.length;
+            mTime += Time.deltaTime * Math.Abs(m_Pitch);
+            if (mTime < tLength) return;
+            if (m_Loop && tLength > 0f)
+            {
+                mTime = Mathf.Repeat(mTime, tLength);
+            }
+            else
+            {
+                Stop();
+            }
+        }
+        #endregion
+    }
+}

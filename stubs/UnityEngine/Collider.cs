@@ -1,0 +1,245 @@
+// Stand-in for UnityEngine.Collider and its shapes (Unity is not available here): each shape gives
+// a box around itself in world space (from the transform's position, rotation and scale), which
+// the ray tests of Physics use.
+using System;
+
+namespace UnityEngine
+{
+    public class Collider : Component
+    {
+        [SerializeField] private bool m_Enabled = true;
+        [SerializeField] private bool m_IsTrigger;
+
+        public bool enabled
+        {
+            get { return m_Enabled; }
+            set { m_Enabled = value; }
+        }
+
+        public bool isTrigger
+        {
+            get { return m_IsTrigger; }
+            set { m_IsTrigger = value; }
+        }
+
+        /// <summary>There is no rigidbody stand-in: no collider has one.</summary>
+        public Component attachedRigidbody
+        {
+            get { return null; }
+        }
+
+        /// <summary>The shape's box in the object's own space; a collider without a shape has none.</summary>
+        internal virtual void LocalBox(out Vector3 pCenter, out Vector3 pSize)
+        {
+            pCenter = Vector3.zero;
+            pSize = Vector3.zero;
+        }
+
+        /// <summary>The world-space box around the collider.</summary>
+        public virtual Bounds bounds
+        {
+            get
+            {
+                Vector3 tCenter, tSize;
+                LocalBox(out tCenter, out tSize);
+                return WorldBox(tCenter, tSize);
+            }
+        }
+
+        /// <summary>The world box around a box of the object's space (all eight corners transformed).</summary>
+        internal Bounds WorldBox(Vector3 pCenter, Vector3 pSize)
+        {
+            Transform tTrans = transform;
+            Vector3 tHalf = pSize * 0.5f;
+            Bounds tBounds = new Bounds(tTrans.TransformPoint(pCenter), Vector3.zero);
+            for (int i = 0; i < 8; ++i)
+            {
+                Vector3 tCorner = new Vector3(
+                    pCenter.x + ((i & 1) == 0 ? -tHalf.x : tHalf.x),
+                    pCenter.y + ((i & 2) == 0 ? -tHalf.y : tHalf.y),
+                    pCenter.z + ((i & 4) == 0 ? -tHalf.z : tHalf.z));
+                tBounds.Encapsulate(tTrans.TransformPoint(tCorner));
+            }
+            return tBounds;
+        }
+
+        /// <summary>
+        /// The ray against the collider's box: where it enters, within pMaxDistance. A ray that
+        /// starts inside the box does not hit it, as in Unity.
+        /// </summary>
+        public bool Raycast(Ray pRay, out RaycastHit pHitInfo, float pMaxDistance)
+        {
+            pHitInfo = new RaycastHit();
+            Bounds tBounds = bounds;
+            if (tBounds.size == Vector3.zero || tBounds.Contains(pRay.origin)) return false;
+            float tDistance;
+            if (!tBounds.IntersectRay(pRay, out tDistance) || tDistance > pMaxDistance) return false;
+            Vector3 tPoint = pRay.GetPoint(tDistance);
+            pHitInfo.m_Point = tPoint;
+            pHitInfo.m_Distance = tDistance;
+            pHitInfo.m_Normal = FaceNormal(tBounds, tPoint);
+            pHitInfo.m_Collider = this;
+            return true;
+        }
+
+        private static Vector3 FaceNormal(Bounds pBounds, Vector3 pPoint)
+        {
+            Vector3 tMin = pBounds.min;
+            Vector3 tMax = pBounds.max;
+            Vector3 tNormal = Vector3.zero;
+            float tBest = float.MaxValue;
+            for (int i = 0; i < 3; ++i)
+            {
+                float tToMin = Math.Abs(pPoint[i] - tMin[i]);
+                float tToMax = Math.Abs(pPoint[i] - tMax[i]);
+                if (tToMin < tBest)
+                {
+                    tBest = tToMin;
+                    tNormal = Vector3.zero;
+                    tNormal[i] = -1f;
+                }
+                if (tToMax < tBest)
+                {
+                    tBest = tToMax;
+                    tNormal = Vector3.zero;
+                    tNormal[i] = 1f;
+                }
+            }
+            return tNormal;
+        }
+
+        public Vector3 ClosestPointOnBounds(Vector3 pPosition)
+        {
+            return bounds.ClosestPoint(pPosition);
+        }
+    }
+
+    public class BoxCollider : Collider
+    {
+        [SerializeField] private Vector3 m_Center = Vector3.zero;
+        [SerializeField] private Vector3 m_Size = Vector3.one;
+
+        public Vector3 center
+        {
+            get { return m_Center; }
+            set { m_Center = value; }
+        }
+
+        public Vector3 size
+        {
+            get { return m_Size; }
+            set { m_Size = value; }
+        }
+
+        internal override void LocalBox(out Vector3 pCenter, out Vector3 pSize)
+        {
+            pCenter = m_Center;
+            pSize = m_Size;
+        }
+    }
+
+    public class SphereCollider : Collider
+    {
+        [SerializeField] private Vector3 m_Center = Vector3.zero;
+        [SerializeField] private float m_Radius = 0.5f;
+
+        public Vector3 center
+        {
+            get { return m_Center; }
+            set { m_Center = value; }
+        }
+
+        public float radius
+        {
+            get { return m_Radius; }
+            set { m_Radius = value; }
+        }
+
+        internal override void LocalBox(out Vector3 pCenter, out Vector3 pSize)
+        {
+            pCenter = m_Center;
+            pSize = Vector3.one * (m_Radius * 2f);
+        }
+
+        /// <summary>A sphere stays round: its radius grows with the largest scale.</summary>
+        public override Bounds bounds
+        {
+            get
+            {
+                Vector3 tScale = transform.lossyScale;
+                float tScaleMax = Math.Max(Math.Abs(tScale.x), Math.Max(Math.Abs(tScale.y), Math.Abs(tScale.z)));
+                return new Bounds(transform.TransformPoint(m_Center), Vector3.one * (m_Radius * 2f * tScaleMax));
+            }
+        }
+    }
+
+    public class CapsuleCollider : Collider
+    {
+        [SerializeField] private Vector3 m_Center = Vector3.zero;
+        [SerializeField] private float m_Radius = 0.5f;
+        [SerializeField] private float m_Height = 2f;
+        /// <summary>The axis of the capsule: 0 x, 1 y, 2 z.</summary>
+        [SerializeField] private int m_Direction = 1;
+
+        public Vector3 center
+        {
+            get { return m_Center; }
+            set { m_Center = value; }
+        }
+
+        public float radius
+        {
+            get { return m_Radius; }
+            set { m_Radius = value; }
+        }
+
+        public float height
+        {
+            get { return m_Height; }
+            set { m_Height = value; }
+        }
+
+        public int direction
+        {
+            get { return m_Direction; }
+            set { m_Direction = value; }
+        }
+
+        internal override void LocalBox(out Vector3 pCenter, out Vector3 pSize)
+        {
+            pCenter = m_Center;
+            pSize = Vector3.one * (m_Radius * 2f);
+            if (m_Direction >= 0 && m_Direction <= 2) pSize[m_Direction] = Math.Max(m_Height, m_Radius * 2f);
+        }
+    }
+
+    /// <summary>A collider shaped as a mesh; there are no meshes here, so it has no box and is never hit.</summary>
+    public class MeshCollider : Collider
+    {
+        [SerializeField] private bool m_Convex;
+        [SerializeField] private bool m_SmoothSphereCollisions;
+
+        public bool convex
+        {
+            get { return m_Convex; }
+            set { m_Convex = value; }
+        }
+
+        public bool smoothSphereCollisions
+        {
+            get { return m_SmoothSphereCollisions; }
+            set { m_SmoothSphereCollisions = value; }
+        }
+
+        public override Bounds bounds
+        {
+            get { return new Bounds(transform.position, Vector3.zero); }
+        }
+
+        internal override void LocalBox(out Vector3 pCenter, out Vector3 pSize)
+        {
+            pCenter = Vector3.zero;
+            pSize = Vector3.zero;
+        }
+    }
+}

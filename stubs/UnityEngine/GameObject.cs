@@ -1,0 +1,372 @@
+// Stand-in for UnityEngine.GameObject (Unity is not available here): components, tag, layer,
+// active state, lookups by name and tag, and SendMessage by reflection.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public sealed class GameObject : Object
+    {
+        internal readonly List<Component> mComponents = new List<Component>();
+        internal Transform mTransform;
+        internal bool mActiveSelf = true;
+        internal bool mKeptOnLoad;
+        /// <summary>A template (prefab, bundle asset): outside the scene, no messages.</summary>
+        internal bool mIsAsset;
+        private string mTag = "Untagged";
+
+        public GameObject() : this("New Game Object")
+        {
+        }
+
+        public GameObject(string pName) : this(pName, false)
+        {
+        }
+
+        public GameObject(string pName, params Type[] pComponents) : this(pName, false)
+        {
+            foreach (Type tType in pComponents) AddComponent(tType);
+        }
+
+        internal GameObject(string pName, bool pIsAsset)
+        {
+            name = pName;
+            mIsAsset = pIsAsset;
+            mTransform = new Transform();
+            AttachComponent(mTransform);
+            if (!pIsAsset) Engine.RegisterObject(this);
+        }
+
+        public Transform transform
+        {
+            get { return mTransform; }
+        }
+
+        public GameObject gameObject
+        {
+            get { return this; }
+        }
+
+        public string tag
+        {
+            get { return mTag; }
+            set { mTag = string.IsNullOrEmpty(value) ? "Untagged" : value; }
+        }
+
+        public int layer { get; set; }
+
+        public bool activeSelf
+        {
+            get { return mActiveSelf; }
+        }
+
+        public bool activeInHierarchy
+        {
+            get
+            {
+                for (Transform tTrans = mTransform; tTrans != null; tTrans = tTrans.mParent)
+                {
+                    if (!tTrans.mGameObject.mActiveSelf) return false;
+                }
+                return !mIsAsset && !mDestroyed;
+            }
+        }
+
+        public bool active
+        {
+            get { return activeInHierarchy; }
+            set { SetActive(value); }
+        }
+
+        public bool isStatic { get; set; }
+
+        public void SetActive(bool pValue)
+        {
+            if (mActiveSelf == pValue) return;
+            bool tWasActive = activeInHierarchy;
+            mActiveSelf = pValue;
+            bool tIsActive = activeInHierarchy;
+            if (tWasActive == tIsActive) return;
+            if (tIsActive)
+            {
+                Engine.ActivateHierarchy(this);
+            }
+            else
+            {
+                Engine.DeactivateHierarchy(this);
+            }
+        }
+
+        public void SetActiveRecursively(bool pValue)
+        {
+            foreach (Transform tChild in mTransform.GetComponentsInChildren<Transform>(true))
+            {
+                tChild.gameObject.SetActive(pValue);
+            }
+        }
+
+        public bool CompareTag(string pTag)
+        {
+            return mTag == pTag;
+        }
+
+        #region Components
+        internal void AttachComponent(Component pComponent)
+        {
+            pComponent.mGameObject = this;
+            mComponents.Add(pComponent);
+        }
+
+        public T AddComponent<T>() where T : Component
+        {
+            return (T)AddComponent(typeof(T));
+        }
+
+        public Component AddComponent(Type pType)
+        {
+            if (pType == typeof(Transform)) return mTransform;
+            Component tComponent = (Component)Activator.CreateInstance(pType, true);
+            AttachComponent(tComponent);
+            if (activeInHierarchy)
+            {
+                Engine.Awaken(tComponent);
+            }
+            return tComponent;
+        }
+
+        public T GetComponent<T>()
+        {
+            return (T)(object)GetComponent(typeof(T));
+        }
+
+        public Component GetComponent(Type pType)
+        {
+            foreach (Component tComponent in mComponents)
+            {
+                if (!tComponent.mDestroyed && pType.IsInstanceOfType(tComponent)) return tComponent;
+            }
+            return null;
+        }
+
+        public Component GetComponent(string pTypeName)
+        {
+            foreach (Component tComponent in mComponents)
+            {
+                if (!tComponent.mDestroyed && tComponent.GetType().Name == pTypeName) return tComponent;
+            }
+            return null;
+        }
+
+        public T[] GetComponents<T>()
+        {
+            List<T> tFound = new List<T>();
+            CollectComponents(typeof(T), tFound);
+            return tFound.ToArray();
+        }
+
+        public Component[] GetComponents(Type pType)
+        {
+            List<Component> tFound = new List<Component>();
+            CollectComponents(pType, tFound);
+            return tFound.ToArray();
+        }
+
+        private void CollectComponents<T>(Type pType, List<T> pFound)
+        {
+            foreach (Component tComponent in mComponents)
+            {
+                if (!tComponent.mDestroyed && pType.IsInstanceOfType(tComponent)) pFound.Add((T)(object)tComponent);
+            }
+        }
+
+        public T GetComponentInChildren<T>()
+        {
+            return (T)(object)GetComponentInChildren(typeof(T));
+        }
+
+        /// <summary>
+        /// Depth first, itself first; only active objects, as in Unity 4.
+        /// </summary>
+        public Component GetComponentInChildren(Type pType)
+        {
+            if (!activeInHierarchy && !mIsAsset) return null;
+            if (mIsAsset && !mActiveSelf) return null;
+            Component tFound = GetComponent(pType);
+            if (tFound != null) return tFound;
+            foreach (Transform tChild in mTransform.mChildren)
+            {
+                tFound = tChild.mGameObject.GetComponentInChildren(pType);
+                if (tFound != null) return tFound;
+            }
+            return null;
+        }
+
+        public T[] GetComponentsInChildren<T>()
+        {
+            return GetComponentsInChildren<T>(false);
+        }
+
+        public T[] GetComponentsInChildren<T>(bool pIncludeInactive)
+        {
+            List<T> tFound = new List<T>();
+            CollectInChildren(typeof(T), pIncludeInactive, tFound);
+            return tFound.ToArray();
+        }
+
+        public Component[] GetComponentsInChildren(Type pType, bool pIncludeInactive = false)
+        {
+            List<Component> tFound = new List<Component>();
+            CollectInChildren(pType, pIncludeInactive, tFound);
+            return tFound.ToArray();
+        }
+
+        private void CollectInChildren<T>(Type pType, bool pIncludeInactive, List<T> pFound)
+        {
+            if (!pIncludeInactive && !mActiveSelf) return;
+            CollectComponents(pType, pFound);
+            foreach (Transform tChild in mTransform.mChildren)
+            {
+                tChild.mGameObject.CollectInChildren(pType, pIncludeInactive, pFound);
+            }
+        }
+
+        public T GetComponentInParent<T>()
+        {
+            for (Transform tTrans = mTransform; tTrans != null; tTrans = tTrans.mParent)
+            {
+                Component tFound = tTrans.mGameObject.GetComponent(typeof(T));
+                if (tFound != null) return (T)(object)tFound;
+            }
+            return default(T);
+        }
+        #endregion
+
+        #region Shortcuts
+        public Animation animation { get { return GetComponent<Animation>(); } }
+        public AudioSource audio { get { return GetComponent<AudioSource>(); } }
+        public Collider collider { get { return GetComponent<Collider>(); } }
+        public Renderer renderer { get { return GetComponent<Renderer>(); } }
+        public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
+        public Camera camera { get { return GetComponent<Camera>(); } }
+        #endregion
+
+        #region Messages
+        public void SendMessage(string pMethodName)
+        {
+            SendMessage(pMethodName, null, SendMessageOptions.RequireReceiver);
+        }
+
+        public void SendMessage(string pMethodName, object pValue)
+        {
+            SendMessage(pMethodName, pValue, SendMessageOptions.RequireReceiver);
+        }
+
+        public void SendMessage(string pMethodName, SendMessageOptions pOptions)
+        {
+            SendMessage(pMethodName, null, pOptions);
+        }
+
+        /// <summary>
+        /// Calls the named method on every MonoBehaviour of this object, as Unity does; an inactive
+        /// object gets nothing.
+        /// </summary>
+        public void SendMessage(string pMethodName, object pValue, SendMessageOptions pOptions)
+        {
+            if (!activeInHierarchy) return;
+            bool tReceived = false;
+            foreach (Component tComponent in mComponents.ToArray())
+            {
+                MonoBehaviour tBehaviour = tComponent as MonoBehaviour;
+                if (tBehaviour == null || tBehaviour.mDestroyed) continue;
+                if (Engine.InvokeMessage(tBehaviour, pMethodName, pValue, true)) tReceived = true;
+            }
+            if (!tReceived && pOptions == SendMessageOptions.RequireReceiver)
+            {
+                Debug.LogError("SendMessage " + pMethodName + " has no receiver! (" + name + ")");
+            }
+        }
+
+        public void SendMessageUpwards(string pMethodName, object pValue = null, SendMessageOptions pOptions = SendMessageOptions.RequireReceiver)
+        {
+            for (Transform tTrans = mTransform; tTrans != null; tTrans = tTrans.mParent)
+            {
+                tTrans.mGameObject.SendMessage(pMethodName, pValue, SendMessageOptions.DontRequireReceiver);
+            }
+        }
+
+        public void BroadcastMessage(string pMethodName, object pValue = null, SendMessageOptions pOptions = SendMessageOptions.RequireReceiver)
+        {
+            SendMessage(pMethodName, pValue, SendMessageOptions.DontRequireReceiver);
+            foreach (Transform tChild in mTransform.mChildren.ToArray())
+            {
+                tChild.mGameObject.BroadcastMessage(pMethodName, pValue, pOptions);
+            }
+        }
+        #endregion
+
+        #region Lookups
+        /// <summary>
+        /// An active object by name, or by a path such as "Root/Child" from a root object.
+        /// </summary>
+        public static GameObject Find(string pName)
+        {
+            if (string.IsNullOrEmpty(pName)) return null;
+            if (pName.IndexOf('/') >= 0)
+            {
+                string tPath = pName.TrimStart('/');
+                int tSlash = tPath.IndexOf('/');
+                string tRootName = tSlash < 0 ? tPath : tPath.Substring(0, tSlash);
+                foreach (GameObject tGo in Engine.SceneObjects)
+                {
+                    if (tGo.mTransform.mParent != null || tGo.name != tRootName || !tGo.activeInHierarchy) continue;
+                    if (tSlash < 0) return tGo;
+                    Transform tFound = tGo.mTransform.Find(tPath.Substring(tSlash + 1));
+                    if (tFound != null && tFound.gameObject.activeInHierarchy) return tFound.gameObject;
+                }
+                return null;
+            }
+            foreach (GameObject tGo in Engine.SceneObjects)
+            {
+                if (tGo.name == pName && tGo.activeInHierarchy) return tGo;
+            }
+            return null;
+        }
+
+        public static GameObject FindWithTag(string pTag)
+        {
+            return FindGameObjectWithTag(pTag);
+        }
+
+        public static GameObject FindGameObjectWithTag(string pTag)
+        {
+            foreach (GameObject tGo in Engine.SceneObjects)
+            {
+                if (tGo.mTag == pTag && tGo.activeInHierarchy) return tGo;
+            }
+            return null;
+        }
+
+        public static GameObject[] FindGameObjectsWithTag(string pTag)
+        {
+            List<GameObject> tFound = new List<GameObject>();
+            foreach (GameObject tGo in Engine.SceneObjects)
+            {
+                if (tGo.mTag == pTag && tGo.activeInHierarchy) tFound.Add(tGo);
+            }
+            return tFound.ToArray();
+        }
+        #endregion
+
+        internal override void OnObjectDestroyed()
+        {
+            base.OnObjectDestroyed();
+            Engine.UnregisterObject(this);
+        }
+    }
+
+    public enum SendMessageOptions
+    {
+        RequireReceiver = 0,
+        DontRequireReceiver = 1,
+    }
+}

@@ -1,0 +1,309 @@
+// Part of the UnityEngine stand-in (Unity is not available here): reads a prefab written as JSON
+// (Assets/Resources/<name>.prefab) into a template GameObject, and fills any object's serialized
+// fields from JSON (the same rules serve the dress bundles' main assets).
+//
+// Prefab: { "name", "tag", "layer", "active", "position": [x,y,z], "rotation": [x,y,z] (Euler
+// degrees), "scale": [x,y,z], "components": [ { "type": "TypeName", field: value, ... } ],
+// "children": [ prefab, ... ] }. Fields left out keep their initializers; a component may also set
+// a public property of a stand-in (e.g. "spriteName").
+// Values: numbers, booleans and strings; enums by name ("A, B" for flags) or number; vectors,
+// quaternions and colours as arrays ([x,y,z], a quaternion [x,y,z] is Euler angles, a colour may be
+// "#RRGGBB" or "#RRGGBBAA"), Rect as [x,y,w,h]; arrays and lists as arrays; [Serializable] classes
+// as objects (a "type" key picks a subclass). A UnityEngine.Object field takes "#" (the prefab's
+// root) or "#path/to/child" (an object of this prefab; a component-typed field gets that object's
+// component), any other string is a Resources name loaded with the field's type, and an object
+// makes a new asset of the field's type (or its "type") with those fields, such as an
+// AnimationClip {"name": "in", "length": 0.5}.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Reflection;
+using Newtonsoft.Json.Linq;
+
+namespace UnityEngine
+{
+    internal static class PrefabLoader
+    {
+        private class Context
+        {
+            public GameObject root;
+            public string source;
+        }
+
+        private static readonly Dictionary<string, Type> sTypeCache = new Dictionary<string, Type>();
+
+        /// <summary>The template GameObject described by a prefab file; it is an asset, outside the scene.</summary>
+        public static GameObject Load(string pFilePath, string pDefaultName)
+        {
+            JObject tJson = JObject.Parse(File.ReadAllText(pFilePath));
+            Context tContext = new Context { source = pFilePath };
+            List<KeyValuePair<Component, JObject>> tPending = new List<KeyValuePair<Component, JObject>>();
+            GameObject tRoot = Build(tJson, null, pDefaultName, tContext, tPending);
+            tContext.root = tRoot;
+            foreach (KeyValuePair<Component, JObject> tItem in tPending)
+            {
+                SetMembers(tItem.Key, tItem.Value, tContext);
+            }
+            return tRoot;
+        }
+
+        /// <summary>A new object of the JSON's "type" (or pType) with its fields filled.</summary>
+        public static object ReadObject(JObject pJson, Type pType, string pSource)
+        {
+            return ReadValue(pJson, pType, new Context { source = pSource });
+        }
+
+        public static Type FindType(string pName)
+        {
+            Type tType;
+            if (sTypeCache.TryGetValue(pName, out tType)) return tType;
+            foreach (Assembly tAssembly in AppDomain.CurrentDomain.GetAssemblies())
+            {
+                Type[] tTypes;
+                try { tTypes = tAssembly.GetTypes(); }
+                catch (ReflectionTypeLoadException tException) { tTypes = tException.Types; }
+                foreach (Type tCandidate in tTypes)
+                {
+                    if (tCandidate == null) continue;
+                    if (tCandidate.FullName == pName || (tCandidate.Name == pName && !tCandidate.IsNested))
+                    {
+                        tType = tCandidate;
+                        break;
+                    }
+                }
+                if (tType != null) break;
+            }
+            sTypeCache[pName] = tType;
+            return tType;
+        }
+
+        private static GameObject Build(JObject pJson, Transform pParent, string pDefaultName, Context pContext, List<KeyValuePair<Component, JObject>> pPending)
+        {
+            GameObject tGo = new GameObject((string)pJson["name"] ?? pDefaultName, true);
+            if (pJson["tag"] != null) tGo.tag = (string)pJson["tag"];
+            if (pJson["layer"] != null) tGo.layer = (int)pJson["layer"];
+            if (pJson["active"] != null) tGo.mActiveSelf = (bool)pJson["active"];
+            Transform tTrans = tGo.mTransform;
+            if (pJson["position"] != null) tTrans.m_LocalPosition = (Vector3)ReadValue(pJson["position"], typeof(Vector3), pContext);
+            if (pJson["rotation"] != null) tTrans.m_LocalRotation = (Quaternion)ReadValue(pJson["rotation"], typeof(Quaternion), pContext);
+            if (pJson["scale"] != null) tTrans.m_LocalScale = (Vector3)ReadValue(pJson["scale"], typeof(Vector3), pContext);
+            if (pParent != null)
+            {
+                tTrans.mParent = pParent;
+                pParent.mChildren.Add(tTrans);
+            }
+
+            JArray tComponents = pJson["components"] as JArray;
+            if (tComponents != null)
+            {
+                foreach (JToken tToken in tComponents)
+                {
+                    JObject tComponentJson = tToken as JObject;
+                    string tTypeName = tComponentJson != null ? (string)tComponentJson["type"] : (string)tToken;
+                    Type tType = FindType(tTypeName);
+                    if (tType == null || !typeof(Component).IsAssignableFrom(tType))
+                    {
+                        Debug.LogError(pContext.source + ": unknown component type " + tTypeName);
+                        continue;
+                    }
+                    Component tComponent = tType == typeof(Transform) ? tTrans : (Component)Activator.CreateInstance(tType, true);
+                    if (!(tComponent is Transform)) tGo.AttachComponent(tComponent);
+                    if (tComponentJson != null) pPending.Add(new KeyValuePair<Component, JObject>(tComponent, tComponentJson));
+                }
+            }
+
+            JArray tChildren = pJson["children"] as JArray;
+            if (tChildren != null)
+            {
+                foreach (JToken tChild in tChildren)
+                {
+                    Build((JObject)tChild, tTrans, "GameObject", pContext, pPending);
+                }
+            }
+            return tGo;
+        }
+
+        private static void SetMembers(object pTarget, JObject pJson, Context pContext)
+        {
+            Type tType = pTarget.GetType();
+            foreach (JProperty tProperty in pJson.Properties())
+            {
+                if (tProperty.Name == "type") continue;
+                FieldInfo tField = FindField(tType, tProperty.Name);
+                if (tField != null)
+                {
+                    tField.SetValue(pTarget, ReadValue(tProperty.Value, tField.FieldType, pContext));
+                    continue;
+                }
+                PropertyInfo tSetter = tType.GetProperty(tProperty.Name, BindingFlags.Instance | BindingFlags.Public);
+                if (tSetter != null && tSetter.CanWrite)
+                {
+                    tSetter.SetValue(pTarget, ReadValue(tProperty.Value, tSetter.PropertyType, pContext), null);
+                    continue;
+                }
+                Debug.LogWarning(pContext.source + ": " + tType.Name + " has no field " + tProperty.Name);
+            }
+        }
+
+        private static FieldInfo FindField(Type pType, string pName)
+        {
+            foreach (FieldInfo tField in Serialization.SerializedFields(pType))
+            {
+                if (tField.Name == pName) return tField;
+            }
+            return null;
+        }
+
+        private static object ReadValue(JToken pToken, Type pType, Context pContext)
+        {
+            if (pToken == null || pToken.Type == JTokenType.Null)
+            {
+                // Unity never hands out null strings or arrays
+                if (pType == typeof(string)) return string.Empty;
+                if (pType.IsArray) return Array.CreateInstance(pType.GetElementType(), 0);
+                return pType.IsValueType ? Activator.CreateInstance(pType) : null;
+            }
+            if (pType == typeof(string)) return (string)pToken;
+            if (pType.IsEnum)
+            {
+                if (pToken.Type == JTokenType.String) return Enum.Parse(pType, (string)pToken);
+                return Enum.ToObject(pType, (long)pToken);
+            }
+            if (pType.IsPrimitive) return pToken.ToObject(pType);
+            if (pType == typeof(Vector2) || pType == typeof(Vector3) || pType == typeof(Vector4) || pType == typeof(Quaternion)
+                || pType == typeof(Color) || pType == typeof(Color32) || pType == typeof(Rect))
+            {
+                return ReadStruct(pToken, pType);
+            }
+            if (pType.IsArray)
+            {
+                JArray tArray = (JArray)pToken;
+                Array tResult = Array.CreateInstance(pType.GetElementType(), tArray.Count);
+                for (int i = 0; i < tArray.Count; ++i) tResult.SetValue(ReadValue(tArray[i], pType.GetElementType(), pContext), i);
+                return tResult;
+            }
+            if (pType.IsGenericType && pType.GetGenericTypeDefinition() == typeof(List<>))
+            {
+                Type tItemType = pType.GetGenericArguments()[0];
+                IList tList = (IList)Activator.CreateInstance(pType);
+                foreach (JToken tItem in (JArray)pToken) tList.Add(ReadValue(tItem, tItemType, pContext));
+                return tList;
+            }
+            if (typeof(Object).IsAssignableFrom(pType))
+            {
+                return ReadObjectReference(pToken, pType, pContext);
+            }
+            JObject tJson = pToken as JObject;
+            if (tJson == null)
+            {
+                return pToken.ToObject(pType);
+            }
+            Type tActualType = SubType(tJson, pType, pContext);
+            object tValue = Serialization.CreateInstance(tActualType);
+            SetMembers(tValue, tJson, pContext);
+            return tValue;
+        }
+
+        private static Type SubType(JObject pJson, Type pType, Context pContext)
+        {
+            string tTypeName = (string)pJson["type"];
+            if (string.IsNullOrEmpty(tTypeName)) return pType;
+            Type tType = FindType(tTypeName);
+            if (tType == null || !pType.IsAssignableFrom(tType))
+            {
+                Debug.LogError(pContext.source + ": " + tTypeName + " is not a " + pType.Name);
+                return pType;
+            }
+            return tType;
+        }
+
+        private static object ReadObjectReference(JToken pToken, Type pType, Context pContext)
+        {
+            JObject tJson = pToken as JObject;
+            if (tJson != null)
+            {
+                Type tType = SubType(tJson, pType, pContext);
+                Object tAsset = (Object)Serialization.CreateInstance(tType);
+                if (tJson["name"] != null) tAsset.name = (string)tJson["name"];
+                SetMembers(tAsset, tJson, pContext);
+                return tAsset;
+            }
+            string tName = (string)pToken;
+            if (string.IsNullOrEmpty(tName)) return null;
+            if (tName.StartsWith("#"))
+            {
+                if (pContext.root == null)
+                {
+                    Debug.LogError(pContext.source + ": " + tName + " refers into a prefab outside one");
+                    return null;
+                }
+                Transform tTrans = tName.Length == 1 ? pContext.root.mTransform : pContext.root.mTransform.Find(tName.Substring(1));
+                if (tTrans == null)
+                {
+                    Debug.LogError(pContext.source + ": no object at " + tName);
+                    return null;
+                }
+                if (pType == typeof(GameObject) || pType == typeof(Object)) return tTrans.mGameObject;
+                Component tComponent = tTrans.mGameObject.GetComponent(pType);
+                if (tComponent == null) Debug.LogError(pContext.source + ": " + tName + " has no " + pType.Name);
+                return tComponent;
+            }
+            Object tLoaded = Resources.Load(tName, pType);
+            if (tLoaded == null) Debug.LogError(pContext.source + ": no resource " + tName + " (" + pType.Name + ")");
+            return tLoaded;
+        }
+
+        private static object ReadStruct(JToken pToken, Type pType)
+        {
+            if (pToken.Type == JTokenType.String)
+            {
+                string tText = (string)pToken;
+                Color tColor = ParseColor(tText);
+                if (pType == typeof(Color32)) return (Color32)tColor;
+                return tColor;
+            }
+            float[] tValues;
+            JArray tArray = pToken as JArray;
+            if (tArray != null)
+            {
+                tValues = new float[tArray.Count];
+                for (int i = 0; i < tArray.Count; ++i) tValues[i] = (float)tArray[i];
+            }
+            else
+            {
+                JObject tJson = (JObject)pToken;
+                string[] tKeys = pType == typeof(Color) || pType == typeof(Color32) ? new[] { "r", "g", "b", "a" }
+                               : pType == typeof(Rect) ? new[] { "x", "y", "width", "height" }
+                               : new[] { "x", "y", "z", "w" };
+                List<float> tList = new List<float>();
+                foreach (string tKey in tKeys)
+                {
+                    if (tJson[tKey] == null) break;
+                    tList.Add((float)tJson[tKey]);
+                }
+                tValues = tList.ToArray();
+            }
+            Func<int, float, float> tAt = delegate(int pIndex, float pDefault) { return pIndex < tValues.Length ? tValues[pIndex] : pDefault; };
+            if (pType == typeof(Vector2)) return new Vector2(tAt(0, 0f), tAt(1, 0f));
+            if (pType == typeof(Vector3)) return new Vector3(tAt(0, 0f), tAt(1, 0f), tAt(2, 0f));
+            if (pType == typeof(Vector4)) return new Vector4(tAt(0, 0f), tAt(1, 0f), tAt(2, 0f), tAt(3, 0f));
+            if (pType == typeof(Quaternion))
+            {
+                if (tValues.Length == 4) return new Quaternion(tValues[0], tValues[1], tValues[2], tValues[3]);
+                return Quaternion.Euler(tAt(0, 0f), tAt(1, 0f), tAt(2, 0f));
+            }
+            if (pType == typeof(Rect)) return new Rect(tAt(0, 0f), tAt(1, 0f), tAt(2, 0f), tAt(3, 0f));
+            if (pType == typeof(Color32)) return new Color32((byte)tAt(0, 0f), (byte)tAt(1, 0f), (byte)tAt(2, 0f), (byte)tAt(3, 255f));
+            return new Color(tAt(0, 0f), tAt(1, 0f), tAt(2, 0f), tAt(3, 1f));
+        }
+
+        private static Color ParseColor(string pText)
+        {
+            string tHex = pText.TrimStart('#');
+            Func<int, float> tByte = delegate(int pIndex) { return int.Parse(tHex.Substring(pIndex * 2, 2), NumberStyles.HexNumber) / 255f; };
+            return new Color(tByte(0), tByte(1), tByte(2), tHex.Length >= 8 ? tByte(3) : 1f);
+        }
+    }
+}

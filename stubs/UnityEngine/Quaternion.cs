@@ -1,0 +1,450 @@
+// Stand-in for UnityEngine.Quaternion (Unity is not available here): plain rotation maths.
+using System;
+using System.Globalization;
+
+namespace UnityEngine
+{
+    // Unit quaternion (x, y, z, w) with w the scalar part. Angles are in degrees.
+    // Euler angles follow Unity's convention: rotate about Z, then X, then Y (q = qY * qX * qZ).
+    [Serializable]
+    public struct Quaternion
+    {
+        public const float kEpsilon = 1E-06f;
+
+        public float x;
+        public float y;
+        public float z;
+        public float w;
+
+        public Quaternion(float x, float y, float z, float w)
+        {
+            this.x = x;
+            this.y = y;
+            this.z = z;
+            this.w = w;
+        }
+
+        public float this[int index]
+        {
+            get
+            {
+                switch (index)
+                {
+                    case 0: return x;
+                    case 1: return y;
+                    case 2: return z;
+                    case 3: return w;
+                    default: throw new IndexOutOfRangeException("Invalid Quaternion index!");
+                }
+            }
+            set
+            {
+                switch (index)
+                {
+                    case 0: x = value; break;
+                    case 1: y = value; break;
+                    case 2: z = value; break;
+                    case 3: w = value; break;
+                    default: throw new IndexOutOfRangeException("Invalid Quaternion index!");
+                }
+            }
+        }
+
+        public void Set(float newX, float newY, float newZ, float newW)
+        {
+            x = newX;
+            y = newY;
+            z = newZ;
+            w = newW;
+        }
+
+        public static Quaternion identity { get { return new Quaternion(0f, 0f, 0f, 1f); } }
+
+        public static float Dot(Quaternion a, Quaternion b)
+        {
+            return a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
+        }
+
+        public static Quaternion AngleAxis(float angle, Vector3 axis)
+        {
+            Vector3 n = axis.normalized;
+            if (n.sqrMagnitude < 0.5f)
+            {
+                return identity;
+            }
+            double half = angle * Mathf.Deg2Rad * 0.5;
+            float s = (float)Math.Sin(half);
+            return new Quaternion(n.x * s, n.y * s, n.z * s, (float)Math.Cos(half));
+        }
+
+        public void ToAngleAxis(out float angle, out Vector3 axis)
+        {
+            Quaternion q = Normalize(this);
+            double cw = Math.Max(-1.0, Math.Min(1.0, q.w));
+            angle = (float)(2.0 * Math.Acos(cw) * (180.0 / Math.PI));
+            double s = Math.Sqrt(Math.Max(0.0, 1.0 - cw * cw));
+            if (s < 1e-6)
+            {
+                axis = Vector3.right;
+            }
+            else
+            {
+                axis = new Vector3((float)(q.x / s), (float)(q.y / s), (float)(q.z / s));
+            }
+        }
+
+        public static Quaternion Euler(float x, float y, float z)
+        {
+            Quaternion qx = AngleAxis(x, Vector3.right);
+            Quaternion qy = AngleAxis(y, Vector3.up);
+            Quaternion qz = AngleAxis(z, Vector3.forward);
+            return qy * qx * qz;
+        }
+
+        public static Quaternion Euler(Vector3 euler)
+        {
+            return Euler(euler.x, euler.y, euler.z);
+        }
+
+        public Vector3 eulerAngles
+        {
+            get { return ToEuler(this); }
+            set { this = Euler(value); }
+        }
+
+        public void SetEulerAngles(float x, float y, float z)
+        {
+            this = Euler(x, y, z);
+        }
+
+        private static Vector3 ToEuler(Quaternion q)
+        {
+            double qx = q.x, qy = q.y, qz = q.z, qw = q.w;
+            double n = Math.Sqrt(qx * qx + qy * qy + qz * qz + qw * qw);
+            if (n < 1e-12)
+            {
+                return Vector3.zero;
+            }
+            qx /= n; qy /= n; qz /= n; qw /= n;
+
+            // Rotation matrix entries (column vectors convention).
+            double m00 = 1.0 - 2.0 * (qy * qy + qz * qz);
+            double m02 = 2.0 * (qx * qz + qw * qy);
+            double m10 = 2.0 * (qx * qy + qw * qz);
+            double m11 = 1.0 - 2.0 * (qx * qx + qz * qz);
+            double m12 = 2.0 * (qy * qz - qw * qx);
+            double m20 = 2.0 * (qx * qz - qw * qy);
+            double m22 = 1.0 - 2.0 * (qx * qx + qy * qy);
+
+            // R = Ry(b) * Rx(a) * Rz(c) gives m12 = -sin(a), m02 = sin(b)cos(a), m22 = cos(b)cos(a),
+            // m10 = cos(a)sin(c), m11 = cos(a)cos(c).
+            double cosA = Math.Sqrt(m02 * m02 + m22 * m22);
+            double a = Math.Atan2(-m12, cosA);
+            double b, c;
+            if (cosA > 1e-6)
+            {
+                b = Math.Atan2(m02, m22);
+                c = Math.Atan2(m10, m11);
+            }
+            else
+            {
+                // Gimbal lock (pitch at +-90): only b -+ c is defined; put it all in b.
+                b = Math.Atan2(-m20, m00);
+                c = 0.0;
+            }
+            return new Vector3(WrapDegrees(a), WrapDegrees(b), WrapDegrees(c));
+        }
+
+        private static float WrapDegrees(double radians)
+        {
+            double d = radians * (180.0 / Math.PI);
+            d %= 360.0;
+            if (d < 0.0) d += 360.0;
+            float f = (float)d;
+            if (f >= 360f || Math.Abs(d - 360.0) < 1e-4 || Math.Abs(d) < 1e-4) f = 0f;
+            return f;
+        }
+
+        public static Quaternion Inverse(Quaternion rotation)
+        {
+            float n = Dot(rotation, rotation);
+            if (n < 1e-12f)
+            {
+                return rotation;
+            }
+            float inv = 1f / n;
+            return new Quaternion(-rotation.x * inv, -rotation.y * inv, -rotation.z * inv, rotation.w * inv);
+        }
+
+        public static Quaternion Normalize(Quaternion q)
+        {
+            float n = (float)Math.Sqrt(Dot(q, q));
+            if (n < Mathf.Epsilon)
+            {
+                return identity;
+            }
+            return new Quaternion(q.x / n, q.y / n, q.z / n, q.w / n);
+        }
+
+        public Quaternion normalized { get { return Normalize(this); } }
+
+        public void Normalize()
+        {
+            this = Normalize(this);
+        }
+
+        public static Quaternion LookRotation(Vector3 forward)
+        {
+            return LookRotation(forward, Vector3.up);
+        }
+
+        // Rotation whose +Z looks along 'forward' and whose +Y is as close to 'upwards' as possible.
+        public static Quaternion LookRotation(Vector3 forward, Vector3 upwards)
+        {
+            Vector3 f = forward.normalized;
+            if (f.sqrMagnitude < 0.5f)
+            {
+                return identity;
+            }
+            Vector3 r = Vector3.Cross(upwards, f);
+            if (r.sqrMagnitude < 1e-10f)
+            {
+                // 'upwards' is parallel to 'forward': take the shortest rotation from +Z.
+                return FromToRotation(Vector3.forward, f);
+            }
+            r.Normalize();
+            Vector3 u = Vector3.Cross(f, r);
+            return FromBasis(r, u, f);
+        }
+
+        public void SetLookRotation(Vector3 view)
+        {
+            this = LookRotation(view);
+        }
+
+        public void SetLookRotation(Vector3 view, Vector3 up)
+        {
+            this = LookRotation(view, up);
+        }
+
+        // Quaternion of the rotation matrix whose columns are the orthonormal vectors r, u, f.
+        internal static Quaternion FromBasis(Vector3 r, Vector3 u, Vector3 f)
+        {
+            double m00 = r.x, m01 = u.x, m02 = f.x;
+            double m10 = r.y, m11 = u.y, m12 = f.y;
+            double m20 = r.z, m21 = u.z, m22 = f.z;
+            double trace = m00 + m11 + m22;
+            double qx, qy, qz, qw;
+            if (trace > 0.0)
+            {
+                double s = Math.Sqrt(trace + 1.0) * 2.0;
+                qw = 0.25 * s;
+                qx = (m21 - m12) / s;
+                qy = (m02 - m20) / s;
+                qz = (m10 - m01) / s;
+            }
+            else if (m00 > m11 && m00 > m22)
+            {
+                double s = Math.Sqrt(1.0 + m00 - m11 - m22) * 2.0;
+                qw = (m21 - m12) / s;
+                qx = 0.25 * s;
+                qy = (m01 + m10) / s;
+                qz = (m02 + m20) / s;
+            }
+            else if (m11 > m22)
+            {
+                double s = Math.Sqrt(1.0 + m11 - m00 - m22) * 2.0;
+                qw = (m02 - m20) / s;
+                qx = (m01 + m10) / s;
+                qy = 0.25 * s;
+                qz = (m12 + m21) / s;
+            }
+            else
+            {
+                double s = Math.Sqrt(1.0 + m22 - m00 - m11) * 2.0;
+                qw = (m10 - m01) / s;
+                qx = (m02 + m20) / s;
+                qy = (m12 + m21) / s;
+                qz = 0.25 * s;
+            }
+            return Normalize(new Quaternion((float)qx, (float)qy, (float)qz, (float)qw));
+        }
+
+        public static Quaternion FromToRotation(Vector3 fromDirection, Vector3 toDirection)
+        {
+            Vector3 a = fromDirection.normalized;
+            Vector3 b = toDirection.normalized;
+            if (a.sqrMagnitude < 0.5f || b.sqrMagnitude < 0.5f)
+            {
+                return identity;
+            }
+            float d = Vector3.Dot(a, b);
+            if (d >= 1f - 1e-6f)
+            {
+                return identity;
+            }
+            if (d <= -1f + 1e-6f)
+            {
+                Vector3 axis = Vector3.Cross(Vector3.right, a);
+                if (axis.sqrMagnitude < 1e-6f)
+                {
+                    axis = Vector3.Cross(Vector3.up, a);
+                }
+                return AngleAxis(180f, axis);
+            }
+            Vector3 c = Vector3.Cross(a, b);
+            return Normalize(new Quaternion(c.x, c.y, c.z, 1f + d));
+        }
+
+        public void SetFromToRotation(Vector3 fromDirection, Vector3 toDirection)
+        {
+            this = FromToRotation(fromDirection, toDirection);
+        }
+
+        // Angle in degrees between two rotations.
+        public static float Angle(Quaternion a, Quaternion b)
+        {
+            // Relative rotation r = conj(a) * b; angle = 2 * atan2(|r.xyz|, |r.w|), which stays
+            // accurate for tiny angles (acos of a dot product near 1 does not).
+            double ax = -a.x, ay = -a.y, az = -a.z, aw = a.w;
+            double rx = aw * b.x + ax * b.w + ay * b.z - az * b.y;
+            double ry = aw * b.y + ay * b.w + az * b.x - ax * b.z;
+            double rz = aw * b.z + az * b.w + ax * b.y - ay * b.x;
+            double rw = aw * b.w - ax * b.x - ay * b.y - az * b.z;
+            double v = Math.Sqrt(rx * rx + ry * ry + rz * rz);
+            return (float)(2.0 * Math.Atan2(v, Math.Abs(rw)) * (180.0 / Math.PI));
+        }
+
+        public static Quaternion Slerp(Quaternion a, Quaternion b, float t)
+        {
+            return SlerpUnclamped(a, b, Mathf.Clamp01(t));
+        }
+
+        public static Quaternion SlerpUnclamped(Quaternion a, Quaternion b, float t)
+        {
+            double d = Dot(a, b);
+            if (d < 0.0)
+            {
+                // Take the short way round.
+                b = new Quaternion(-b.x, -b.y, -b.z, -b.w);
+                d = -d;
+            }
+            double wa, wb;
+            if (d > 0.9995)
+            {
+                wa = 1.0 - t;
+                wb = t;
+            }
+            else
+            {
+                double theta = Math.Acos(Math.Min(d, 1.0));
+                double sin = Math.Sin(theta);
+                wa = Math.Sin((1.0 - t) * theta) / sin;
+                wb = Math.Sin(t * theta) / sin;
+            }
+            Quaternion r = new Quaternion(
+                (float)(wa * a.x + wb * b.x),
+                (float)(wa * a.y + wb * b.y),
+                (float)(wa * a.z + wb * b.z),
+                (float)(wa * a.w + wb * b.w));
+            return Normalize(r);
+        }
+
+        public static Quaternion Lerp(Quaternion a, Quaternion b, float t)
+        {
+            return LerpUnclamped(a, b, Mathf.Clamp01(t));
+        }
+
+        public static Quaternion LerpUnclamped(Quaternion a, Quaternion b, float t)
+        {
+            if (Dot(a, b) < 0f)
+            {
+                b = new Quaternion(-b.x, -b.y, -b.z, -b.w);
+            }
+            Quaternion r = new Quaternion(
+                a.x + (b.x - a.x) * t,
+                a.y + (b.y - a.y) * t,
+                a.z + (b.z - a.z) * t,
+                a.w + (b.w - a.w) * t);
+            return Normalize(r);
+        }
+
+        public static Quaternion RotateTowards(Quaternion from, Quaternion to, float maxDegreesDelta)
+        {
+            float angle = Angle(from, to);
+            if (angle == 0f)
+            {
+                return to;
+            }
+            float t = Math.Min(1f, maxDegreesDelta / angle);
+            return SlerpUnclamped(from, to, t);
+        }
+
+        public static Quaternion operator *(Quaternion lhs, Quaternion rhs)
+        {
+            return new Quaternion(
+                lhs.w * rhs.x + lhs.x * rhs.w + lhs.y * rhs.z - lhs.z * rhs.y,
+                lhs.w * rhs.y + lhs.y * rhs.w + lhs.z * rhs.x - lhs.x * rhs.z,
+                lhs.w * rhs.z + lhs.z * rhs.w + lhs.x * rhs.y - lhs.y * rhs.x,
+                lhs.w * rhs.w - lhs.x * rhs.x - lhs.y * rhs.y - lhs.z * rhs.z);
+        }
+
+        // Rotates the point/vector by the rotation.
+        public static Vector3 operator *(Quaternion rotation, Vector3 point)
+        {
+            // v' = v + 2w (q x v) + 2 q x (q x v), with q the vector part.
+            float qx = rotation.x, qy = rotation.y, qz = rotation.z, qw = rotation.w;
+            float tx = 2f * (qy * point.z - qz * point.y);
+            float ty = 2f * (qz * point.x - qx * point.z);
+            float tz = 2f * (qx * point.y - qy * point.x);
+            return new Vector3(
+                point.x + qw * tx + (qy * tz - qz * ty),
+                point.y + qw * ty + (qz * tx - qx * tz),
+                point.z + qw * tz + (qx * ty - qy * tx));
+        }
+
+        // As Unity: rotations are "equal" when their dot product is (almost) 1.
+        public static bool operator ==(Quaternion lhs, Quaternion rhs)
+        {
+            return Dot(lhs, rhs) > 0.999999f;
+        }
+
+        public static bool operator !=(Quaternion lhs, Quaternion rhs)
+        {
+            return !(lhs == rhs);
+        }
+
+        public override bool Equals(object other)
+        {
+            if (!(other is Quaternion)) return false;
+            Quaternion o = (Quaternion)other;
+            return x.Equals(o.x) && y.Equals(o.y) && z.Equals(o.z) && w.Equals(o.w);
+        }
+
+        public override int GetHashCode()
+        {
+            unchecked
+            {
+                int h = x.GetHashCode();
+                h = h * 397 ^ y.GetHashCode();
+                h = h * 397 ^ z.GetHashCode();
+                h = h * 397 ^ w.GetHashCode();
+                return h;
+            }
+        }
+
+        public override string ToString()
+        {
+            return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1}, {3:F1})", x, y, z, w);
+        }
+
+        public string ToString(string format)
+        {
+            return string.Format(CultureInfo.InvariantCulture, "({0}, {1}, {2}, {3})",
+                x.ToString(format, CultureInfo.InvariantCulture),
+                y.ToString(format, CultureInfo.InvariantCulture),
+                z.ToString(format, CultureInfo.InvariantCulture),
+                w.ToString(format, CultureInfo.InvariantCulture));
+        }
+    }
+}

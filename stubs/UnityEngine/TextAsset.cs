@@ -1,0 +1,47 @@
+// Stand-in for UnityEngine.TextAsset (Unity is not available here): the bytes of a text file in
+// Resources or an asset bundle, and their UTF-8 text.
+using System;
+using System.Text;
+
+namespace UnityEngine
+{
+    public class TextAsset : Object
+    {
+        [SerializeField]
+        private byte[] m_Bytes = new byte[0];
+
+        public TextAsset()
+        {
+        }
+
+        public TextAsset(string pText)
+        {
+            m_Bytes = Encoding.UTF8.GetBytes(pText ?? string.Empty);
+        }
+
+        internal TextAsset(string pName, byte[] pBytes)
+        {
+            name = pName;
+            m_Bytes = pBytes ?? new byte[0];
+        }
+
+        public string text
+        {
+            get
+            {
+                string tText = Encoding.UTF8.GetString(m_Bytes);
+                return tText.Length > 0 && tText[0] == '\uFEFF' ? tText.Substring(1) : tText;
+            }
+        }
+
+        public byte[] bytes
+        {
+            get { return (byte[])m_Bytes.Clone(); }
+        }
+
+        public override string ToString()
+        {
+            return text;
+        }
+    }
+}

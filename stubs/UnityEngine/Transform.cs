@@ -1,0 +1,396 @@
+// Stand-in for UnityEngine.Transform (Unity is not available here): the hierarchy, local and
+// world position, rotation and scale, and child lookups by name or path.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class Transform : Component, IEnumerable
+    {
+        [SerializeField] internal Vector3 m_LocalPosition = Vector3.zero;
+        [SerializeField] internal Quaternion m_LocalRotation = Quaternion.identity;
+        [SerializeField] internal Vector3 m_LocalScale = Vector3.one;
+        internal Transform mParent;
+        internal readonly List<Transform> mChildren = new List<Transform>();
+
+        internal Transform()
+        {
+        }
+
+        #region Hierarchy
+        public Transform parent
+        {
+            get { return mParent; }
+            set { SetParent(value, true); }
+        }
+
+        public void SetParent(Transform pParent)
+        {
+            SetParent(pParent, true);
+        }
+
+        public void SetParent(Transform pParent, bool pWorldPositionStays)
+        {
+            if (pParent == mParent) return;
+            for (Transform tTrans = pParent; tTrans != null; tTrans = tTrans.mParent)
+            {
+                if (tTrans == this) return; // a parent can't go below its own child
+            }
+
+            bool tWasActive = mGameObject.activeInHierarchy;
+            Vector3 tPosition = position;
+            Quaternion tRotation = rotation;
+            Vector3 tScale = lossyScale;
+
+            if (mParent != null) mParent.mChildren.Remove(this);
+            mParent = pParent;
+            if (mParent != null) mParent.mChildren.Add(this);
+
+            if (pWorldPositionStays)
+            {
+                position = tPosition;
+                rotation = tRotation;
+                Vector3 tParentScale = mParent == null ? Vector3.one : mParent.lossyScale;
+                m_LocalScale = new Vector3(Divide(tScale.x, tParentScale.x), Divide(tScale.y, tParentScale.y), Divide(tScale.z, tParentScale.z));
+            }
+
+            bool tIsActive = mGameObject.activeInHierarchy;
+            if (tWasActive != tIsActive)
+            {
+                if (tIsActive) Engine.ActivateHierarchy(mGameObject);
+                else Engine.DeactivateHierarchy(mGameObject);
+            }
+        }
+
+        private static float Divide(float pValue, float pBy)
+        {
+            return pBy == 0f ? pValue : pValue / pBy;
+        }
+
+        public Transform root
+        {
+            get
+            {
+                Transform tTrans = this;
+                while (tTrans.mParent != null) tTrans = tTrans.mParent;
+                return tTrans;
+            }
+        }
+
+        public int childCount
+        {
+            get { return mChildren.Count; }
+        }
+
+        public Transform GetChild(int pIndex)
+        {
+            return mChildren[pIndex];
+        }
+
+        public int GetSiblingIndex()
+        {
+            return mParent == null ? 0 : mParent.mChildren.IndexOf(this);
+        }
+
+        public void SetSiblingIndex(int pIndex)
+        {
+            if (mParent == null) return;
+            mParent.mChildren.Remove(this);
+            mParent.mChildren.Insert(Mathf.Clamp(pIndex, 0, mParent.mChildren.Count), this);
+        }
+
+        public void SetAsLastSibling()
+        {
+            SetSiblingIndex(int.MaxValue);
+        }
+
+        public void SetAsFirstSibling()
+        {
+            SetSiblingIndex(0);
+        }
+
+        public void DetachChildren()
+        {
+            foreach (Transform tChild in mChildren.ToArray()) tChild.parent = null;
+        }
+
+        /// <summary>
+        /// A child by name, or a descendant by a path such as "a/b"; inactive ones too.
+        /// </summary>
+        public Transform Find(string pName)
+        {
+            if (pName == null) return null;
+            Transform tCurrent = this;
+            foreach (string tPart in pName.Split('/'))
+            {
+                if (tPart.Length == 0) continue;
+                Transform tNext = null;
+                foreach (Transform tChild in tCurrent.mChildren)
+                {
+                    if (tChild.name == tPart) { tNext = tChild; break; }
+                }
+                if (tNext == null) return null;
+                tCurrent = tNext;
+            }
+            return tCurrent;
+        }
+
+        public Transform FindChild(string pName)
+        {
+            return Find(pName);
+        }
+
+        public bool IsChildOf(Transform pParent)
+        {
+            for (Transform tTrans = this; tTrans != null; tTrans = tTrans.mParent)
+            {
+                if (tTrans == pParent) return true;
+            }
+            return false;
+        }
+
+        public IEnumerator GetEnumerator()
+        {
+            return mChildren.ToArray().GetEnumerator();
+        }
+        #endregion
+
+        #region Local space
+        public Vector3 localPosition
+        {
+            get { return m_LocalPosition; }
+            set { m_LocalPosition = value; }
+        }
+
+        public Quaternion localRotation
+        {
+            get { return m_LocalRotation; }
+            set { m_LocalRotation = value; }
+        }
+
+        public Vector3 localScale
+        {
+            get { return m_LocalScale; }
+            set { m_LocalScale = value; }
+        }
+
+        public Vector3 localEulerAngles
+        {
+            get { return m_LocalRotation.eulerAngles; }
+            set { m_LocalRotation = Quaternion.Euler(value); }
+        }
+        #endregion
+
+        #region World space
+        public Matrix4x4 localToWorldMatrix
+        {
+            get
+            {
+                Matrix4x4 tLocal = Matrix4x4.TRS(m_LocalPosition, m_LocalRotation, m_LocalScale);
+                return mParent == null ? tLocal : mParent.localToWorldMatrix * tLocal;
+            }
+        }
+
+        public Matrix4x4 worldToLocalMatrix
+        {
+            get { return localToWorldMatrix.inverse; }
+        }
+
+        public Vector3 position
+        {
+            get { return mParent == null ? m_LocalPosition : mParent.localToWorldMatrix.MultiplyPoint3x4(m_LocalPosition); }
+            set { m_LocalPosition = mParent == null ? value : mParent.worldToLocalMatrix.MultiplyPoint3x4(value); }
+        }
+
+        public Quaternion rotation
+        {
+            get { return mParent == null ? m_LocalRotation : mParent.rotation * m_LocalRotation; }
+            set { m_LocalRotation = mParent == null ? value : Quaternion.Inverse(mParent.rotation) * value; }
+        }
+
+        public Vector3 eulerAngles
+        {
+            get { return rotation.eulerAngles; }
+            set { rotation = Quaternion.Euler(value); }
+        }
+
+        /// <summary>
+        /// The product of the scales up the hierarchy (rotation skew is ignored, as Unity's
+        /// lossyScale approximates it).
+        /// </summary>
+        public Vector3 lossyScale
+        {
+            get
+            {
+                Vector3 tScale = m_LocalScale;
+                return mParent == null ? tScale : Vector3.Scale(mParent.lossyScale, tScale);
+            }
+        }
+
+        public Vector3 right
+        {
+            get { return rotation * Vector3.right; }
+        }
+
+        public Vector3 up
+        {
+            get { return rotation * Vector3.up; }
+        }
+
+        public Vector3 forward
+        {
+            get { return rotation * Vector3.forward; }
+            set { rotation = Quaternion.LookRotation(value); }
+        }
+
+        public Vector3 TransformPoint(Vector3 pPosition)
+        {
+            return localToWorldMatrix.MultiplyPoint3x4(pPosition);
+        }
+
+        public Vector3 TransformPoint(float pX, float pY, float pZ)
+        {
+            return TransformPoint(new Vector3(pX, pY, pZ));
+        }
+
+        public Vector3 InverseTransformPoint(Vector3 pPosition)
+        {
+            return worldToLocalMatrix.MultiplyPoint3x4(pPosition);
+        }
+
+        public Vector3 InverseTransformPoint(float pX, float pY, float pZ)
+        {
+            return InverseTransformPoint(new Vector3(pX, pY, pZ));
+        }
+
+        public Vector3 TransformDirection(Vector3 pDirection)
+        {
+            return rotation * pDirection;
+        }
+
+        public Vector3 InverseTransformDirection(Vector3 pDirection)
+        {
+            return Quaternion.Inverse(rotation) * pDirection;
+        }
+
+        public Vector3 TransformVector(Vector3 pVector)
+        {
+            return localToWorldMatrix.MultiplyVector(pVector);
+        }
+
+        public Vector3 InverseTransformVector(Vector3 pVector)
+        {
+            return worldToLocalMatrix.MultiplyVector(pVector);
+        }
+        #endregion
+
+        #region Moving
+        public void Translate(Vector3 pTranslation)
+        {
+            Translate(pTranslation, Space.Self);
+        }
+
+        public void Translate(Vector3 pTranslation, Space pRelativeTo)
+        {
+            position += pRelativeTo == Space.World ? pTranslation : TransformDirection(pTranslation);
+        }
+
+        public void Translate(float pX, float pY, float pZ)
+        {
+            Translate(new Vector3(pX, pY, pZ), Space.Self);
+        }
+
+        public void Translate(float pX, float pY, float pZ, Space pRelativeTo)
+        {
+            Translate(new Vector3(pX, pY, pZ), pRelativeTo);
+        }
+
+        public void Rotate(Vector3 pEulerAngles)
+        {
+            Rotate(pEulerAngles, Space.Self);
+        }
+
+        public void Rotate(Vector3 pEulerAngles, Space pRelativeTo)
+        {
+            Quaternion tRotation = Quaternion.Euler(pEulerAngles);
+            if (pRelativeTo == Space.Self)
+            {
+                m_LocalRotation = m_LocalRotation * tRotation;
+            }
+            else
+            {
+                rotation = tRotation * rotation;
+            }
+        }
+
+        public void Rotate(float pX, float pY, float pZ)
+        {
+            Rotate(new Vector3(pX, pY, pZ), Space.Self);
+        }
+
+        public void Rotate(float pX, float pY, float pZ, Space pRelativeTo)
+        {
+            Rotate(new Vector3(pX, pY, pZ), pRelativeTo);
+        }
+
+        public void Rotate(Vector3 pAxis, float pAngle)
+        {
+            Rotate(pAxis, pAngle, Space.Self);
+        }
+
+        public void Rotate(Vector3 pAxis, float pAngle, Space pRelativeTo)
+        {
+            Quaternion tRotation = Quaternion.AngleAxis(pAngle, pAxis);
+            if (pRelativeTo == Space.Self)
+            {
+                m_LocalRotation = m_LocalRotation * tRotation;
+            }
+            else
+            {
+                rotation = tRotation * rotation;
+            }
+        }
+
+        public void RotateAround(Vector3 pPoint, Vector3 pAxis, float pAngle)
+        {
+            Quaternion tRotation = Quaternion.AngleAxis(pAngle, pAxis);
+            position = pPoint + tRotation * (position - pPoint);
+            rotation = tRotation * rotation;
+        }
+
+        public void LookAt(Transform pTarget)
+        {
+            if (pTarget != null) LookAt(pTarget.position, Vector3.up);
+        }
+
+        public void LookAt(Transform pTarget, Vector3 pWorldUp)
+        {
+            if (pTarget != null) LookAt(pTarget.position, pWorldUp);
+        }
+
+        public void LookAt(Vector3 pWorldPosition)
+        {
+            LookAt(pWorldPosition, Vector3.up);
+        }
+
+        public void LookAt(Vector3 pWorldPosition, Vector3 pWorldUp)
+        {
+            Vector3 tForward = pWorldPosition - position;
+            if (tForward.sqrMagnitude < 1e-10f) return;
+            rotation = Quaternion.LookRotation(tForward, pWorldUp);
+        }
+        #endregion
+
+        internal override void OnObjectDestroyed()
+        {
+            base.OnObjectDestroyed();
+        }
+    }
+
+    public enum Space
+    {
+        World = 0,
+        Self = 1,
+    }
+}
