@@ -412,6 +412,7 @@ namespace UnityEngine
             {
                 if (tBehaviour.isActiveAndEnabled) InvokeMessage(tBehaviour, "OnApplicationQuit", null, false);
             }
+            PlayerPrefs.Save();
             QuitRequested = true;
         }
         #endregion

@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine.PlayerPrefs (Unity is not available here): a dictionary kept in the text
 // file playerprefs.txt under Application.persistentDataPath, read on first use and written on Save
-// and on every change.
+// and when the application quits, as on the phone.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -115,7 +115,6 @@ namespace UnityEngine
         {
             if (pKey == null) throw new ArgumentNullException("pKey");
             Values[pKey] = pValue;
-            Write();
         }
         #endregion
 
@@ -177,13 +176,12 @@ namespace UnityEngine
 
         public static void DeleteKey(string pKey)
         {
-            if (pKey != null && Values.Remove(pKey)) Write();
+            if (pKey != null) Values.Remove(pKey);
         }
 
         public static void DeleteAll()
         {
             Values.Clear();
-            Write();
         }
 
         public static void Save()

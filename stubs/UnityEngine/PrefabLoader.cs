@@ -13,7 +13,8 @@
 // root) or "#path/to/child" (an object of this prefab; a component-typed field gets that object's
 // component), any other string is a Resources name loaded with the field's type, and an object
 // makes a new asset of the field's type (or its "type") with those fields, such as an
-// AnimationClip {"name": "in", "length": 0.5}.
+// AnimationClip {"name": "in", "length": 0.5}, or, for a GameObject or component field, a prefab
+// written in place.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -37,10 +38,14 @@ namespace UnityEngine
         /// <summary>The template GameObject described by a prefab file; it is an asset, outside the scene.</summary>
         public static GameObject Load(string pFilePath, string pDefaultName)
         {
-            JObject tJson = JObject.Parse(File.ReadAllText(pFilePath));
-            Context tContext = new Context { source = pFilePath };
+            return BuildTemplate(JObject.Parse(File.ReadAllText(pFilePath)), pDefaultName, pFilePath);
+        }
+
+        private static GameObject BuildTemplate(JObject pJson, string pDefaultName, string pSource)
+        {
+            Context tContext = new Context { source = pSource };
             List<KeyValuePair<Component, JObject>> tPending = new List<KeyValuePair<Component, JObject>>();
-            GameObject tRoot = Build(tJson, null, pDefaultName, tContext, tPending);
+            GameObject tRoot = Build(pJson, null, pDefaultName, tContext, tPending);
             tContext.root = tRoot;
             foreach (KeyValuePair<Component, JObject> tItem in tPending)
             {
@@ -222,6 +227,12 @@ namespace UnityEngine
         private static object ReadObjectReference(JToken pToken, Type pType, Context pContext)
         {
             JObject tJson = pToken as JObject;
+            if (tJson != null && (pType == typeof(GameObject) || typeof(Component).IsAssignableFrom(pType)))
+            {
+                // a prefab written in place, such as a dress model inside its bundle
+                GameObject tTemplate = BuildTemplate(tJson, "GameObject", pContext.source);
+                return pType == typeof(GameObject) ? (object)tTemplate : tTemplate.GetComponent(pType);
+            }
             if (tJson != null)
             {
                 Type tType = SubType(tJson, pType, pContext);

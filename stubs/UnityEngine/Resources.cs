@@ -25,11 +25,17 @@ namespace UnityEngine
         {
             if (string.IsNullOrEmpty(pPath)) return null;
             if (pType == null) pType = typeof(Object);
+            bool tWantsComponent = typeof(Component).IsAssignableFrom(pType);
+            string tKey = pPath + "|" + (tWantsComponent ? typeof(GameObject) : pType).Name;
             Object tAsset;
-            if (sLoaded.TryGetValue(pPath, out tAsset) && Object.IsAlive(tAsset) && pType.IsInstanceOfType(tAsset)) return tAsset;
-            tAsset = LoadFromFile(pPath, pType);
-            if (tAsset != null) sLoaded[pPath] = tAsset;
-            return tAsset;
+            if (!sLoaded.TryGetValue(tKey, out tAsset) || !Object.IsAlive(tAsset))
+            {
+                tAsset = LoadFromFile(pPath, tWantsComponent ? typeof(GameObject) : pType);
+                if (tAsset == null) return null;
+                sLoaded[tKey] = tAsset;
+            }
+            if (tWantsComponent) return ((GameObject)tAsset).GetComponent(pType);
+            return pType.IsInstanceOfType(tAsset) ? tAsset : null;
         }
 
         public static T Load<T>(string pPath) where T : Object
@@ -37,13 +43,32 @@ namespace UnityEngine
             return (T)Load(pPath, typeof(T));
         }
 
+        /// <summary>
+        /// The file of that name whose kind fits the type: .prefab (JSON, see PrefabLoader) for a
+        /// GameObject, .png for a texture, .wav for a sound, .txt or .bytes for a TextAsset.
+        /// </summary>
         private static Object LoadFromFile(string pPath, Type pType)
         {
-            // the prefab/art loader comes with PrefabLoader: .prefab (JSON), .png, .wav
-            string tFile = Path.Combine(ResourcesPath, pPath.Replace('/', Path.DirectorySeparatorChar)) + ".txt";
-            if (pType.IsAssignableFrom(typeof(TextAsset)) && File.Exists(tFile))
+            string tBase = Path.Combine(ResourcesPath, pPath.Replace('/', Path.DirectorySeparatorChar));
+            string tName = Path.GetFileName(pPath);
+            if (pType.IsAssignableFrom(typeof(GameObject)) && File.Exists(tBase + ".prefab"))
             {
-                return new TextAsset(Path.GetFileName(pPath), File.ReadAllBytes(tFile));
+                return PrefabLoader.Load(tBase + ".prefab", tName);
+            }
+            if (pType.IsAssignableFrom(typeof(Texture2D)) && File.Exists(tBase + ".png"))
+            {
+                return Texture2D.FromPngFile(tBase + ".png", tName);
+            }
+            if (pType.IsAssignableFrom(typeof(AudioClip)) && File.Exists(tBase + ".wav"))
+            {
+                return AudioClip.FromWavFile(tBase + ".wav", tName);
+            }
+            foreach (string tExtension in new string[] { ".txt", ".bytes" })
+            {
+                if (pType.IsAssignableFrom(typeof(TextAsset)) && File.Exists(tBase + tExtension))
+                {
+                    return new TextAsset(tName, File.ReadAllBytes(tBase + tExtension));
+                }
             }
             return null;
         }

@@ -192,15 +192,61 @@ namespace UnityEngine
         /// <summary>Decodes a PNG or JPG into the texture, resizing it. Returns whether it could.</summary>
         public bool LoadImage(byte[] pData)
         {
-            // later: decode with StbImageSharp into m_Pixels (bottom row first)
-            return false;
+            StbImageSharp.ImageResult tImage;
+            try
+            {
+                tImage = StbImageSharp.ImageResult.FromMemory(pData, StbImageSharp.ColorComponents.RedGreenBlueAlpha);
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+            m_Width = tImage.Width;
+            m_Height = tImage.Height;
+            m_Pixels = new Color32[m_Width * m_Height];
+            for (int y = 0; y < m_Height; ++y)
+            {
+                int tRow = (m_Height - 1 - y) * m_Width * 4;
+                for (int x = 0; x < m_Width; ++x)
+                {
+                    int i = tRow + x * 4;
+                    m_Pixels[y * m_Width + x] = new Color32(tImage.Data[i], tImage.Data[i + 1], tImage.Data[i + 2], tImage.Data[i + 3]);
+                }
+            }
+            return true;
         }
 
         /// <summary>The texture as a PNG file.</summary>
         public byte[] EncodeToPNG()
         {
-            // later: encode m_Pixels with StbImageWriteSharp
-            return null;
+            byte[] tData = new byte[m_Width * m_Height * 4];
+            for (int y = 0; y < m_Height; ++y)
+            {
+                int tRow = (m_Height - 1 - y) * m_Width * 4;
+                for (int x = 0; x < m_Width; ++x)
+                {
+                    Color32 tPixel = m_Pixels[y * m_Width + x];
+                    int i = tRow + x * 4;
+                    tData[i] = tPixel.r;
+                    tData[i + 1] = tPixel.g;
+                    tData[i + 2] = tPixel.b;
+                    tData[i + 3] = tPixel.a;
+                }
+            }
+            using (System.IO.MemoryStream tStream = new System.IO.MemoryStream())
+            {
+                new StbImageWriteSharp.ImageWriter().WritePng(tData, m_Width, m_Height, StbImageWriteSharp.ColorComponents.RedGreenBlueAlpha, tStream);
+                return tStream.ToArray();
+            }
+        }
+
+        /// <summary>A picture file of Assets/Resources as Resources.Load gives it.</summary>
+        internal static Texture2D FromPngFile(string pPath, string pName)
+        {
+            Texture2D tTexture = new Texture2D(2, 2);
+            if (!tTexture.LoadImage(System.IO.File.ReadAllBytes(pPath))) return null;
+            tTexture.name = pName;
+            return tTexture;
         }
         #endregion
     }

@@ -1,0 +1,144 @@
+// Part of the host example (Unity is not available here): what the screen shows, as text — the
+// scene, the clickable widgets of the UI with their sprite, label text and lock, selection and new
+// marks, the other labels, the screen mask, the background, and what the bride and her pet wear.
+using System.Collections.Generic;
+using System.Reflection;
+using System.Text;
+using UnityEngine;
+
+public static class ScreenReport
+{
+    public static string Describe()
+    {
+        StringBuilder tText = new StringBuilder();
+        foreach (GameSceneManagerBase tManager in UnityEngine.Object.FindObjectsOfType(typeof(GameSceneManagerBase)))
+        {
+            tText.AppendLine("scene: " + tManager.SceneId);
+        }
+        if (!string.IsNullOrEmpty(Application.loadedLevelName) && Application.loadedLevelName != "Main")
+        {
+            tText.AppendLine("level: " + Application.loadedLevelName);
+        }
+
+        GameObject tUiRoot = GameObject.FindWithTag("Screen_Root");
+        if (tUiRoot != null) DescribeUI(tUiRoot.transform, tText);
+        GameObject tShelf = GameObject.FindWithTag("MoreApps_AppShelf");
+        if (tShelf != null) tText.AppendLine("app shelf: y " + tShelf.transform.localPosition.y.ToString("0"));
+        DescribeSound(tUiRoot, tText);
+
+        GameObject tBackground = GameObject.FindWithTag("Scene_Background_Root");
+        if (tBackground != null)
+        {
+            foreach (UITexture tTexture in tBackground.GetComponentsInChildren<UITexture>())
+            {
+                if (tTexture.mainTexture != null) tText.AppendLine("background: " + tTexture.mainTexture.name);
+            }
+        }
+
+        GameObject tPlayer = GameObject.FindWithTag("Player");
+        if (tPlayer != null && tPlayer.activeInHierarchy) tText.AppendLine("character: " + Worn(tPlayer));
+        GameObject tPet = GameObject.FindWithTag("Player_Pet");
+        if (tPet != null && tPet.activeInHierarchy) tText.AppendLine("pet: " + Worn(tPet));
+        return tText.ToString();
+    }
+
+    /// <summary>The background music and whether the buttons' click sounds are on.</summary>
+    private static void DescribeSound(GameObject pUiRoot, StringBuilder pText)
+    {
+        GameMainController tController = GameMainController.SharedController;
+        if (tController != null && tController.audio != null)
+        {
+            AudioSource tMusic = tController.audio;
+            pText.AppendLine("music: " + (tMusic.clip != null ? tMusic.clip.name : "none") + (tMusic.isPlaying ? " playing" : " stopped"));
+        }
+        if (pUiRoot == null) return;
+        int tOn = 0, tAll = 0;
+        foreach (UIPlaySound tSound in pUiRoot.GetComponentsInChildren<UIPlaySound>(true))
+        {
+            ++tAll;
+            if (tSound.enabled) ++tOn;
+        }
+        if (tAll > 0) pText.AppendLine("click sounds: " + tOn + " of " + tAll + " on");
+    }
+
+    private static void DescribeUI(Transform pTrans, StringBuilder pText)
+    {
+        GameObject tGo = pTrans.gameObject;
+        if (!tGo.activeInHierarchy) return;
+        Collider tCollider = tGo.GetComponent<Collider>();
+        TallenorUIScreenMask tMask = tGo.GetComponent<TallenorUIScreenMask>();
+        if (tMask != null)
+        {
+            if (tMask.MaskColor.a > 0.01f) pText.AppendLine("mask: alpha " + tMask.MaskColor.a.ToString("0.00") + (tMask.ColliderEnabled ? " (blocks touches)" : string.Empty));
+        }
+        else if (tCollider != null && tCollider.enabled)
+        {
+            pText.AppendLine("button " + tGo.name + Looks(tGo) + Marks(tGo));
+            return;
+        }
+        else
+        {
+            UILabel tLabel = tGo.GetComponent<UILabel>();
+            if (tLabel != null && !string.IsNullOrEmpty(tLabel.text)) pText.AppendLine("label " + tGo.name + " \"" + tLabel.text + "\"");
+            UITexture tTexture = tGo.GetComponent<UITexture>();
+            if (tTexture != null && tTexture.mainTexture != null) pText.AppendLine("picture " + tGo.name + " " + tTexture.mainTexture.name);
+        }
+        foreach (Transform tChild in pTrans)
+        {
+            DescribeUI(tChild, pText);
+        }
+    }
+
+    /// <summary>The sprite and the label texts that make up a button.</summary>
+    private static string Looks(GameObject pGo)
+    {
+        string tLooks = string.Empty;
+        UISprite tSprite = pGo.GetComponent<UISprite>() ?? pGo.GetComponentInChildren<UISprite>();
+        if (tSprite != null && !string.IsNullOrEmpty(tSprite.spriteName)) tLooks += " sprite=" + tSprite.spriteName;
+        foreach (UILabel tLabel in pGo.GetComponentsInChildren<UILabel>())
+        {
+            if (!string.IsNullOrEmpty(tLabel.text)) tLooks += " \"" + tLabel.text + "\"";
+        }
+        return tLooks;
+    }
+
+    /// <summary>Lock, on/off and selection states: the widgets' own flags and their marker children.</summary>
+    private static string Marks(GameObject pGo)
+    {
+        List<string> tMarks = new List<string>();
+        foreach (Component tComponent in pGo.GetComponents<MonoBehaviour>())
+        {
+            AddFlag(tComponent, "IsLocked", "locked", null, tMarks);
+            AddFlag(tComponent, "IsOn", "on", "off", tMarks);
+        }
+        foreach (Transform tChild in pGo.transform)
+        {
+            if (!tChild.gameObject.activeSelf) continue;
+            string tName = tChild.name.ToLower();
+            if (tName.Contains("lock") && !tMarks.Contains("locked")) tMarks.Add("locked");
+            if (tName.Contains("select")) tMarks.Add("selected");
+            if (tName.Contains("new")) tMarks.Add("new");
+        }
+        return tMarks.Count == 0 ? string.Empty : " [" + string.Join(", ", tMarks.ToArray()) + "]";
+    }
+
+    private static void AddFlag(Component pComponent, string pProperty, string pTrue, string pFalse, List<string> pMarks)
+    {
+        PropertyInfo tProperty = pComponent.GetType().GetProperty(pProperty, BindingFlags.Instance | BindingFlags.Public);
+        if (tProperty == null || tProperty.PropertyType != typeof(bool) || !tProperty.CanRead) return;
+        string tMark = (bool)tProperty.GetValue(pComponent, null) ? pTrue : pFalse;
+        if (tMark != null && !pMarks.Contains(tMark)) pMarks.Add(tMark);
+    }
+
+    /// <summary>The models on a rig: each skinned mesh, with its material's main texture.</summary>
+    private static string Worn(GameObject pRig)
+    {
+        List<string> tItems = new List<string>();
+        foreach (SkinnedMeshRenderer tRenderer in pRig.GetComponentsInChildren<SkinnedMeshRenderer>())
+        {
+            Texture tTexture = tRenderer.sharedMaterial != null ? tRenderer.sharedMaterial.mainTexture : null;
+            tItems.Add(tRenderer.name + (tTexture != null ? " (" + tTexture.name + ")" : string.Empty));
+        }
+        return tItems.Count == 0 ? "nothing" : string.Join(", ", tItems.ToArray());
+    }
+}

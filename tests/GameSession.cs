@@ -1,0 +1,69 @@
+using System;
+using System.IO;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// A game started through the host exactly as a user starts it, in an AppDomain of its own, with
+/// its saved data in a folder of its own (kept across Restart, removed on Dispose).
+/// </summary>
+public sealed class GameSession : IDisposable
+{
+    private readonly string mDataPath;
+    private GameHost mHost;
+
+    public GameSession()
+    {
+        mDataPath = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(mDataPath);
+        mHost = GameHost.StartInNewDomain(mDataPath);
+    }
+
+    public GameHost Host
+    {
+        get { return mHost; }
+    }
+
+    /// <summary>What the game has saved (PlayerPrefs' file).</summary>
+    public string SavedRecord
+    {
+        get
+        {
+            string tFile = Path.Combine(mDataPath, "playerprefs.txt");
+            return File.Exists(tFile) ? File.ReadAllText(tFile) : string.Empty;
+        }
+    }
+
+    /// <summary>Runs the commands in turn; returns all they printed.</summary>
+    public string Run(params string[] pCommands)
+    {
+        string tOutput = string.Empty;
+        foreach (string tCommand in pCommands) tOutput += mHost.Run(tCommand);
+        return tOutput;
+    }
+
+    public string Screen()
+    {
+        return mHost.Run("screen");
+    }
+
+    /// <summary>Quits and starts the game again on the same saved data.</summary>
+    public void Restart()
+    {
+        GameHost.Unload(mHost);
+        mHost = GameHost.StartInNewDomain(mDataPath);
+    }
+
+    /// <summary>Fails on any error or exception the game logged.</summary>
+    public void AssertNoErrors()
+    {
+        Assert.Empty(mHost.Errors);
+    }
+
+    public void Dispose()
+    {
+        GameHost.Unload(mHost);
+        try { Directory.Delete(mDataPath, true); } catch (IOException) { }
+    }
+}
