@@ -1,28 +1,79 @@
 // Stand-in for FingerGestures 3.x's DragRecognizer and DragGesture (FingerGestures is not
-// available here): fingers that move across the screen, reported when they start, move and lift.
+// available here): RequiredFingerCount fingers moving together. It starts once their average
+// position is 10 pixels from where they went down, is updated on each move and ends when a finger
+// lifts; the DeltaMoves of one drag add up to its whole move.
 using System;
 using UnityEngine;
 
 public class DragGesture : ContinuousGesture
 {
-    /// <summary>The move since the last update (pixels).</summary>
+    /// <summary>The move since the previous event of the drag (at its start, since the fingers went down; pixels).</summary>
     public Vector2 DeltaMove { get; set; }
-    /// <summary>The move since the start (pixels).</summary>
+    /// <summary>The move since the fingers went down (pixels).</summary>
     public Vector2 TotalMove { get; set; }
-    public Vector2 LastPos { get; set; }
-    public Vector2 LastDelta { get; set; }
 }
 
 public class DragRecognizer : GestureRecognizerTS<DragGesture>
 {
-    /// <summary>How far (cm) the fingers move before it is a drag.</summary>
-    public float MoveTolerance = 0.25f;
-    public bool ApplySameDirectionConstraint = false;
+    private int[] mFingerIds;
+    private DragGesture mGesture;
+    private bool mStarted;
 
-    public override string GetDefaultEventMessageName()
+    protected override string EventMessageName
     {
-        return "OnDrag";
+        get { return "OnDrag"; }
     }
 
-    // later: recognize drags from the fingers
+    void Update()
+    {
+        Touch[] tFingers = GetFingers();
+        if (tFingers != null && AnyBegan(tFingers))
+        {
+            End(null);
+            mFingerIds = FingerIds(tFingers);
+            mGesture = new DragGesture();
+            mGesture.StartPosition = AveragePosition(tFingers);
+            mGesture.Position = mGesture.StartPosition;
+            return;
+        }
+        if (mFingerIds == null) return;
+        if (tFingers == null || !SameFingers(tFingers, mFingerIds))
+        {
+            End(null);
+            return;
+        }
+
+        Vector2 tPosition = AveragePosition(tFingers);
+        if (AnyLifted(tFingers))
+        {
+            End(tPosition);
+            return;
+        }
+        if (tPosition == mGesture.Position) return;
+        bool tStarted = mStarted;
+        if (!tStarted && Vector2.Distance(tPosition, mGesture.StartPosition) < MoveThreshold) return;
+        mGesture.Phase = tStarted ? ContinuousGesturePhase.Updated : ContinuousGesturePhase.Started;
+        mGesture.DeltaMove = tStarted ? tPosition - mGesture.Position : tPosition - mGesture.StartPosition;
+        mGesture.Position = tPosition;
+        mGesture.TotalMove = tPosition - mGesture.StartPosition;
+        mStarted = true;
+        RaiseEvent(mGesture);
+    }
+
+    /// <summary>Ends the drag (at pPosition, if the fingers are still known) if it had started.</summary>
+    private void End(Vector2? pPosition)
+    {
+        DragGesture tGesture = mGesture;
+        mFingerIds = null;
+        mGesture = null;
+        bool tStarted = mStarted;
+        mStarted = false;
+        if (tGesture == null || !tStarted) return;
+        Vector2 tPosition = pPosition.HasValue ? pPosition.Value : tGesture.Position;
+        tGesture.Phase = ContinuousGesturePhase.Ended;
+        tGesture.DeltaMove = tPosition - tGesture.Position;
+        tGesture.Position = tPosition;
+        tGesture.TotalMove = tPosition - tGesture.StartPosition;
+        RaiseEvent(tGesture);
+    }
 }

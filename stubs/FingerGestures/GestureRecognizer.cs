@@ -1,117 +1,43 @@
 // Stand-in for FingerGestures 3.x's gesture recognizer bases and gestures (FingerGestures is not
-// available here): the recognizer settings, the OnGesture event and the gesture data they carry.
+// available here): a recognizer is a component that reads the touches of Input in its Update and
+// raises OnGesture with the gestures it recognizes. An exclusive recognizer only recognizes while
+// exactly its RequiredFingerCount fingers are down; a non-exclusive one while at least that many are.
 using System;
-using System.Collections.Generic;
 using UnityEngine;
-
-public enum GestureRecognitionState
-{
-    Ready,
-    Started,
-    InProgress,
-    Failed,
-    Ended,
-    Recognized = Ended,
-}
 
 public enum ContinuousGesturePhase
 {
-    None = 0,
     Started,
     Updated,
     Ended,
 }
 
-/// <summary>A gesture: where it started and is, with which fingers, seen by which recognizer.</summary>
+/// <summary>A gesture: where it started and where it is (screen pixels).</summary>
 public abstract class Gesture
 {
-    public delegate void EventHandler(Gesture pGesture);
-
-    public event EventHandler OnStateChanged;
-
-    private GestureRecognitionState mState = GestureRecognitionState.Ready;
-    private GestureRecognitionState mPrevState = GestureRecognitionState.Ready;
-
-    public FingerGestures.IFingerList Fingers { get; set; }
-    public GestureRecognizer Recognizer { get; set; }
-    public float StartTime { get; set; }
     public Vector2 StartPosition { get; set; }
     public Vector2 Position { get; set; }
-    public GameObject StartSelection { get; set; }
-    public GameObject Selection { get; set; }
-    public RaycastHit Hit { get; set; }
-
-    protected Gesture()
-    {
-        Fingers = new FingerGestures.FingerList();
-    }
-
-    public GestureRecognitionState State
-    {
-        get { return mState; }
-        set
-        {
-            if (mState == value) return;
-            mPrevState = mState;
-            mState = value;
-            if (OnStateChanged != null) OnStateChanged(this);
-        }
-    }
-
-    public GestureRecognitionState PreviousState
-    {
-        get { return mPrevState; }
-    }
-
-    public float ElapsedTime
-    {
-        get { return Time.time - StartTime; }
-    }
-
-    public override string ToString()
-    {
-        return GetType().Name + " " + State + " at " + Position;
-    }
-}
-
-public abstract class DiscreteGesture : Gesture
-{
 }
 
 /// <summary>A gesture that lasts: it starts, is updated and ends.</summary>
 public abstract class ContinuousGesture : Gesture
 {
-    public ContinuousGesturePhase Phase
-    {
-        get
-        {
-            switch (State)
-            {
-                case GestureRecognitionState.Started: return ContinuousGesturePhase.Started;
-                case GestureRecognitionState.InProgress: return ContinuousGesturePhase.Updated;
-                case GestureRecognitionState.Ended:
-                case GestureRecognitionState.Failed: return ContinuousGesturePhase.Ended;
-                default: return ContinuousGesturePhase.None;
-            }
-        }
-    }
+    public ContinuousGesturePhase Phase { get; set; }
 }
 
-/// <summary>The base of the recognizers: their settings, shared by all kinds.</summary>
+/// <summary>The base of the recognizers: their settings and the fingers of the frame.</summary>
 public abstract class GestureRecognizer : MonoBehaviour
 {
+    /// <summary>Screen pixels the fingers move before a drag or pinch starts, or a tap fails.</summary>
+    protected const float MoveThreshold = 10f;
+
     [SerializeField] int requiredFingerCount = 1;
 
-    /// <summary>When one exclusive recognizer has a gesture, the others of the object do not.</summary>
+    /// <summary>Recognizes only while exactly RequiredFingerCount fingers are down.</summary>
     public bool IsExclusive = false;
-    public int MaxSimultaneousGestures = 1;
-    public float MaxDuration = 0f;
 
-    /// <summary>Whether the gestures are also sent as messages (EventMessageName) to EventMessageTarget.</summary>
+    /// <summary>Whether the gestures are also sent as a message (OnTap, OnDrag, ...) to the recognizer's object.</summary>
     public bool UseSendMessage = true;
-    public string EventMessageName;
-    public GameObject EventMessageTarget;
-    public bool SendMessageToSelection = true;
 
     public virtual int RequiredFingerCount
     {
@@ -119,39 +45,80 @@ public abstract class GestureRecognizer : MonoBehaviour
         set { requiredFingerCount = value; }
     }
 
-    public abstract string GetDefaultEventMessageName();
-
-    protected virtual void Awake()
+    /// <summary>
+    /// The touches of this frame that the recognizer works with: the first RequiredFingerCount
+    /// ones, or null when there are too few (or, exclusive, not exactly that many).
+    /// </summary>
+    protected Touch[] GetFingers()
     {
-        if (string.IsNullOrEmpty(EventMessageName)) EventMessageName = GetDefaultEventMessageName();
+        Touch[] tTouches = Input.touches;
+        int tCount = RequiredFingerCount;
+        if (tTouches.Length < tCount || (IsExclusive && tTouches.Length != tCount)) return null;
+        Touch[] tFingers = new Touch[tCount];
+        Array.Copy(tTouches, tFingers, tCount);
+        return tFingers;
     }
 
-    // later: Update reads FingerGestures' fingers and recognizes the gestures (the subclasses)
+    /// <summary>Whether one of the fingers went down in this frame.</summary>
+    protected static bool AnyBegan(Touch[] pFingers)
+    {
+        foreach (Touch tTouch in pFingers)
+        {
+            if (tTouch.phase == TouchPhase.Began) return true;
+        }
+        return false;
+    }
+
+    /// <summary>Whether one of the fingers lifted in this frame.</summary>
+    protected static bool AnyLifted(Touch[] pFingers)
+    {
+        foreach (Touch tTouch in pFingers)
+        {
+            if (tTouch.phase == TouchPhase.Ended || tTouch.phase == TouchPhase.Canceled) return true;
+        }
+        return false;
+    }
+
+    /// <summary>Whether the fingers are those that started the gesture.</summary>
+    protected static bool SameFingers(Touch[] pFingers, int[] pIds)
+    {
+        if (pIds == null || pFingers.Length != pIds.Length) return false;
+        for (int i = 0; i < pIds.Length; ++i)
+        {
+            if (pFingers[i].fingerId != pIds[i]) return false;
+        }
+        return true;
+    }
+
+    protected static int[] FingerIds(Touch[] pFingers)
+    {
+        int[] tIds = new int[pFingers.Length];
+        for (int i = 0; i < pFingers.Length; ++i) tIds[i] = pFingers[i].fingerId;
+        return tIds;
+    }
+
+    protected static Vector2 AveragePosition(Touch[] pFingers)
+    {
+        Vector2 tSum = Vector2.zero;
+        foreach (Touch tTouch in pFingers) tSum += tTouch.position;
+        return tSum / pFingers.Length;
+    }
 }
 
 /// <summary>A recognizer of one kind of gesture, raising OnGesture with it.</summary>
-public abstract class GestureRecognizerTS<T> : GestureRecognizer where T : Gesture, new()
+public abstract class GestureRecognizerTS<T> : GestureRecognizer where T : Gesture
 {
     public delegate void GestureEventHandler(T gesture);
 
     public event GestureEventHandler OnGesture;
 
-    private readonly List<T> mGestures = new List<T>();
+    /// <summary>The message the gestures are sent as when UseSendMessage is set.</summary>
+    protected abstract string EventMessageName { get; }
 
-    public List<T> Gestures
-    {
-        get { return mGestures; }
-    }
-
-    /// <summary>Gives the gesture to the OnGesture handlers and, if UseSendMessage, as a message.</summary>
+    /// <summary>Gives the gesture to the OnGesture handlers and, if UseSendMessage, as a message to the object.</summary>
     protected void RaiseEvent(T pGesture)
     {
         if (OnGesture != null) OnGesture(pGesture);
-        if (!UseSendMessage || string.IsNullOrEmpty(EventMessageName)) return;
-        if (EventMessageTarget != null) EventMessageTarget.SendMessage(EventMessageName, pGesture, SendMessageOptions.DontRequireReceiver);
-        if (SendMessageToSelection && pGesture.Selection != null && pGesture.Selection != EventMessageTarget)
-        {
-            pGesture.Selection.SendMessage(EventMessageName, pGesture, SendMessageOptions.DontRequireReceiver);
-        }
+        if (UseSendMessage) gameObject.SendMessage(EventMessageName, pGesture, SendMessageOptions.DontRequireReceiver);
     }
 }

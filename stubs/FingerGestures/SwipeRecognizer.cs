@@ -1,32 +1,75 @@
 // Stand-in for FingerGestures 3.x's SwipeRecognizer and SwipeGesture (FingerGestures is not
-// available here): a quick straight move in one direction.
+// available here): a finger that moves at least 50 pixels and lifts within a quarter second.
 using System;
 using UnityEngine;
 
-public class SwipeGesture : DiscreteGesture
+public class SwipeGesture : Gesture
 {
     /// <summary>The whole move (pixels).</summary>
     public Vector2 Move { get; set; }
     /// <summary>The speed of the move (pixels per second).</summary>
     public float Velocity { get; set; }
+    /// <summary>The axis the finger moved most along.</summary>
     public FingerGestures.SwipeDirection Direction { get; set; }
 }
 
 public class SwipeRecognizer : GestureRecognizerTS<SwipeGesture>
 {
-    /// <summary>The shortest (cm) and longest (cm, 0 for any) move.</summary>
-    public float MinDistance = 1.0f;
-    public float MaxDistance = 0f;
-    /// <summary>The slowest move (cm per second).</summary>
-    public float MinVelocity = 2.0f;
-    /// <summary>The most (degrees) the move may turn away from its direction.</summary>
-    public float MaxDeviation = 25f;
-    public FingerGestures.SwipeDirection ValidDirections = FingerGestures.SwipeDirection.All;
+    /// <summary>The shortest move (pixels).</summary>
+    private const float MinDistance = 50f;
+    /// <summary>The longest (seconds) from the finger going down to its lifting.</summary>
+    private const float MaxDuration = 0.25f;
 
-    public override string GetDefaultEventMessageName()
+    private int mFingerId = -1;
+    private Vector2 mStartPosition;
+    private float mStartTime;
+
+    protected override string EventMessageName
     {
-        return "OnSwipe";
+        get { return "OnSwipe"; }
     }
 
-    // later: recognize swipes from the fingers
+    void Update()
+    {
+        Touch[] tFingers = GetFingers();
+        if (tFingers == null)
+        {
+            mFingerId = -1;
+            return;
+        }
+        Touch tTouch = tFingers[0];
+        if (tTouch.phase == TouchPhase.Began)
+        {
+            mFingerId = tTouch.fingerId;
+            mStartPosition = tTouch.position;
+            mStartTime = Time.time;
+            return;
+        }
+        if (tTouch.fingerId != mFingerId) return;
+        if (tTouch.phase == TouchPhase.Canceled)
+        {
+            mFingerId = -1;
+            return;
+        }
+        if (tTouch.phase != TouchPhase.Ended) return;
+        mFingerId = -1;
+
+        Vector2 tMove = tTouch.position - mStartPosition;
+        float tDuration = Time.time - mStartTime;
+        if (tMove.magnitude < MinDistance || tDuration > MaxDuration + 1e-4f) return;
+        SwipeGesture tGesture = new SwipeGesture();
+        tGesture.StartPosition = mStartPosition;
+        tGesture.Position = tTouch.position;
+        tGesture.Move = tMove;
+        tGesture.Velocity = tMove.magnitude / tDuration;
+        if (Math.Abs(tMove.x) >= Math.Abs(tMove.y))
+        {
+            tGesture.Direction = tMove.x >= 0f ? FingerGestures.SwipeDirection.Right : FingerGestures.SwipeDirection.Left;
+        }
+        else
+        {
+            tGesture.Direction = tMove.y >= 0f ? FingerGestures.SwipeDirection.Up : FingerGestures.SwipeDirection.Down;
+        }
+        RaiseEvent(tGesture);
+    }
 }

@@ -1,25 +1,54 @@
 // Stand-in for FingerGestures 3.x's TapRecognizer and TapGesture (FingerGestures is not available
-// here): a short touch that does not move.
+// here): a finger that goes down and lifts within half a second without moving 10 pixels.
 using System;
 using UnityEngine;
 
-public class TapGesture : DiscreteGesture
+public class TapGesture : Gesture
 {
-    /// <summary>How many taps in a row.</summary>
-    public int Taps { get; set; }
 }
 
 public class TapRecognizer : GestureRecognizerTS<TapGesture>
 {
-    public int RequiredTaps = 1;
-    /// <summary>How far (cm) the finger may move and still tap.</summary>
-    public float MoveTolerance = 0.5f;
-    public float MaxDelayBetweenTaps = 0.5f;
+    /// <summary>The longest (seconds) a finger may stay down and still tap.</summary>
+    private const float MaxDuration = 0.5f;
 
-    public override string GetDefaultEventMessageName()
+    private int mFingerId = -1;
+    private Vector2 mStartPosition;
+    private float mStartTime;
+
+    protected override string EventMessageName
     {
-        return "OnTap";
+        get { return "OnTap"; }
     }
 
-    // later: recognize taps from the fingers
+    void Update()
+    {
+        Touch[] tFingers = GetFingers();
+        if (tFingers == null)
+        {
+            mFingerId = -1;
+            return;
+        }
+        Touch tTouch = tFingers[0];
+        if (tTouch.phase == TouchPhase.Began)
+        {
+            mFingerId = tTouch.fingerId;
+            mStartPosition = tTouch.position;
+            mStartTime = Time.time;
+            return;
+        }
+        if (tTouch.fingerId != mFingerId) return;
+        if (Vector2.Distance(tTouch.position, mStartPosition) >= MoveThreshold || tTouch.phase == TouchPhase.Canceled)
+        {
+            mFingerId = -1;
+            return;
+        }
+        if (tTouch.phase != TouchPhase.Ended) return;
+        mFingerId = -1;
+        if (Time.time - mStartTime > MaxDuration + 1e-4f) return;
+        TapGesture tGesture = new TapGesture();
+        tGesture.StartPosition = mStartPosition;
+        tGesture.Position = tTouch.position;
+        RaiseEvent(tGesture);
+    }
 }

@@ -1,84 +1,51 @@
-// Stand-in for NGUI's UICamera (NGUI is not available here): the event camera of the UI; keeps the
-// UI cameras, finds the widget collider under a screen point (Raycast, lastHit, hoveredObject) and
-// sends NGUI's messages through Notify.
+// Stand-in for NGUI's UICamera (NGUI is not available here): the event camera of the UI. Once a
+// frame it turns the touches of Input into NGUI's messages: a finger going down raycasts the UI
+// (lastHit) and presses the widget collider under it (OnPress(true)), moving it drags (OnDrag),
+// lifting it releases (OnPress(false)) and clicks (OnClick) if it is still over the same object
+// and has not moved too far. Click(GameObject) delivers a click to a named object the same way.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
 
 public class UICamera : MonoBehaviour
 {
-    public enum ClickNotification
-    {
-        None,
-        Always,
-        BasedOnDelta,
-    }
+    /// <summary>Screen pixels a finger moves before its pressed object gets OnDrag.</summary>
+    private const float DragThreshold = 10f;
 
-    /// <summary>One mouse button or finger and what it is over, pressing or dragging.</summary>
-    public class MouseOrTouch
+    /// <summary>Screen pixels a finger may move and still click on release.</summary>
+    private const float ClickThreshold = 40f;
+
+    /// <summary>One finger that is down: what it pressed and how far it moved.</summary>
+    private class TouchState
     {
-        public Vector2 pos;
-        public Vector2 lastPos;
-        public Vector2 delta;
-        public Vector2 totalDelta;
-        public Camera pressedCam;
-        public GameObject last;
-        public GameObject current;
         public GameObject pressed;
-        public GameObject dragged;
-        public float clickTime = 0f;
-        public ClickNotification clickNotification = ClickNotification.Always;
-        public bool touchBegan = true;
-        public bool pressStarted = false;
-        public bool dragStarted = false;
+        public Vector2 lastPos;
+        public Vector2 totalDelta;
+        public bool dragStarted;
+        public bool clickable = true;
     }
 
-    /// <summary>The enabled UI cameras, in the order they were added.</summary>
+    /// <summary>The UI cameras, in the order they woke up.</summary>
     public static List<UICamera> list = new List<UICamera>();
 
-    public static Vector2 lastTouchPosition = Vector2.zero;
+    /// <summary>The hit of the last finger that went down (no collider when it was over no widget).</summary>
     public static RaycastHit lastHit;
-    public static UICamera current = null;
-    public static Camera currentCamera = null;
-    public static int currentTouchID = -1;
-    public static MouseOrTouch currentTouch = null;
-    public static bool inputHasFocus = false;
-    public static GameObject genericEventHandler;
-    public static GameObject fallThrough;
-    public static GameObject hoveredObject;
-    public static GameObject selectedObject;
-    public static bool isDragging = false;
 
-    public bool useMouse = true;
-    public bool useTouch = true;
-    public bool allowMultiTouch = true;
-    public bool useKeyboard = true;
-    public bool useController = true;
+    private static GameObject sClickTarget;
+    private static bool sClickPressed;
+
+    /// <summary>The layers whose colliders get the events (with the camera's culling mask).</summary>
     public LayerMask eventReceiverMask = -1;
-    public bool clipRaycasts = true;
-    public float tooltipDelay = 1f;
-    public float mouseDragThreshold = 4f;
-    public float mouseClickThreshold = 10f;
-    public float touchDragThreshold = 40f;
-    public float touchClickThreshold = 40f;
-    public float rangeDistance = -1f;
+
+    private readonly Dictionary<int, TouchState> mTouches = new Dictionary<int, TouchState>();
 
     public Camera cachedCamera
     {
         get { return GetComponent<Camera>(); }
     }
 
-    public static Camera mainCamera
-    {
-        get
-        {
-            UICamera tEventCamera = eventHandler;
-            return tEventCamera != null ? tEventCamera.cachedCamera : null;
-        }
-    }
-
-    /// <summary>The first enabled UI camera.</summary>
-    public static UICamera eventHandler
+    /// <summary>The first enabled UI camera handles the events of all, as in NGUI.</summary>
+    private static UICamera eventHandler
     {
         get
         {
@@ -100,29 +67,108 @@ public class UICamera : MonoBehaviour
         list.Remove(this);
     }
 
-    // later: Update turns the touches of Input into OnPress / OnClick / OnDrag messages (ProcessTouches)
+    /// <summary>
+    /// Clicks the object as a finger on it would, over the next two frames: in the next Update the
+    /// object is the last hit and gets OnPress(true); in the one after, OnPress(false) and OnClick.
+    /// </summary>
+    public static void Click(GameObject pGo)
+    {
+        sClickTarget = pGo;
+        sClickPressed = false;
+    }
+
+    void Update()
+    {
+        if (eventHandler != this) return;
+        ProcessClick();
+        ProcessTouches();
+    }
+
+    private static void ProcessClick()
+    {
+        if (sClickTarget == null)
+        {
+            sClickTarget = null; // drops an object destroyed in between
+            return;
+        }
+        GameObject tGo = sClickTarget;
+        if (!sClickPressed)
+        {
+            sClickPressed = true;
+            RaycastHit tHit = new RaycastHit();
+            Collider tCollider = tGo.GetComponent<Collider>();
+            if (tCollider != null)
+            {
+                tHit.m_Collider = tCollider;
+                tHit.m_Point = tCollider.bounds.center;
+            }
+            lastHit = tHit;
+            Notify(tGo, "OnPress", true);
+            return;
+        }
+        sClickTarget = null;
+        Notify(tGo, "OnPress", false);
+        Notify(tGo, "OnClick", null);
+    }
+
+    private void ProcessTouches()
+    {
+        foreach (Touch tTouch in Input.touches)
+        {
+            TouchState tState;
+            if (tTouch.phase == TouchPhase.Began)
+            {
+                RaycastHit tHit;
+                Raycast(tTouch.position, out tHit);
+                lastHit = tHit;
+                tState = new TouchState();
+                tState.pressed = tHit.collider != null ? tHit.collider.gameObject : null;
+                tState.lastPos = tTouch.position;
+                mTouches[tTouch.fingerId] = tState;
+                Notify(tState.pressed, "OnPress", true);
+                continue;
+            }
+            if (!mTouches.TryGetValue(tTouch.fingerId, out tState)) continue;
+
+            Vector2 tDelta = tTouch.position - tState.lastPos;
+            tState.lastPos = tTouch.position;
+            if (tDelta != Vector2.zero)
+            {
+                tState.totalDelta += tDelta;
+                if (tState.totalDelta.magnitude > ClickThreshold) tState.clickable = false;
+                if (!tState.dragStarted && tState.totalDelta.magnitude >= DragThreshold) tState.dragStarted = true;
+                if (tState.dragStarted) Notify(tState.pressed, "OnDrag", tDelta);
+            }
+
+            if (tTouch.phase == TouchPhase.Ended || tTouch.phase == TouchPhase.Canceled)
+            {
+                mTouches.Remove(tTouch.fingerId);
+                Notify(tState.pressed, "OnPress", false);
+                if (tTouch.phase == TouchPhase.Ended && tState.clickable && tState.pressed != null)
+                {
+                    RaycastHit tHit;
+                    if (Raycast(tTouch.position, out tHit) && tHit.collider.gameObject == tState.pressed)
+                    {
+                        Notify(tState.pressed, "OnClick", null);
+                    }
+                }
+            }
+        }
+    }
 
     /// <summary>
     /// The widget collider under the screen point, seen by the UI cameras from the highest depth
-    /// down: lastHit and hoveredObject are set to it (or cleared). Among colliders that the ray
-    /// meets, the widget drawn on top wins, as in NGUI.
+    /// down. Among the colliders that the ray meets, the widget drawn on top wins (then the nearest).
     /// </summary>
-    public static bool Raycast(Vector3 pInPos)
-    {
-        RaycastHit tHit;
-        bool tFound = Raycast(pInPos, out tHit);
-        lastHit = tHit;
-        hoveredObject = tFound ? tHit.collider.gameObject : fallThrough;
-        return tFound;
-    }
-
-    public static bool Raycast(Vector3 pInPos, out RaycastHit pHit)
+    private static bool Raycast(Vector3 pInPos, out RaycastHit pHit)
     {
         pHit = new RaycastHit();
         List<UICamera> tCameras = new List<UICamera>();
         foreach (UICamera tCamera in list)
         {
-            if (tCamera != null && tCamera.enabled && NGUITools.GetActive(tCamera.gameObject) && tCamera.cachedCamera != null) tCameras.Add(tCamera);
+            if (tCamera == null || !tCamera.enabled || !NGUITools.GetActive(tCamera.gameObject)) continue;
+            Camera tCam = tCamera.cachedCamera;
+            if (tCam != null && tCam.enabled) tCameras.Add(tCamera);
         }
         tCameras.Sort(delegate(UICamera pA, UICamera pB) { return pB.cachedCamera.depth.CompareTo(pA.cachedCamera.depth); });
 
@@ -134,15 +180,13 @@ public class UICamera : MonoBehaviour
 
             Ray tRay = tCamera.ScreenPointToRay(pInPos);
             int tMask = tCamera.cullingMask & (int)tEventCamera.eventReceiverMask;
-            float tDistance = tEventCamera.rangeDistance > 0f ? tEventCamera.rangeDistance : tCamera.farClipPlane - tCamera.nearClipPlane;
-
-            RaycastHit[] tHits = Physics.RaycastAll(tRay, tDistance, tMask);
+            RaycastHit[] tHits = Physics.RaycastAll(tRay, tCamera.farClipPlane - tCamera.nearClipPlane, tMask);
             if (tHits.Length == 0) continue;
             int tBest = -1;
             int tBestDepth = int.MinValue;
             for (int i = 0; i < tHits.Length; ++i)
             {
-                int tDepth = NGUITools.CalculateRaycastDepth(tHits[i].collider.gameObject);
+                int tDepth = RaycastDepth(tHits[i].collider.gameObject);
                 if (tBest < 0 || tDepth > tBestDepth || (tDepth == tBestDepth && tHits[i].distance < tHits[tBest].distance))
                 {
                     tBest = i;
@@ -150,20 +194,30 @@ public class UICamera : MonoBehaviour
                 }
             }
             pHit = tHits[tBest];
-            currentCamera = tCamera;
             return true;
         }
         return false;
     }
 
-    /// <summary>Sends an NGUI message to the object (and to the generic event handler).</summary>
-    public static void Notify(GameObject pGo, string pFuncName, object pObj)
+    /// <summary>The depth a ray sees: the object's widget's, or else the highest of its children's widgets (0 without any).</summary>
+    private static int RaycastDepth(GameObject pGo)
+    {
+        UIWidget tWidget = pGo.GetComponent<UIWidget>();
+        if (tWidget != null) return tWidget.depth;
+        UIWidget[] tWidgets = pGo.GetComponentsInChildren<UIWidget>();
+        if (tWidgets.Length == 0) return 0;
+        int tDepth = int.MinValue;
+        foreach (UIWidget tChild in tWidgets)
+        {
+            tDepth = Math.Max(tDepth, tChild.depth);
+        }
+        return tDepth;
+    }
+
+    /// <summary>Sends an NGUI message to the object if it is active.</summary>
+    private static void Notify(GameObject pGo, string pFuncName, object pObj)
     {
         if (pGo == null || !NGUITools.GetActive(pGo)) return;
         pGo.SendMessage(pFuncName, pObj, SendMessageOptions.DontRequireReceiver);
-        if (genericEventHandler != null && genericEventHandler != pGo)
-        {
-            genericEventHandler.SendMessage(pFuncName, pObj, SendMessageOptions.DontRequireReceiver);
-        }
     }
 }

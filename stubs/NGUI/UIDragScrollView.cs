@@ -1,10 +1,11 @@
 // Stand-in for NGUI's UIDragScrollView (NGUI is not available here): passes the presses and drags
-// of its object on to its scroll view.
+// that UICamera sends to its object (an item of a list) on to its scroll view.
 using System;
 using UnityEngine;
 
 public class UIDragScrollView : MonoBehaviour
 {
+    /// <summary>The scroll view the item drags; without one, the nearest in its parents.</summary>
     public UIScrollView scrollView;
 
     void Start()
@@ -14,16 +15,11 @@ public class UIDragScrollView : MonoBehaviour
 
     void OnPress(bool pPressed)
     {
-        if (scrollView != null && enabled && NGUITools.GetActive(gameObject)) scrollView.Press(pPressed);
+        if (scrollView != null && NGUITools.GetActive(this)) scrollView.Press(pPressed);
     }
 
     void OnDrag(Vector2 pDelta)
     {
-        if (scrollView != null && NGUITools.GetActive(this)) scrollView.Drag();
-    }
-
-    void OnScroll(float pDelta)
-    {
-        if (scrollView != null && NGUITools.GetActive(this)) scrollView.Scroll(pDelta);
+        if (scrollView != null && NGUITools.GetActive(this)) scrollView.Drag(pDelta);
     }
 }

@@ -1,5 +1,7 @@
-// Stand-in for NGUI's UIScrollView (NGUI is not available here): a panel whose content the finger
-// drags; keeps its settings and the drag amount asked for.
+// Stand-in for NGUI's UIScrollView (NGUI is not available here): a clipped panel whose content the
+// finger drags. A drag (from the UIDragScrollView of an item) moves the panel along its movement
+// and moves the panel's clipOffset back by as much, so the clipped region stays where it is on the
+// screen while the content slides under it; with restrictWithinPanel the content stops at its ends.
 using System;
 using UnityEngine;
 
@@ -10,98 +12,143 @@ public class UIScrollView : MonoBehaviour
         Horizontal,
         Vertical,
         Unrestricted,
-        Custom,
-    }
-
-    public enum DragEffect
-    {
-        None,
-        Momentum,
-        MomentumAndSpring,
-    }
-
-    public enum ShowCondition
-    {
-        Always,
-        OnlyIfNeeded,
-        WhenDragging,
     }
 
     public Movement movement = Movement.Horizontal;
-    public DragEffect dragEffect = DragEffect.MomentumAndSpring;
+    /// <summary>Whether the content stops where its ends meet the panel's clipped region.</summary>
     public bool restrictWithinPanel = true;
-    public bool disableDragIfFits = false;
-    public bool smoothDragStart = true;
-    public bool iOSDragEmulation = true;
-    public float scrollWheelFactor = 0.25f;
-    public float momentumAmount = 35f;
-    public Vector2 customMovement = new Vector2(1f, 0f);
-    public UIWidget.Pivot contentPivot = UIWidget.Pivot.TopLeft;
 
-    protected bool mPressed = false;
-    protected Vector2 mDragAmount = Vector2.zero;
-
-    public UIPanel panel
+    private UIPanel panel
     {
         get { return GetComponent<UIPanel>(); }
     }
 
-    public bool isDragging
-    {
-        get { return mPressed; }
-    }
-
-    public bool canMoveHorizontally
-    {
-        get { return movement == Movement.Horizontal || movement == Movement.Unrestricted || (movement == Movement.Custom && customMovement.x != 0f); }
-    }
-
-    public bool canMoveVertically
-    {
-        get { return movement == Movement.Vertical || movement == Movement.Unrestricted || (movement == Movement.Custom && customMovement.y != 0f); }
-    }
-
-    public void SetDragAmount(float pX, float pY, bool pUpdateScrollbars)
-    {
-        // later: move the content (clipOffset and position) to the drag amount
-        mDragAmount = new Vector2(Mathf.Clamp01(pX), Mathf.Clamp01(pY));
-    }
-
-    public void ResetPosition()
-    {
-        SetDragAmount(0f, 0f, false);
-    }
-
-    public void UpdatePosition()
-    {
-    }
-
-    public void UpdateScrollbars()
-    {
-    }
-
-    public void MoveRelative(Vector3 pRelative)
-    {
-        // later: move the content and the panel's clipOffset
-        transform.localPosition = transform.localPosition + pRelative;
-    }
-
-    public bool RestrictWithinBounds(bool pInstant)
-    {
-        return false;
-    }
-
+    /// <summary>A finger went down on (or lifted from) an item of the scroll view.</summary>
     public void Press(bool pPressed)
     {
-        mPressed = pPressed;
+        if (!pPressed) RestrictWithinBounds();
     }
 
-    public void Drag()
+    /// <summary>A finger on an item moved by pDelta screen pixels.</summary>
+    public void Drag(Vector2 pDelta)
     {
-        // later: follow the touch (UICamera.currentTouch)
+        Vector3 tMove = ScreenToLocalDelta(pDelta);
+        if (movement == Movement.Horizontal) tMove.y = 0f;
+        if (movement == Movement.Vertical) tMove.x = 0f;
+        tMove.z = 0f;
+        if (tMove == Vector3.zero) return;
+        MoveRelative(tMove);
+        RestrictWithinBounds();
     }
 
-    public void Scroll(float pDelta)
+    /// <summary>Moves the content by pRelative (the panel's parent's units); the clipped region stays put.</summary>
+    private void MoveRelative(Vector3 pRelative)
     {
+        transform.localPosition = transform.localPosition + pRelative;
+        UIPanel tPanel = panel;
+        if (tPanel == null) return;
+        Vector2 tOffset = tPanel.clipOffset;
+        tOffset.x -= pRelative.x;
+        tOffset.y -= pRelative.y;
+        tPanel.clipOffset = tOffset;
+    }
+
+    /// <summary>A move on the screen as a move of the panel's local position (through the UI root's scale).</summary>
+    private Vector3 ScreenToLocalDelta(Vector2 pDelta)
+    {
+        Camera tCamera = NGUITools.FindCameraForLayer(gameObject.layer);
+        if (tCamera == null) return pDelta;
+        Vector3 tScreen = tCamera.WorldToScreenPoint(transform.position);
+        Vector3 tWorld = tCamera.ScreenToWorldPoint(tScreen + (Vector3)pDelta) - tCamera.ScreenToWorldPoint(tScreen);
+        float tScale = transform.lossyScale.x;
+        return tScale != 0f ? tWorld / tScale : tWorld;
+    }
+
+    /// <summary>
+    /// With restrictWithinPanel, moves the content back so that it covers the clipped region where
+    /// it is larger than it, or stays inside it where it is smaller.
+    /// </summary>
+    private void RestrictWithinBounds()
+    {
+        if (!restrictWithinPanel) return;
+        Vector2 tContentMin, tContentMax, tClipMin, tClipMax;
+        if (!ContentRect(out tContentMin, out tContentMax)) return;
+        if (!ClipRect(out tClipMin, out tClipMax)) return;
+
+        // how far the clipped region (panel space) must shift: anywhere between a and b is fine
+        Vector3 tCorrection = Vector3.zero;
+        for (int i = 0; i < 2; ++i)
+        {
+            float tA = tContentMin[i] - tClipMin[i];
+            float tB = tContentMax[i] - tClipMax[i];
+            float tShift = Mathf.Clamp(0f, Math.Min(tA, tB), Math.Max(tA, tB));
+            tCorrection[i] = -tShift;
+        }
+        if (movement == Movement.Horizontal) tCorrection.y = 0f;
+        if (movement == Movement.Vertical) tCorrection.x = 0f;
+        if (tCorrection != Vector3.zero) MoveRelative(tCorrection);
+    }
+
+    /// <summary>The rectangle (panel space) around the active widgets under the scroll view.</summary>
+    private bool ContentRect(out Vector2 pMin, out Vector2 pMax)
+    {
+        pMin = Vector2.zero;
+        pMax = Vector2.zero;
+        bool tFound = false;
+        Transform tTrans = transform;
+        foreach (UIWidget tWidget in GetComponentsInChildren<UIWidget>())
+        {
+            float tLeft, tBottom;
+            PivotOffset(tWidget.pivot, tWidget.width, tWidget.height, out tLeft, out tBottom);
+            for (int i = 0; i < 4; ++i)
+            {
+                Vector3 tCorner = new Vector3(tLeft + ((i & 1) == 0 ? 0f : tWidget.width), tBottom + ((i & 2) == 0 ? 0f : tWidget.height), 0f);
+                Vector2 tPoint = tTrans.InverseTransformPoint(tWidget.transform.TransformPoint(tCorner));
+                pMin = tFound ? Vector2.Min(pMin, tPoint) : tPoint;
+                pMax = tFound ? Vector2.Max(pMax, tPoint) : tPoint;
+                tFound = true;
+            }
+        }
+        return tFound;
+    }
+
+    /// <summary>Where the widget's bottom-left corner is from its position, by its pivot.</summary>
+    private static void PivotOffset(UIWidget.Pivot pPivot, int pWidth, int pHeight, out float pLeft, out float pBottom)
+    {
+        switch (pPivot)
+        {
+            case UIWidget.Pivot.TopLeft: case UIWidget.Pivot.Left: case UIWidget.Pivot.BottomLeft: pLeft = 0f; break;
+            case UIWidget.Pivot.TopRight: case UIWidget.Pivot.Right: case UIWidget.Pivot.BottomRight: pLeft = -pWidth; break;
+            default: pLeft = -pWidth * 0.5f; break;
+        }
+        switch (pPivot)
+        {
+            case UIWidget.Pivot.BottomLeft: case UIWidget.Pivot.Bottom: case UIWidget.Pivot.BottomRight: pBottom = 0f; break;
+            case UIWidget.Pivot.TopLeft: case UIWidget.Pivot.Top: case UIWidget.Pivot.TopRight: pBottom = -pHeight; break;
+            default: pBottom = -pHeight * 0.5f; break;
+        }
+    }
+
+    /// <summary>The panel's clipped region (panel space), or the screen's when it does not clip.</summary>
+    private bool ClipRect(out Vector2 pMin, out Vector2 pMax)
+    {
+        UIPanel tPanel = panel;
+        if (tPanel != null && tPanel.clipping != UIDrawCall.Clipping.None)
+        {
+            Vector4 tRegion = tPanel.finalClipRegion;
+            pMin = new Vector2(tRegion.x - tRegion.z * 0.5f, tRegion.y - tRegion.w * 0.5f);
+            pMax = new Vector2(tRegion.x + tRegion.z * 0.5f, tRegion.y + tRegion.w * 0.5f);
+            return true;
+        }
+        pMin = Vector2.zero;
+        pMax = Vector2.zero;
+        Camera tCamera = NGUITools.FindCameraForLayer(gameObject.layer);
+        if (tCamera == null) return false;
+        float tDepth = tCamera.WorldToScreenPoint(transform.position).z;
+        Vector2 tA = transform.InverseTransformPoint(tCamera.ScreenToWorldPoint(new Vector3(0f, 0f, tDepth)));
+        Vector2 tB = transform.InverseTransformPoint(tCamera.ScreenToWorldPoint(new Vector3(Screen.width, Screen.height, tDepth)));
+        pMin = Vector2.Min(tA, tB);
+        pMax = Vector2.Max(tA, tB);
+        return true;
     }
 }
