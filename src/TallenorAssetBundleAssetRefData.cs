@@ -5,8 +5,41 @@ using UnityEngine;
 /// </summary>
 public class TallenorAssetBundleAssetRefData<T> : TallenorAssetBundleRefData where T : UnityEngine.Object
 {
+    /// <summary>
+    /// Taken from the bundle when it is downloaded; subclasses may find it elsewhere in the bundle.
+    /// </summary>
+    protected T mAsset;
+    private int mUsedCount;
+
     public TallenorAssetBundleAssetRefData(string pUrl, int pVersion) : base(pUrl, pVersion)
     {
+    }
+
+    protected override void ObtainDatasFromWWW(WWW pWWW)
+    {
+        base.ObtainDatasFromWWW(pWWW);
+        mAsset = mAssetBundle.mainAsset as T;
+    }
+
+    protected override bool HasUsingDatas
+    {
+        get
+        {
+            if (mUsedCount > 0)
+            {
+                return true;
+            }
+            return base.HasUsingDatas;
+        }
+    }
+
+    protected override void CleanUnusedDatas()
+    {
+        if (mUsedCount <= 0)
+        {
+            mAsset = null;
+        }
+        base.CleanUnusedDatas();
     }
 
     /// <summary>
@@ -14,23 +47,29 @@ public class TallenorAssetBundleAssetRefData<T> : TallenorAssetBundleRefData whe
     /// </summary>
     public T UseAsset()
     {
-        // later (issue 4): count one more use and return the bundle's main asset as T; null until
-        // the bundle is downloaded.
-        return null;
+        // Null until the bundle is downloaded; a call then does not count.
+        if (!IsDownloaded || mAsset == null)
+        {
+            return null;
+        }
+        mUsedCount++;
+        return mAsset;
     }
 
     public void UnuseAsset()
     {
-        // later (issue 4): count one use less.
+        if (mUsedCount > 0)
+        {
+            mUsedCount--;
+        }
     }
 
     public bool IsCleaned
     {
         get
         {
-            // later (issue 4): true once the asset and its bundle are released. Nothing is loaded
-            // before then, so nothing is held.
-            return true;
+            // Nothing uses the asset, and neither it nor its bundle is held any more.
+            return (mUsedCount <= 0 && mAsset == null && mAssetBundle == null);
         }
     }
 }

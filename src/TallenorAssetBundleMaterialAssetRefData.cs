@@ -5,9 +5,18 @@ using UnityEngine;
 /// </summary>
 public class TallenorAssetBundleMaterialAssetRefData : TallenorAssetBundleAssetRefData<Material>
 {
-    // later (issue 4): what the material needs beyond the generic asset (e.g. its shader found
-    // again by name on the device).
     public TallenorAssetBundleMaterialAssetRefData(string pUrl, int pVersion) : base(pUrl, pVersion)
     {
+    }
+
+    protected override void ObtainDatasFromWWW(WWW pWWW)
+    {
+        base.ObtainDatasFromWWW(pWWW);
+        // A material from a bundle keeps only its shader's name on the device, so the shader is
+        // found again by that name.
+        if (mAsset != null && mAsset.shader != null)
+        {
+            mAsset.shader = Shader.Find(mAsset.shader.name);
+        }
     }
 }

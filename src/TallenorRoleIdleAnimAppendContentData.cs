@@ -7,7 +7,6 @@ using System.Collections.Generic;
 /// </summary>
 public class TallenorRoleIdleAnimAppendContentData
 {
-    // read by the idle player (later, issue 4)
     private string mAppendClassName;
     private Dictionary<string, string[]> mParams;
 
@@ -15,5 +14,18 @@ public class TallenorRoleIdleAnimAppendContentData
     {
         mAppendClassName = appendClassName;
         mParams = params_Dict;
+    }
+
+    public string AppendClassName
+    {
+        get { return mAppendClassName; }
+    }
+
+    /// <summary>
+    /// Part or role name to the names of the bones the content attaches to.
+    /// </summary>
+    public Dictionary<string, string[]> Params
+    {
+        get { return mParams; }
     }
 }

@@ -6,7 +6,6 @@ using UnityEngine;
 /// </summary>
 public class TallenorRoleIdleAnimAudioData
 {
-    // read by the idle player (later, issue 4)
     private string mAudioResName;
     private bool mIsLooped;
 
@@ -14,5 +13,15 @@ public class TallenorRoleIdleAnimAudioData
     {
         mAudioResName = pAudioResName;
         mIsLooped = pIsLooped;
+    }
+
+    public string AudioResName
+    {
+        get { return mAudioResName; }
+    }
+
+    public bool IsLooped
+    {
+        get { return mIsLooped; }
     }
 }

@@ -8,7 +8,6 @@ using System.Collections.Generic;
 public class TallenorRoleIdleAnimData
 {
     private string mAnimName;
-    // the audio and appends are for the idle player (later, issue 4)
     private TallenorRoleIdleAnimAudioData mAudioData;
     private List<TallenorRoleIdleAnimAppendContentData> mAppends;
 
@@ -22,5 +21,15 @@ public class TallenorRoleIdleAnimData
     public string AnimName
     {
         get { return mAnimName; }
+    }
+
+    public TallenorRoleIdleAnimAudioData AudioData
+    {
+        get { return mAudioData; }
+    }
+
+    public List<TallenorRoleIdleAnimAppendContentData> Appends
+    {
+        get { return mAppends; }
     }
 }

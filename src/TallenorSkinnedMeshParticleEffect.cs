@@ -1,8 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// Sparkles over the skinned mesh this effect is put under, with the sound of its own AudioSource.
-/// The emit count is scaled between the two ratios.
+/// Sparkles over the skinned mesh this effect is put under, with the sound of its own AudioSource
+/// (played by whoever puts it there). The particle system's emission is scaled by a ratio between
+/// the two; it runs once and then the effect destroys itself, or again and again when isLooped.
 /// </summary>
 public class TallenorSkinnedMeshParticleEffect : MonoBehaviour
 {
@@ -10,7 +11,34 @@ public class TallenorSkinnedMeshParticleEffect : MonoBehaviour
     public float emitCountRatioMin = 1f;
     public float emitCountRatioMax = 1f;
 
-    // later (issue 4): emit the particle system over the parent SkinnedMeshRenderer's mesh, with an
-    // emit count between the ratios; once, or again and again when isLooped; destroy itself when a
-    // single run ends.
+    private ParticleSystem mParticleSystem;
+
+    // Start runs after the one who put the effect here has set its fields.
+    private void Start()
+    {
+        mParticleSystem = particleSystem;
+        SkinnedMeshRenderer lMeshRenderer = (transform.parent != null) ? transform.parent.GetComponent<SkinnedMeshRenderer>() : null;
+        if (mParticleSystem == null || lMeshRenderer == null)
+        {
+            Destroy(gameObject);
+            return;
+        }
+
+        mParticleSystem.loop = isLooped;
+        mParticleSystem.emissionRate *= Random.Range(emitCountRatioMin, emitCountRatioMax);
+        mParticleSystem.Play();
+    }
+
+    private void Update()
+    {
+        if (mParticleSystem == null || isLooped)
+        {
+            return;
+        }
+        // A single run is over once its particles are gone and its sound has ended.
+        if (!mParticleSystem.IsAlive() && (audio == null || !audio.isPlaying))
+        {
+            Destroy(gameObject);
+        }
+    }
 }

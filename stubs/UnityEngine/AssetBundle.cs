@@ -1,27 +1,83 @@
-// Stand-in for UnityEngine.AssetBundle (Unity is not available here): a set of named assets and
-// the main asset of a downloaded bundle.
+// Stand-in for UnityEngine.AssetBundle (Unity is not available here): a downloaded bundle and its
+// main asset. A bundle file is written here as its main asset in the plainest form: a picture (PNG
+// or JPG) is a Texture2D, any other file is JSON {"type": "TypeName", "name": "...", fields...}
+// read with the prefab rules (PrefabLoader): a ScriptableObject with its serialized fields, a
+// "GameObject" as a prefab (e.g. an NGUI atlas: a GameObject with a UIAtlas), a "Material" by its
+// "shader" name. The asset's name is its "name", else the file's name.
 using System;
-using System.Collections.Generic;
+using System.IO;
+using System.Text;
+using Newtonsoft.Json.Linq;
 
 namespace UnityEngine
 {
     public sealed class AssetBundle : Object
     {
-        internal Object mMainAsset;
-        internal readonly Dictionary<string, Object> mAssets = new Dictionary<string, Object>();
+        private Object mMainAsset;
         private bool mUnloaded;
 
-        internal AssetBundle()
-        {
-        }
-
-        internal AssetBundle(Object pMainAsset, IDictionary<string, Object> pAssets)
+        private AssetBundle(Object pMainAsset)
         {
             mMainAsset = pMainAsset;
-            if (pAssets != null)
+        }
+
+        /// <summary>The bundle a downloaded file holds, or null (logged) when it holds none.</summary>
+        internal static AssetBundle FromFile(byte[] pBytes, string pPath)
+        {
+            string tName = Path.GetFileNameWithoutExtension(pPath);
+            Object tAsset;
+            if (IsPicture(pBytes))
             {
-                foreach (KeyValuePair<string, Object> tPair in pAssets) mAssets[tPair.Key] = tPair.Value;
+                Texture2D tTexture = new Texture2D(2, 2);
+                tTexture.LoadImage(pBytes);
+                tAsset = tTexture;
             }
+            else
+            {
+                tAsset = ReadJsonAsset(pBytes, pPath);
+            }
+            if (ReferenceEquals(tAsset, null))
+            {
+                Debug.LogError("The asset bundle '" + pPath + "' can't be loaded: its file is neither a picture nor an asset in JSON.");
+                return null;
+            }
+            if (string.IsNullOrEmpty(tAsset.name)) tAsset.name = tName;
+            AssetBundle tBundle = new AssetBundle(tAsset);
+            tBundle.name = tName;
+            return tBundle;
+        }
+
+        private static bool IsPicture(byte[] pBytes)
+        {
+            bool tPng = pBytes.Length > 4 && pBytes[0] == 0x89 && pBytes[1] == (byte)'P' && pBytes[2] == (byte)'N' && pBytes[3] == (byte)'G';
+            bool tJpg = pBytes.Length > 2 && pBytes[0] == 0xFF && pBytes[1] == 0xD8;
+            return tPng || tJpg;
+        }
+
+        private static Object ReadJsonAsset(byte[] pBytes, string pPath)
+        {
+            JObject tJson;
+            try
+            {
+                tJson = JObject.Parse(Encoding.UTF8.GetString(pBytes).TrimStart('\uFEFF'));
+            }
+            catch (Exception)
+            {
+                return null;
+            }
+            string tTypeName = (string)tJson["type"];
+            Type tType = string.IsNullOrEmpty(tTypeName) ? null : PrefabLoader.FindType(tTypeName);
+            if (tType == null || !typeof(Object).IsAssignableFrom(tType)) return null;
+            if (tType == typeof(Material))
+            {
+                Material tMaterial = new Material(Shader.Find((string)tJson["shader"]));
+                tMaterial.name = (string)tJson["name"] ?? string.Empty;
+                return tMaterial;
+            }
+            Object tAsset = (Object)PrefabLoader.ReadObject(tJson, tType == typeof(GameObject) ? tType : typeof(Object), pPath);
+            // without a "name" the file's name is taken
+            if (tJson["name"] == null && !ReferenceEquals(tAsset, null)) tAsset.name = string.Empty;
+            return tAsset;
         }
 
         public Object mainAsset
@@ -29,59 +85,14 @@ namespace UnityEngine
             get { return mUnloaded ? null : mMainAsset; }
         }
 
-        public bool Contains(string pName)
-        {
-            return !mUnloaded && pName != null && mAssets.ContainsKey(pName);
-        }
-
-        public Object Load(string pName)
-        {
-            return Load(pName, typeof(Object));
-        }
-
-        public Object Load(string pName, Type pType)
-        {
-            if (mUnloaded || pName == null) return null;
-            Object tAsset;
-            if (!mAssets.TryGetValue(pName, out tAsset) || tAsset == null) return null;
-            if (pType == null || pType.IsInstanceOfType(tAsset)) return tAsset;
-            GameObject tGo = tAsset as GameObject;
-            if (tGo != null && typeof(Component).IsAssignableFrom(pType)) return tGo.GetComponent(pType);
-            return null;
-        }
-
-        public Object[] LoadAll()
-        {
-            return LoadAll(typeof(Object));
-        }
-
-        public Object[] LoadAll(Type pType)
-        {
-            List<Object> tFound = new List<Object>();
-            if (mUnloaded) return tFound.ToArray();
-            foreach (Object tAsset in mAssets.Values)
-            {
-                if (tAsset != null && (pType == null || pType.IsInstanceOfType(tAsset))) tFound.Add(tAsset);
-            }
-            return tFound.ToArray();
-        }
-
         /// <summary>
-        /// Frees the bundle; with pUnloadAllLoadedObjects the assets loaded from it are destroyed too.
+        /// Frees the bundle; with pUnloadAllLoadedObjects its main asset is destroyed too.
         /// </summary>
         public void Unload(bool pUnloadAllLoadedObjects)
         {
             if (mUnloaded) return;
             mUnloaded = true;
-            if (pUnloadAllLoadedObjects)
-            {
-                foreach (Object tAsset in mAssets.Values)
-                {
-                    if (IsAlive(tAsset)) Engine.DestroyNow(tAsset);
-                }
-                if (IsAlive(mMainAsset) && !mAssets.ContainsValue(mMainAsset)) Engine.DestroyNow(mMainAsset);
-            }
-            mAssets.Clear();
+            if (pUnloadAllLoadedObjects && IsAlive(mMainAsset)) Engine.DestroyNow(mMainAsset);
             mMainAsset = null;
         }
     }

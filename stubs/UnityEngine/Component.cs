@@ -80,8 +80,8 @@ namespace UnityEngine
 
         internal override void OnObjectDestroyed()
         {
+            if (mGameObject != null) mGameObject.mComponents.RemoveAll(delegate(Component pItem) { return ReferenceEquals(pItem, this); });
             base.OnObjectDestroyed();
-            if (mGameObject != null) mGameObject.mComponents.Remove(this);
         }
     }
 

@@ -139,7 +139,7 @@ namespace UnityEngine
 
         internal static void UnregisterObject(GameObject pGo)
         {
-            sObjects.Remove(pGo);
+            sObjects.RemoveAll(delegate(GameObject pItem) { return ReferenceEquals(pItem, pGo); });
         }
 
         public enum TickPhase
@@ -267,8 +267,9 @@ namespace UnityEngine
             if (tGo != null)
             {
                 if (tGo.activeInHierarchy) DeactivateHierarchy(tGo);
+                Transform tParent = tGo.mTransform.mParent;
+                if (tParent != null) tParent.mChildren.RemoveAll(delegate(Transform pItem) { return ReferenceEquals(pItem, tGo.mTransform); });
                 DestroyGameObject(tGo);
-                if (tGo.mTransform.mParent != null) tGo.mTransform.mParent.mChildren.Remove(tGo.mTransform);
                 return;
             }
             Component tComponent = pObject as Component;
@@ -312,15 +313,16 @@ namespace UnityEngine
                 }
                 StopCoroutines(tBehaviour);
                 if (tBehaviour.mAwoken) InvokeMessage(tBehaviour, "OnDestroy", null, false);
-                sBehaviours.Remove(tBehaviour);
+                sBehaviours.RemoveAll(delegate(MonoBehaviour pItem) { return ReferenceEquals(pItem, tBehaviour); });
                 CancelInvoke(tBehaviour, null);
             }
             else
             {
                 SafeCall(pComponent.OnEngineDestroy);
             }
-            sPreUpdateTickers.Remove(pComponent);
-            sPostUpdateTickers.Remove(pComponent);
+            Predicate<Component> tIsIt = delegate(Component pItem) { return ReferenceEquals(pItem, pComponent); };
+            sPreUpdateTickers.RemoveAll(tIsIt);
+            sPostUpdateTickers.RemoveAll(tIsIt);
             pComponent.OnObjectDestroyed();
         }
         #endregion

@@ -51,6 +51,10 @@ namespace UnityEngine
             {
                 SetMembers(tItem.Key, tItem.Value, tContext);
             }
+            foreach (Component tComponent in tRoot.GetComponentsInChildren<Component>(true))
+            {
+                FillDefaults(tComponent, 0);
+            }
             return tRoot;
         }
 
@@ -152,6 +156,28 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>
+        /// Unity's rule for what a file leaves out: strings, arrays, lists and serializable classes
+        /// are never null (nested classes up to Unity's depth limit).
+        /// </summary>
+        private static void FillDefaults(object pTarget, int pDepth)
+        {
+            foreach (FieldInfo tField in Serialization.SerializedFields(pTarget.GetType()))
+            {
+                if (tField.GetValue(pTarget) != null) continue;
+                Type tType = tField.FieldType;
+                if (tType == typeof(string)) tField.SetValue(pTarget, string.Empty);
+                else if (tType.IsArray) tField.SetValue(pTarget, Array.CreateInstance(tType.GetElementType(), 0));
+                else if (tType.IsGenericType) tField.SetValue(pTarget, Activator.CreateInstance(tType));
+                else if (!typeof(Object).IsAssignableFrom(tType) && !tType.IsAbstract && pDepth < 7)
+                {
+                    object tValue = Serialization.CreateInstance(tType);
+                    FillDefaults(tValue, pDepth + 1);
+                    tField.SetValue(pTarget, tValue);
+                }
+            }
+        }
+
         private static FieldInfo FindField(Type pType, string pName)
         {
             foreach (FieldInfo tField in Serialization.SerializedFields(pType))
@@ -208,6 +234,7 @@ namespace UnityEngine
             Type tActualType = SubType(tJson, pType, pContext);
             object tValue = Serialization.CreateInstance(tActualType);
             SetMembers(tValue, tJson, pContext);
+            FillDefaults(tValue, 0);
             return tValue;
         }
 
@@ -239,6 +266,7 @@ namespace UnityEngine
                 Object tAsset = (Object)Serialization.CreateInstance(tType);
                 if (tJson["name"] != null) tAsset.name = (string)tJson["name"];
                 SetMembers(tAsset, tJson, pContext);
+                FillDefaults(tAsset, 0);
                 return tAsset;
             }
             string tName = (string)pToken;

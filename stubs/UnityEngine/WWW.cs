@@ -1,28 +1,25 @@
 // Stand-in for UnityEngine.WWW (Unity is not available here): reads a local file (a file:// URL or
-// a plain path) at once when made; there is no network, so other URLs end with an error.
+// a plain path) at once when made, so it is done when made (a coroutine that yields it goes on the
+// next frame); there is no network, so other URLs end with an error. The file is then a picture
+// (texture) or an asset bundle (see AssetBundle for how a bundle file is written here).
 using System;
 using System.IO;
-using System.Text;
 
 namespace UnityEngine
 {
     public sealed class WWW : IDisposable
     {
         private readonly string mUrl;
+        private readonly string mPath;
         private byte[] mBytes;
         private string mError;
-        private bool mDisposed;
+        private AssetBundle mAssetBundle;
 
         public WWW(string pUrl)
         {
             mUrl = pUrl ?? string.Empty;
-            Read();
-        }
-
-        private void Read()
-        {
-            string tPath = LocalPath(mUrl);
-            if (tPath == null)
+            mPath = LocalPath(mUrl);
+            if (mPath == null)
             {
                 mError = "Couldn't resolve host name (no network here): " + mUrl;
                 Engine.Log("plugin", "WWW " + mUrl + " -> " + mError);
@@ -30,16 +27,16 @@ namespace UnityEngine
             }
             try
             {
-                mBytes = File.ReadAllBytes(tPath);
+                mBytes = File.ReadAllBytes(mPath);
             }
             catch (Exception tException)
             {
-                mError = "Couldn't open file " + tPath + ": " + tException.Message;
+                mError = "Couldn't open file " + mPath + ": " + tException.Message;
             }
         }
 
         /// <summary>The file a URL names, or null for a URL of the network.</summary>
-        internal static string LocalPath(string pUrl)
+        private static string LocalPath(string pUrl)
         {
             if (pUrl.StartsWith("file://", StringComparison.OrdinalIgnoreCase))
             {
@@ -52,9 +49,10 @@ namespace UnityEngine
             return pUrl;
         }
 
-        public string url
+        /// <summary>A bundle with a version goes through the cache in Unity; here every file is local.</summary>
+        public static WWW LoadFromCacheOrDownload(string pUrl, int pVersion)
         {
-            get { return mUrl; }
+            return new WWW(pUrl);
         }
 
         public bool isDone
@@ -67,37 +65,13 @@ namespace UnityEngine
             get { return 1f; }
         }
 
-        public float uploadProgress
-        {
-            get { return 1f; }
-        }
-
+        /// <summary>Null when the file was read.</summary>
         public string error
         {
             get { return mError; }
         }
 
-        public byte[] bytes
-        {
-            get { return mBytes == null ? new byte[0] : mBytes; }
-        }
-
-        public int size
-        {
-            get { return mBytes == null ? 0 : mBytes.Length; }
-        }
-
-        public string text
-        {
-            get
-            {
-                if (mBytes == null) return string.Empty;
-                string tText = Encoding.UTF8.GetString(mBytes);
-                return tText.Length > 0 && tText[0] == '\uFEFF' ? tText.Substring(1) : tText;
-            }
-        }
-
-        /// <summary>A new texture made from the downloaded image.</summary>
+        /// <summary>A new texture made from the downloaded picture.</summary>
         public Texture2D texture
         {
             get
@@ -108,47 +82,18 @@ namespace UnityEngine
             }
         }
 
-        public void LoadImageIntoTexture(Texture2D pTexture)
-        {
-            if (pTexture != null && mBytes != null) pTexture.LoadImage(mBytes);
-        }
-
+        /// <summary>The downloaded file as a bundle (the same one each time), or null.</summary>
         public AssetBundle assetBundle
         {
             get
             {
-                // later: read the bundle file (JSON, see the bundle classes) into an AssetBundle
-                return null;
+                if (mAssetBundle == null && mBytes != null) mAssetBundle = AssetBundle.FromFile(mBytes, mPath);
+                return mAssetBundle;
             }
-        }
-
-        public AudioClip audioClip
-        {
-            get
-            {
-                // later: decode the downloaded sound
-                return null;
-            }
-        }
-
-        public static WWW LoadFromCacheOrDownload(string pUrl, int pVersion)
-        {
-            return new WWW(pUrl);
-        }
-
-        public static string EscapeURL(string pText)
-        {
-            return pText == null ? null : Uri.EscapeDataString(pText).Replace("%20", "+");
-        }
-
-        public static string UnEscapeURL(string pText)
-        {
-            return pText == null ? null : Uri.UnescapeDataString(pText.Replace("+", " "));
         }
 
         public void Dispose()
         {
-            mDisposed = true;
             mBytes = null;
         }
     }
