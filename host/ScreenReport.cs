@@ -31,15 +31,40 @@ public static class ScreenReport
         {
             foreach (UITexture tTexture in tBackground.GetComponentsInChildren<UITexture>())
             {
-                if (tTexture.mainTexture != null) tText.AppendLine("background: " + tTexture.mainTexture.name);
+                if (tTexture.mainTexture != null && Mathf.Abs(tTexture.transform.localPosition.x) < 0.99f + tTexture.width * Mathf.Abs(tTexture.transform.localScale.x) / 2f) tText.AppendLine("background: " + tTexture.mainTexture.name);
             }
         }
 
         GameObject tPlayer = GameObject.FindWithTag("Player");
         if (tPlayer != null && tPlayer.activeInHierarchy) tText.AppendLine("character: " + Worn(tPlayer));
+        if (tPlayer != null && tPlayer.activeInHierarchy) { List<string> tSkins = new List<string>(); foreach (SkinnedMeshRenderer tRenderer in tPlayer.GetComponentsInChildren<SkinnedMeshRenderer>()) if (tRenderer.sharedMaterial != null && tRenderer.sharedMaterial.GetTexture("_SkinTex") != null) tSkins.Add(tRenderer.name + " " + tRenderer.sharedMaterial.GetTexture("_SkinTex").name); Transform tContent = GameObject.FindWithTag("Scene_Content_Root").transform; tText.AppendLine("skin: " + string.Join(", ", tSkins.ToArray()) + "; view: turn " + tPlayer.transform.eulerAngles.y.ToString("0") + ", content at " + tContent.position.x.ToString("0.00") + " " + tContent.position.y.ToString("0.00") + " scale " + tContent.localScale.x.ToString("0.00")); }
+        if (tPlayer != null && tPlayer.activeInHierarchy && tPlayer.transform.parent.name == "multi_root") foreach (Transform tRole in tPlayer.transform.parent) if (tRole.gameObject.activeSelf) tText.AppendLine("role " + tRole.name + " at " + tRole.position.x.ToString("0.00") + " " + tRole.position.y.ToString("0.00") + " scale " + tRole.lossyScale.x.ToString("0.00") + " turn " + tRole.eulerAngles.y.ToString("0"));
+        GameObject tSuit = GameObject.FindWithTag("Scene_Character_ParticleEffect"); if (tPlayer != null && tPlayer.activeInHierarchy && tSuit != null) tText.AppendLine("effects: suit " + (tSuit.particleSystem.isPlaying ? "on" : "off") + ", sparkles " + tPlayer.GetComponentsInChildren<TallenorSkinnedMeshParticleEffect>().Length);
         GameObject tPet = GameObject.FindWithTag("Player_Pet");
         if (tPet != null && tPet.activeInHierarchy) tText.AppendLine("pet: " + Worn(tPet));
+        if (GameObject.FindWithTag("Environment") != null) DescribeStage(tText);
         return tText.ToString();
+    }
+
+    /// <summary>A wedding level: where the bride and the camera are, what each role plays and wears, the effects.</summary>
+    private static void DescribeStage(StringBuilder pText)
+    {
+        GameObject tCharacterRoot = GameObject.FindWithTag("Scene_Character_Root");
+        GameObject tContent = GameObject.FindWithTag("Scene_Content_Root");
+        if (tCharacterRoot == null || tContent == null || Camera.main == null) return;
+        Vector3 tBride = tCharacterRoot.transform.position, tCamera = Camera.main.transform.position;
+        pText.AppendLine("stage: bride at " + tBride + ", camera at " + tCamera + ", " + Vector3.Distance(tBride, tCamera).ToString("0.0") + " away");
+        foreach (Animation tAnimation in tContent.GetComponentsInChildren<Animation>())
+        {
+            List<string> tClips = new List<string>();
+            foreach (AnimationState tState in tAnimation) if (tState.enabled) tClips.Add(tState.name);
+            string tWorn = tAnimation.CompareTag("Player") ? string.Empty : ", wears " + Worn(tAnimation.gameObject);
+            pText.AppendLine("stage role " + tAnimation.name.Replace("(Clone)", string.Empty) + " plays " + (tClips.Count > 0 ? string.Join(" ", tClips.ToArray()) : "nothing") + tWorn);
+        }
+        foreach (ParticleSystem tParticles in UnityEngine.Object.FindObjectsOfType(typeof(ParticleSystem)))
+        {
+            if (tParticles.isPlaying) pText.AppendLine("stage effect " + tParticles.name.Replace("(Clone)", string.Empty));
+        }
     }
 
     /// <summary>The background music and whether the buttons' click sounds are on.</summary>
@@ -65,6 +90,7 @@ public static class ScreenReport
     {
         GameObject tGo = pTrans.gameObject;
         if (!tGo.activeInHierarchy) return;
+        if (tGo.GetComponent<UIDressPanel>() != null && Mathf.Abs(pTrans.root.InverseTransformPoint(pTrans.position).x) > Screen.width / 2f) return; // a panel slid off the screen
         Collider tCollider = tGo.GetComponent<Collider>();
         TallenorUIScreenMask tMask = tGo.GetComponent<TallenorUIScreenMask>();
         if (tMask != null)

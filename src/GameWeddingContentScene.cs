@@ -22,11 +22,10 @@ public abstract class GameWeddingContentInfoBase
 public class GameWeddingRoleInfo : GameWeddingContentInfoBase
 {
   /// <summary>
-  /// Defaults make a role locked and without UI data unless told otherwise; the same holds for
-  /// scenes.
+  /// Defaults make a role unlocked and without UI data unless told otherwise.
   /// </summary>
   public GameWeddingRoleInfo(string pResName,
-      TallenorUIWidgetData pUiData = null, bool pIsLocked = true)
+      TallenorUIWidgetData pUiData = null, bool pIsLocked = false)
       : base(pUiData, pIsLocked)
   {
     ResourceName = pResName;
