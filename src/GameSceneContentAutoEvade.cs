@@ -40,8 +40,9 @@ public class GameSceneContentAutoEvade : MonoBehaviour
             return;
         }
 
-        // Any state but hidden (appearing, shown, disappearing) covers the screen.
-        bool lShouldEvade = !mPanel.IsHided;
+        // The panel's place is known once it is shown (an appear clip has moved it in), so the
+        // root moves aside then, and back as soon as the panel starts to leave.
+        bool lShouldEvade = mPanel.IsShowed;
         if (lShouldEvade != mIsEvaded)
         {
             mIsEvaded = lShouldEvade;

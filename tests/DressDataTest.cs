@@ -18,7 +18,7 @@ public class DressDataTest
             {
                 Assert.Contains("button " + tButton + " sprite=", tScreen);
             }
-            Assert.Contains("button Dress_Wedding sprite=dressup_btn_wedding \"0\"", tScreen);
+            Assert.Contains("button Dress_Wedding sprite=dressup_btn_wedding \"1\"", tScreen); // the day's present given
             Assert.Contains("button category 000 sprite=dressup_btn_faxing", tScreen);
             // the only basic hair and dress, each with the texture of its model pack
             Assert.Contains("character: hair_a (hair_01_hair_a_d), dress_a (dress_01_dress_a_d)", tScreen);

@@ -1,7 +1,7 @@
 // Stand-in for Unity's legacy Animation (Unity is not available here): named clips whose lengths
 // come from the prefab play in the frame loop, a clip that does not loop ends at its length (then
-// isPlaying is false), and the clips' animation events are sent as messages. No curves are
-// sampled: the objects do not move.
+// isPlaying is false), and the clips' animation events are sent as messages. Only the local
+// position curves that a prefab gives a clip (m_Curves) are sampled; SetCurve keeps just the length.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -365,7 +365,7 @@ namespace UnityEngine
             if (!mDestroyed && mQueued.Count > 0 && !isPlaying) Play(mQueued.Dequeue());
         }
 
-        private static void Advance(AnimationState pState, float pDeltaTime, List<KeyValuePair<AnimationEvent, AnimationState>> pEvents)
+        private void Advance(AnimationState pState, float pDeltaTime, List<KeyValuePair<AnimationEvent, AnimationState>> pEvents)
         {
             float tLength = pState.length;
             float tFrom = pState.time;
@@ -377,6 +377,7 @@ namespace UnityEngine
             {
                 if (tLength > 0f && tTo > tFrom) CollectLooped(tClip, pState, tFrom, tTo, tLength, pEvents);
                 pState.time = tTo;
+                ApplyCurves(tClip, tLength > 0f ? Mathf.Repeat(tTo, tLength) : 0f);
                 return;
             }
             if (tMode == WrapMode.ClampForever)
@@ -384,17 +385,20 @@ namespace UnityEngine
                 float tClamped = Mathf.Clamp(tTo, 0f, tLength);
                 if (tFrom < tLength || (tFrom == 0f && tLength == 0f)) Collect(tClip, pState, tFrom, tClamped, true, pEvents);
                 pState.time = tClamped;
+                ApplyCurves(tClip, tClamped);
                 return;
             }
             // Once, Clamp, Default: the state stops at the end and goes back to the start
             if (pState.speed >= 0f && tTo >= tLength)
             {
                 Collect(tClip, pState, tFrom, tLength, true, pEvents);
+                ApplyCurves(tClip, tLength);
                 pState.StopState();
             }
             else if (pState.speed < 0f && tTo <= 0f)
             {
                 Collect(tClip, pState, 0f, tFrom, true, pEvents);
+                ApplyCurves(tClip, 0f);
                 pState.StopState();
             }
             else
@@ -402,6 +406,24 @@ namespace UnityEngine
                 if (pState.speed >= 0f) Collect(tClip, pState, tFrom, tTo, false, pEvents);
                 else Collect(tClip, pState, tTo, tFrom, false, pEvents);
                 pState.time = tTo;
+                ApplyCurves(tClip, tTo);
+            }
+        }
+
+        /// <summary>Sets the local position axes that the clip's curves drive, at the clip time.</summary>
+        private void ApplyCurves(AnimationClip pClip, float pTime)
+        {
+            if (pClip == null) return;
+            foreach (AnimationClipCurve tCurve in pClip.curves)
+            {
+                Transform tTarget = string.IsNullOrEmpty(tCurve.path) ? transform : transform.Find(tCurve.path);
+                if (tTarget == null || tCurve.curve == null) continue;
+                Vector3 tPosition = tTarget.localPosition;
+                float tValue = tCurve.curve.Evaluate(pTime);
+                if (tCurve.property == "localPosition.x") tPosition.x = tValue;
+                else if (tCurve.property == "localPosition.y") tPosition.y = tValue;
+                else if (tCurve.property == "localPosition.z") tPosition.z = tValue;
+                tTarget.localPosition = tPosition;
             }
         }
 
@@ -534,6 +556,7 @@ namespace UnityEngine
         [SerializeField] private WrapMode m_WrapMode = WrapMode.Default;
         [SerializeField] private bool m_Legacy = true;
         [SerializeField] private AnimationEvent[] m_Events = new AnimationEvent[0];
+        [SerializeField] private AnimationClipCurve[] m_Curves = new AnimationClipCurve[0];
 
         public AnimationClip()
         {
@@ -575,6 +598,11 @@ namespace UnityEngine
             set { m_Events = value == null ? new AnimationEvent[0] : (AnimationEvent[])value.Clone(); }
         }
 
+        internal AnimationClipCurve[] curves
+        {
+            get { return m_Curves ?? new AnimationClipCurve[0]; }
+        }
+
         public void AddEvent(AnimationEvent pEvent)
         {
             if (pEvent == null) return;
@@ -598,6 +626,15 @@ namespace UnityEngine
         {
             m_Length = 0f;
         }
+    }
+
+    /// <summary>A curve of a clip: a local position axis ("localPosition.x") of the object at the path below the animated one.</summary>
+    [Serializable]
+    internal sealed class AnimationClipCurve
+    {
+        public string path = string.Empty;
+        public string property = string.Empty;
+        public AnimationCurve curve = new AnimationCurve();
     }
 
     /// <summary>A message sent to the animated object when a clip passes the event's time.</summary>
