@@ -81,16 +81,59 @@ public class TallenorStoreProductItemData
         }
     }
 
-    public void Purchase()
+    /// <summary>
+    /// The name the preview popup loads its picture by; empty when the product has none.
+    /// </summary>
+    public string PreviewName
     {
-        // later (issue 6): obtain every content as newly purchased (Obtain(true)) and record the
-        // purchase in PlayerPrefs under mEncryptionPrefix with a check value, as GameData stores
-        // its other states. Nothing is obtained or recorded before then.
+        get { return mPreviewName; }
     }
 
+    /// <summary>
+    /// Obtains every content as newly purchased and records the purchase. The caller saves the
+    /// record (GameData.SaveRecord).
+    /// </summary>
+    public void Purchase()
+    {
+        ObtainContents(true);
+
+        // The record is 1 under the hash of the bundle id, with a check value that hashes the
+        // encryption prefix together with the bundle id and the record, as GameData stores its
+        // other states.
+        string tmpKeyForState = mBundleId.GetHashCode().ToString();
+        PlayerPrefs.SetInt(tmpKeyForState, 1);
+        string tmpKeyForVerification = (mBundleId + "_verification").GetHashCode().ToString();
+        int tmpVerification = (mEncryptionPrefix + mBundleId + "1").GetHashCode();
+        PlayerPrefs.SetInt(tmpKeyForVerification, tmpVerification);
+    }
+
+    /// <summary>
+    /// A recorded purchase whose check value matches gives its contents again, not marked new: this
+    /// runs at GameData.Init, before the dress packs are indexed. A missing or altered record gives
+    /// nothing.
+    /// </summary>
     public void LoadPurchaseStatus()
     {
-        // later (issue 6): if a purchase of mBundleId is recorded and its check value matches,
-        // obtain every content without marking it new (Obtain(false)).
+        string tmpKeyForState = mBundleId.GetHashCode().ToString();
+        if (!PlayerPrefs.HasKey(tmpKeyForState))
+        {
+            return;
+        }
+        int tmpState = PlayerPrefs.GetInt(tmpKeyForState);
+        string tmpKeyForVerification = (mBundleId + "_verification").GetHashCode().ToString();
+        int tmpVerification = (mEncryptionPrefix + mBundleId + tmpState.ToString()).GetHashCode();
+        if (tmpState != 1 || tmpVerification != PlayerPrefs.GetInt(tmpKeyForVerification))
+        {
+            return;
+        }
+        ObtainContents(false);
+    }
+
+    private void ObtainContents(bool pIsPurchasedNew)
+    {
+        foreach (TallenorStoreProductItemContentBaseData content in mContents)
+        {
+            content.Obtain(pIsPurchasedNew);
+        }
     }
 }

@@ -25,7 +25,7 @@ public sealed class GameSession : IDisposable
         get { return mHost; }
     }
 
-    /// <summary>What the game has saved (PlayerPrefs' file).</summary>
+    /// <summary>What the game has saved (PlayerPrefs' file); set, it is what the next start reads.</summary>
     public string SavedRecord
     {
         get
@@ -33,6 +33,7 @@ public sealed class GameSession : IDisposable
             string tFile = Path.Combine(mDataPath, "playerprefs.txt");
             return File.Exists(tFile) ? File.ReadAllText(tFile) : string.Empty;
         }
+        set { File.WriteAllText(Path.Combine(mDataPath, "playerprefs.txt"), value); }
     }
 
     /// <summary>Runs the commands in turn; returns all they printed.</summary>

@@ -4,17 +4,13 @@ namespace Unibill
 {
     public class PurchaseEvent
     {
-        public PurchaseEvent(PurchasableItem pPurchasedItem, bool pIsNewPurchase, string pReceipt, string pTransactionId)
+        public PurchaseEvent(PurchasableItem pPurchasedItem, string pReceipt)
         {
             PurchasedItem = pPurchasedItem;
-            IsNewPurchase = pIsNewPurchase;
             Receipt = pReceipt;
-            TransactionId = pTransactionId;
         }
 
         public PurchasableItem PurchasedItem { get; private set; }
-        public bool IsNewPurchase { get; private set; }
         public string Receipt { get; private set; }
-        public string TransactionId { get; private set; }
     }
 }
