@@ -16,6 +16,9 @@ public static class FirstScene
         "daiji_016", "daiji_017", "daiji_018", "daiji01", "daiji010", "daiji011", "zoulu_daiji", "zoulu",
         "shuangrenpaizhao01", "shuangrenpaizhao010", "shuangrenpaizhao011", "shuangrenpaizhao012",
         "shuangrenpaizhao02", "shuangrenpaizhao020",
+        "hunliqian", "hunliqian0", "hunliqian1", "hunliqian2", "hunliqian3", "hunliqian4", "hunliqian5",
+        "shuangrenzoulu", "shuangrenzoulu0", "shuangrenzoulu1", "shuangrenzoulu2", "hunlihou", "hunlihou0",
+        "hunlihou1", "hunlihou2", "hunlihou3_0", "hunlihou3", "hunlihou4", "hunlihou5", "hunlihou6",
     };
 
     private static readonly string[] sPetClips = { "zoulu0", "zoulu", "huanzhuang" };
@@ -106,7 +109,8 @@ public static class FirstScene
 
     /// <summary>
     /// The 3D side: the main camera, the content root with the character root (the bride's rig
-    /// and her pet), the background root, and the suit effect.
+    /// and her pet), the background root (inside it, as the dress scene's pan and zoom, whose
+    /// limits are the background's edges, need), and the suit effect.
     /// </summary>
     private static void BuildSceneRoot()
     {
@@ -143,7 +147,7 @@ public static class FirstScene
         AddClips(tPet.AddComponent<Animation>(), sPetClips);
         Child(tPet, "tianshi Bone");
 
-        GameObject tBackground = Child(tRoot, "Scene Background Root", "Scene_Background_Root");
+        GameObject tBackground = Child(tContent, "Scene Background Root", "Scene_Background_Root");
         BoxCollider tBackgroundCollider = tBackground.AddComponent<BoxCollider>();
         tBackgroundCollider.size = new Vector3(1f, 1f, 0.01f);
         tBackgroundCollider.enabled = false;

@@ -75,7 +75,7 @@ public class GameHost : MarshalByRefObject
     }
 
     /// <summary>A wedding level: its Environment root with the ground (layer 12) to walk on.</summary>
-    private static void WeddingLevel(string pName)
+    public static void WeddingLevel(string pName)
     {
         GameObject tEnvironment = new GameObject(pName + " Environment");
         tEnvironment.tag = "Environment";

@@ -1,6 +1,7 @@
 // Part of the host example (Unity is not available here): what the screen shows, as text — the
 // scene, the clickable widgets of the UI with their sprite, label text and lock, selection and new
-// marks, the other labels, the screen mask, the background, and what the bride and her pet wear.
+// marks, the other labels, the screen mask, the background, and what the bride and her pet wear;
+// in a wedding level, the stage: where the bride and the camera are, each role's clip and models.
 using System.Collections.Generic;
 using System.Reflection;
 using System.Text;
@@ -37,7 +38,7 @@ public static class ScreenReport
 
         GameObject tPlayer = GameObject.FindWithTag("Player");
         if (tPlayer != null && tPlayer.activeInHierarchy) tText.AppendLine("character: " + Worn(tPlayer));
-        if (tPlayer != null && tPlayer.activeInHierarchy) { List<string> tSkins = new List<string>(); foreach (SkinnedMeshRenderer tRenderer in tPlayer.GetComponentsInChildren<SkinnedMeshRenderer>()) if (tRenderer.sharedMaterial != null && tRenderer.sharedMaterial.GetTexture("_SkinTex") != null) tSkins.Add(tRenderer.name + " " + tRenderer.sharedMaterial.GetTexture("_SkinTex").name); Transform tContent = GameObject.FindWithTag("Scene_Content_Root").transform; tText.AppendLine("skin: " + string.Join(", ", tSkins.ToArray()) + "; view: turn " + tPlayer.transform.eulerAngles.y.ToString("0") + ", content at " + tContent.position.x.ToString("0.00") + " " + tContent.position.y.ToString("0.00") + " scale " + tContent.localScale.x.ToString("0.00")); }
+        if (tPlayer != null && tPlayer.activeInHierarchy) { List<string> tSkins = new List<string>(); foreach (SkinnedMeshRenderer tRenderer in tPlayer.GetComponentsInChildren<SkinnedMeshRenderer>()) if (tRenderer.sharedMaterial != null && tRenderer.sharedMaterial.GetTexture("_SkinTex") != null) tSkins.Add(tRenderer.name + " " + tRenderer.sharedMaterial.GetTexture("_SkinTex").name); Transform tContent = GameObject.FindWithTag("Scene_Content_Root").transform; tText.AppendLine("skin: " + (tSkins.Count > 0 ? string.Join(", ", tSkins.ToArray()) : "none") + "; view: turn " + tPlayer.transform.eulerAngles.y.ToString("0") + ", content at " + tContent.position.x.ToString("0.00") + " " + tContent.position.y.ToString("0.00") + " scale " + tContent.localScale.x.ToString("0.00")); }
         if (tPlayer != null && tPlayer.activeInHierarchy && tPlayer.transform.parent.name == "multi_root") foreach (Transform tRole in tPlayer.transform.parent) if (tRole.gameObject.activeSelf) tText.AppendLine("role " + tRole.name + " at " + tRole.position.x.ToString("0.00") + " " + tRole.position.y.ToString("0.00") + " scale " + tRole.lossyScale.x.ToString("0.00") + " turn " + tRole.eulerAngles.y.ToString("0"));
         GameObject tSuit = GameObject.FindWithTag("Scene_Character_ParticleEffect"); if (tPlayer != null && tPlayer.activeInHierarchy && tSuit != null) tText.AppendLine("effects: suit " + (tSuit.particleSystem.isPlaying ? "on" : "off") + ", sparkles " + tPlayer.GetComponentsInChildren<TallenorSkinnedMeshParticleEffect>().Length);
         GameObject tPet = GameObject.FindWithTag("Player_Pet");

@@ -6,8 +6,8 @@ using UnityEngine;
 public class TallenorAnimationFlowRole
 {
     private GameObject mRoleObject;
-    // read by the flow controller (later, issue 8)
     private string mRootBoneName;
+    private Transform mRootBoneTrans;
 
     public TallenorAnimationFlowRole(GameObject pRoleObject, string pRootBoneName)
     {
@@ -18,5 +18,32 @@ public class TallenorAnimationFlowRole
     public GameObject RoleObject
     {
         get { return mRoleObject; }
+    }
+
+    /// <summary>
+    /// The transform named as the root bone below the role object (hidden ones too), found once;
+    /// the role object itself when there is no such bone.
+    /// </summary>
+    public Transform RootBoneTrans
+    {
+        get
+        {
+            if (mRootBoneTrans == null && mRoleObject != null)
+            {
+                foreach (Transform t in mRoleObject.GetComponentsInChildren<Transform>(true))
+                {
+                    if (t.name == mRootBoneName)
+                    {
+                        mRootBoneTrans = t;
+                        break;
+                    }
+                }
+                if (mRootBoneTrans == null)
+                {
+                    mRootBoneTrans = mRoleObject.transform;
+                }
+            }
+            return mRootBoneTrans;
+        }
     }
 }

@@ -7,7 +7,6 @@ using UnityEngine;
 /// </summary>
 public class TallenorSceneRoleAnimClipInfo
 {
-    // read by the flow controller (later, issue 8)
     private string[] mRoleAnimationNames;
     private TallenorSceneRoleAnimFlowFollowInfoBase mRoleFollowInfo;
     private float mNextClipDelayTime;
@@ -17,5 +16,30 @@ public class TallenorSceneRoleAnimClipInfo
         mRoleAnimationNames = roleAnimationNames;
         mRoleFollowInfo = roleFollowInfo;
         mNextClipDelayTime = nextClipDelayTime;
+    }
+
+    /// <summary>
+    /// The clip of the role in that slot; empty for a slot beyond the names.
+    /// </summary>
+    public string RoleAnimationName(int pRoleIndex)
+    {
+        if (mRoleAnimationNames == null || pRoleIndex < 0 || pRoleIndex >= mRoleAnimationNames.Length)
+        {
+            return string.Empty;
+        }
+        return mRoleAnimationNames[pRoleIndex] ?? string.Empty;
+    }
+
+    public TallenorSceneRoleAnimFlowFollowInfoBase RoleFollowInfo
+    {
+        get { return mRoleFollowInfo; }
+    }
+
+    /// <summary>
+    /// Seconds to wait after the clips have ended before the next one starts.
+    /// </summary>
+    public float NextClipDelayTime
+    {
+        get { return mNextClipDelayTime; }
     }
 }

@@ -6,7 +6,6 @@ using UnityEngine;
 /// </summary>
 public class TallenorSceneRoleAnimFlowClipInfo
 {
-    // read by the flow controller (later, issue 8)
     private TallenorSceneRoleAnimClipInfo[] mClipInfos;
     private TallenorSceneRoleAnimFlowFollowInfoBase[] mCameraFollowInfos;
 
@@ -14,5 +13,26 @@ public class TallenorSceneRoleAnimFlowClipInfo
     {
         mClipInfos = clipInfos;
         mCameraFollowInfos = cameraFollowInfos;
+    }
+
+    /// <summary>
+    /// The role clips, in the order they play.
+    /// </summary>
+    public TallenorSceneRoleAnimClipInfo[] ClipInfos
+    {
+        get { return mClipInfos ?? new TallenorSceneRoleAnimClipInfo[0]; }
+    }
+
+    /// <summary>
+    /// How the camera moves while the role clip of the same index plays; the last one also serves
+    /// the role clips after it. Null when the camera is not moved.
+    /// </summary>
+    public TallenorSceneRoleAnimFlowFollowInfoBase CameraFollowInfo(int pClipIndex)
+    {
+        if (mCameraFollowInfos == null || mCameraFollowInfos.Length <= 0)
+        {
+            return null;
+        }
+        return mCameraFollowInfos[Mathf.Min(pClipIndex, mCameraFollowInfos.Length - 1)];
     }
 }

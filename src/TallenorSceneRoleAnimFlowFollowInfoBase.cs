@@ -5,4 +5,9 @@ using UnityEngine;
 /// </summary>
 public abstract class TallenorSceneRoleAnimFlowFollowInfoBase
 {
+    /// <summary>
+    /// Starts moving pFollowerObj over pTime seconds; false when there is nothing to follow, and
+    /// the object stays where it is.
+    /// </summary>
+    public abstract bool StartFollow(GameObject pFollowerObj, float pTime);
 }

@@ -6,7 +6,6 @@ using UnityEngine;
 /// </summary>
 public class TallenorSceneRoleAnimFlowFollowInfoByPath : TallenorSceneRoleAnimFlowFollowInfoBase
 {
-    // read by the flow controller (later, issue 8)
     private string mPathName;
     private iTween.EaseType mEaseType;
 
@@ -14,5 +13,21 @@ public class TallenorSceneRoleAnimFlowFollowInfoByPath : TallenorSceneRoleAnimFl
     {
         mPathName = pPathName;
         mEaseType = pEaseType;
+    }
+
+    /// <summary>
+    /// The path is one the loaded level holds (an iTweenPath of that name); a level without it
+    /// leaves the object where it is.
+    /// </summary>
+    public override bool StartFollow(GameObject pFollowerObj, float pTime)
+    {
+        Vector3[] nodes = iTweenPath.GetPath(mPathName);
+        if (pFollowerObj == null || nodes == null || nodes.Length <= 0)
+        {
+            return false;
+        }
+        
+        iTween.MoveTo(pFollowerObj, iTween.Hash("path", nodes, "time", pTime, "easetype", mEaseType, "movetopath", false));
+        return true;
     }
 }

@@ -1,7 +1,11 @@
 // Stand-in for UnityEngine.Collider and its shapes (Unity is not available here): each shape gives
 // a box around itself in world space (from the transform's position, rotation and scale), which
-// the ray tests of Physics use.
+// the ray tests of Physics use. A trigger sends OnTriggerEnter / OnTriggerExit (with the other
+// collider) to its own object when another collider's box starts or stops overlapping its box,
+// checked once a frame before the behaviours' Update; there are no rigidbodies, so any enabled
+// collider of an active object counts.
 using System;
+using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -9,6 +13,9 @@ namespace UnityEngine
     {
         [SerializeField] private bool m_Enabled = true;
         [SerializeField] private bool m_IsTrigger;
+
+        /// <summary>The colliders a trigger overlapped at its last check.</summary>
+        private List<Collider> mTouching = new List<Collider>();
 
         public bool enabled
         {
@@ -112,6 +119,53 @@ namespace UnityEngine
         {
             return bounds.ClosestPoint(pPosition);
         }
+
+        #region Triggers
+        internal override void OnEngineAwake()
+        {
+            Engine.AddTicker(this, Engine.TickPhase.BeforeUpdate);
+        }
+
+        internal override void OnEngineTick()
+        {
+            if (!m_IsTrigger || !m_Enabled)
+            {
+                mTouching.Clear();
+                return;
+            }
+            Bounds tBox = bounds;
+            List<Collider> tTouching = new List<Collider>();
+            if (tBox.size != Vector3.zero)
+            {
+                foreach (GameObject tGo in Engine.SceneObjects.ToArray())
+                {
+                    if (tGo == mGameObject || !tGo.activeInHierarchy) continue;
+                    foreach (Collider tOther in tGo.GetComponents<Collider>())
+                    {
+                        if (!tOther.enabled) continue;
+                        Bounds tOtherBox = tOther.bounds;
+                        if (tOtherBox.size != Vector3.zero && tBox.Intersects(tOtherBox)) tTouching.Add(tOther);
+                    }
+                }
+            }
+            List<Collider> tBefore = mTouching;
+            mTouching = tTouching;
+            foreach (Collider tOther in tBefore)
+            {
+                if (tOther != null && !tTouching.Contains(tOther)) Send("OnTriggerExit", tOther);
+            }
+            foreach (Collider tOther in tTouching)
+            {
+                if (!tBefore.Contains(tOther)) Send("OnTriggerEnter", tOther);
+            }
+        }
+
+        private void Send(string pMessage, Collider pOther)
+        {
+            if (mDestroyed || mGameObject == null || !mGameObject.activeInHierarchy) return;
+            mGameObject.SendMessage(pMessage, pOther, SendMessageOptions.DontRequireReceiver);
+        }
+        #endregion
     }
 
     public class BoxCollider : Collider

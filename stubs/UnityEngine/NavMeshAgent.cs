@@ -1,5 +1,6 @@
-// Stand-in for UnityEngine.NavMeshAgent (Unity is not available here): the agent's settings and
-// its destination; it does not move yet.
+// Stand-in for UnityEngine.NavMeshAgent (Unity is not available here): there is no NavMesh, so an
+// enabled agent walks its object straight to its destination at its speed, turning to face the
+// way it walks, once a frame before the behaviours' Update.
 using System;
 
 namespace UnityEngine
@@ -117,7 +118,6 @@ namespace UnityEngine
             mDestination = pTarget;
             mHasPath = true;
             mStopped = false;
-            // later: walk straight to the destination at speed (Engine ticker)
             return true;
         }
 
@@ -212,6 +212,41 @@ namespace UnityEngine
         public void Move(Vector3 pOffset)
         {
             transform.position = transform.position + pOffset;
+        }
+        #endregion
+
+        #region Engine
+        internal override void OnEngineAwake()
+        {
+            Engine.AddTicker(this, Engine.TickPhase.BeforeUpdate);
+        }
+
+        /// <summary>An agent that is turned off forgets its path, as in Unity.</summary>
+        internal override void OnEngineEnabledChanged()
+        {
+            if (!isActiveAndEnabled) ResetPath();
+        }
+
+        /// <summary>One frame of walking: at most speed × deltaTime nearer, arriving exactly.</summary>
+        internal override void OnEngineTick()
+        {
+            if (!m_Enabled || !mHasPath || mStopped || !updatePosition)
+            {
+                mVelocity = Vector3.zero;
+                return;
+            }
+            Transform tTrans = transform;
+            Vector3 tPosition = tTrans.position;
+            Vector3 tNext = Vector3.MoveTowards(tPosition, mDestination, m_Speed * Time.deltaTime);
+            mVelocity = Time.deltaTime > 0f ? (tNext - tPosition) / Time.deltaTime : Vector3.zero;
+            tTrans.position = tNext;
+
+            Vector3 tFlat = new Vector3(tNext.x - tPosition.x, 0f, tNext.z - tPosition.z);
+            if (updateRotation && tFlat.sqrMagnitude > 1e-8f)
+            {
+                tTrans.rotation = Quaternion.RotateTowards(tTrans.rotation, Quaternion.LookRotation(tFlat), m_AngularSpeed * Time.deltaTime);
+            }
+            if (tNext == mDestination) mVelocity = Vector3.zero;
         }
         #endregion
     }

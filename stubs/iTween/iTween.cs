@@ -1,7 +1,9 @@
 // Stand-in for iTween (iTween is not available here): Hash and MoveTo, which slides an object to a
-// position over a time with iTween's ease curves, then removes the tween.
+// position, or along a path of points (straight from point to point), over a time with iTween's
+// ease curves, then removes the tween; Pause and Resume hold and release an object's tweens.
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using UnityEngine;
 
 public class iTween : MonoBehaviour
@@ -67,10 +69,12 @@ public class iTween : MonoBehaviour
     public float delay = 0f;
     public bool isLocal = false;
     public bool isRunning = false;
+    public bool isPaused = false;
 
     private Hashtable mArgs;
     private Vector3 mFrom;
     private Vector3 mTo;
+    private Vector3[] mPath;
     private float mElapsed;
     private bool mStarted;
 
@@ -89,9 +93,11 @@ public class iTween : MonoBehaviour
     }
 
     /// <summary>
-    /// Moves the object to "position" (or "x", "y", "z"), in local space if "islocal", over "time"
-    /// seconds (1) after "delay" seconds (0), with "easetype" (easeOutExpo); then sends "oncomplete"
-    /// to "oncompletetarget" (the object) with "oncompleteparams". A new move stops an older one.
+    /// Moves the object to "position" (or "x", "y", "z"), or along "path" (Vector3[] or
+    /// Transform[], from where the object is unless "movetopath" is false), in local space if
+    /// "islocal", over "time" seconds (1) after "delay" seconds (0), with "easetype" (easeOutExpo);
+    /// then sends "oncomplete" to "oncompletetarget" (the object) with "oncompleteparams". A new
+    /// move stops an older one.
     /// </summary>
     public static void MoveTo(GameObject pTarget, Hashtable pArgs)
     {
@@ -119,6 +125,18 @@ public class iTween : MonoBehaviour
     public static void Stop()
     {
         foreach (UnityEngine.Object tTween in FindObjectsOfType(typeof(iTween))) Destroy(tTween);
+    }
+
+    public static void Pause(GameObject pTarget)
+    {
+        if (pTarget == null) return;
+        foreach (iTween tTween in pTarget.GetComponents<iTween>()) tTween.isPaused = true;
+    }
+
+    public static void Resume(GameObject pTarget)
+    {
+        if (pTarget == null) return;
+        foreach (iTween tTween in pTarget.GetComponents<iTween>()) tTween.isPaused = false;
     }
 
     public static int Count(GameObject pTarget)
@@ -183,17 +201,56 @@ public class iTween : MonoBehaviour
         if (mArgs.Contains("x")) mTo.x = Convert.ToSingle(mArgs["x"]);
         if (mArgs.Contains("y")) mTo.y = Convert.ToSingle(mArgs["y"]);
         if (mArgs.Contains("z")) mTo.z = Convert.ToSingle(mArgs["z"]);
+        if (mArgs.Contains("path")) BeginPath(mArgs["path"]);
         if (time < 0f)
         {
             float tSpeed = Convert.ToSingle(mArgs["speed"]);
-            time = tSpeed > 0f ? Vector3.Distance(mFrom, mTo) / tSpeed : 0f;
+            time = tSpeed > 0f ? PathLength / tSpeed : 0f;
         }
         Callback("onstart");
     }
 
+    private void BeginPath(object pPath)
+    {
+        List<Vector3> tPoints = new List<Vector3>();
+        if (!mArgs.Contains("movetopath") || (bool)mArgs["movetopath"]) tPoints.Add(mFrom);
+        if (pPath is Vector3[]) tPoints.AddRange((Vector3[])pPath);
+        else if (pPath is Transform[])
+        {
+            foreach (Transform tNode in (Transform[])pPath) tPoints.Add(isLocal ? tNode.localPosition : tNode.position);
+        }
+        if (tPoints.Count == 0) return;
+        mPath = tPoints.ToArray();
+        mTo = mPath[mPath.Length - 1];
+    }
+
+    private float PathLength
+    {
+        get
+        {
+            if (mPath == null) return Vector3.Distance(mFrom, mTo);
+            float tLength = 0f;
+            for (int i = 1; i < mPath.Length; ++i) tLength += Vector3.Distance(mPath[i - 1], mPath[i]);
+            return tLength;
+        }
+    }
+
+    /// <summary>The point at pValue (0 to 1) of the way, by length along the path.</summary>
+    private Vector3 PointOnPath(float pValue)
+    {
+        float tLeft = PathLength * pValue;
+        for (int i = 1; i < mPath.Length; ++i)
+        {
+            float tSegment = Vector3.Distance(mPath[i - 1], mPath[i]);
+            if (tLeft <= tSegment && tSegment > 0f) return Vector3.LerpUnclamped(mPath[i - 1], mPath[i], tLeft / tSegment);
+            tLeft -= tSegment;
+        }
+        return pValue <= 0f ? mPath[0] : mPath[mPath.Length - 1];
+    }
+
     void Update()
     {
-        if (mArgs == null) return;
+        if (mArgs == null || isPaused) return;
         mElapsed += Time.deltaTime;
         if (!mStarted)
         {
@@ -203,7 +260,8 @@ public class iTween : MonoBehaviour
         }
         float tPercent = time > 0f ? Mathf.Clamp01(mElapsed / time) : 1f;
         float tValue = Ease(easeType, 0f, 1f, tPercent);
-        CurrentPosition = new Vector3(
+        if (mPath != null) CurrentPosition = PointOnPath(tValue);
+        else CurrentPosition = new Vector3(
             mFrom.x + (mTo.x - mFrom.x) * tValue,
             mFrom.y + (mTo.y - mFrom.y) * tValue,
             mFrom.z + (mTo.z - mFrom.z) * tValue);
