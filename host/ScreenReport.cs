@@ -32,19 +32,56 @@ public static class ScreenReport
         {
             foreach (UITexture tTexture in tBackground.GetComponentsInChildren<UITexture>())
             {
-                if (tTexture.mainTexture != null && Mathf.Abs(tTexture.transform.localPosition.x) < 0.99f + tTexture.width * Mathf.Abs(tTexture.transform.localScale.x) / 2f) tText.AppendLine("background: " + tTexture.mainTexture.name);
+                // only a background that is on the screen, not one waiting beside it
+                float tHalfWidth = tTexture.width * Mathf.Abs(tTexture.transform.localScale.x) / 2f;
+                if (tTexture.mainTexture != null && Mathf.Abs(tTexture.transform.localPosition.x) < 0.99f + tHalfWidth)
+                {
+                    tText.AppendLine("background: " + tTexture.mainTexture.name);
+                }
             }
         }
 
         GameObject tPlayer = GameObject.FindWithTag("Player");
-        if (tPlayer != null && tPlayer.activeInHierarchy) tText.AppendLine("character: " + Worn(tPlayer));
-        if (tPlayer != null && tPlayer.activeInHierarchy) { List<string> tSkins = new List<string>(); foreach (SkinnedMeshRenderer tRenderer in tPlayer.GetComponentsInChildren<SkinnedMeshRenderer>()) if (tRenderer.sharedMaterial != null && tRenderer.sharedMaterial.GetTexture("_SkinTex") != null) tSkins.Add(tRenderer.name + " " + tRenderer.sharedMaterial.GetTexture("_SkinTex").name); Transform tContent = GameObject.FindWithTag("Scene_Content_Root").transform; tText.AppendLine("skin: " + (tSkins.Count > 0 ? string.Join(", ", tSkins.ToArray()) : "none") + "; view: turn " + tPlayer.transform.eulerAngles.y.ToString("0") + ", content at " + tContent.position.x.ToString("0.00") + " " + tContent.position.y.ToString("0.00") + " scale " + tContent.localScale.x.ToString("0.00")); }
-        if (tPlayer != null && tPlayer.activeInHierarchy && tPlayer.transform.parent.name == "multi_root") foreach (Transform tRole in tPlayer.transform.parent) if (tRole.gameObject.activeSelf) tText.AppendLine("role " + tRole.name + " at " + tRole.position.x.ToString("0.00") + " " + tRole.position.y.ToString("0.00") + " scale " + tRole.lossyScale.x.ToString("0.00") + " turn " + tRole.eulerAngles.y.ToString("0"));
-        GameObject tSuit = GameObject.FindWithTag("Scene_Character_ParticleEffect"); if (tPlayer != null && tPlayer.activeInHierarchy && tSuit != null) tText.AppendLine("effects: suit " + (tSuit.particleSystem.isPlaying ? "on" : "off") + ", sparkles " + tPlayer.GetComponentsInChildren<TallenorSkinnedMeshParticleEffect>().Length);
+        if (tPlayer != null && tPlayer.activeInHierarchy) DescribeCharacter(tPlayer, tText);
         GameObject tPet = GameObject.FindWithTag("Player_Pet");
         if (tPet != null && tPet.activeInHierarchy) tText.AppendLine("pet: " + Worn(tPet));
         if (GameObject.FindWithTag("Environment") != null) DescribeStage(tText);
         return tText.ToString();
+    }
+
+    /// <summary>
+    /// What the bride wears and her skin, how the view is turned, moved and zoomed, the photo
+    /// group's roles, and the suit effect and sparkles.
+    /// </summary>
+    private static void DescribeCharacter(GameObject pPlayer, StringBuilder pText)
+    {
+        pText.AppendLine("character: " + Worn(pPlayer));
+        List<string> tSkins = new List<string>();
+        foreach (SkinnedMeshRenderer tRenderer in pPlayer.GetComponentsInChildren<SkinnedMeshRenderer>())
+        {
+            Texture tSkin = tRenderer.sharedMaterial != null ? tRenderer.sharedMaterial.GetTexture("_SkinTex") : null;
+            if (tSkin != null) tSkins.Add(tRenderer.name + " " + tSkin.name);
+        }
+        Transform tContent = GameObject.FindWithTag("Scene_Content_Root").transform;
+        pText.AppendLine("skin: " + (tSkins.Count > 0 ? string.Join(", ", tSkins.ToArray()) : "none")
+            + "; view: turn " + pPlayer.transform.eulerAngles.y.ToString("0")
+            + ", content at " + tContent.position.x.ToString("0.00") + " " + tContent.position.y.ToString("0.00")
+            + " scale " + tContent.localScale.x.ToString("0.00"));
+        if (pPlayer.transform.parent.name == "multi_root")
+        {
+            foreach (Transform tRole in pPlayer.transform.parent)
+            {
+                if (!tRole.gameObject.activeSelf) continue;
+                pText.AppendLine("role " + tRole.name + " at " + tRole.position.x.ToString("0.00") + " " + tRole.position.y.ToString("0.00")
+                    + " scale " + tRole.lossyScale.x.ToString("0.00") + " turn " + tRole.eulerAngles.y.ToString("0"));
+            }
+        }
+        GameObject tSuit = GameObject.FindWithTag("Scene_Character_ParticleEffect");
+        if (tSuit != null)
+        {
+            pText.AppendLine("effects: suit " + (tSuit.particleSystem.isPlaying ? "on" : "off")
+                + ", sparkles " + pPlayer.GetComponentsInChildren<TallenorSkinnedMeshParticleEffect>().Length);
+        }
     }
 
     /// <summary>A wedding level: where the bride and the camera are, what each role plays and wears, the effects.</summary>
@@ -58,7 +95,10 @@ public static class ScreenReport
         foreach (Animation tAnimation in tContent.GetComponentsInChildren<Animation>())
         {
             List<string> tClips = new List<string>();
-            foreach (AnimationState tState in tAnimation) if (tState.enabled) tClips.Add(tState.name);
+            foreach (AnimationState tState in tAnimation)
+            {
+                if (tState.enabled) tClips.Add(tState.name);
+            }
             string tWorn = tAnimation.CompareTag("Player") ? string.Empty : ", wears " + Worn(tAnimation.gameObject);
             pText.AppendLine("stage role " + tAnimation.name.Replace("(Clone)", string.Empty) + " plays " + (tClips.Count > 0 ? string.Join(" ", tClips.ToArray()) : "nothing") + tWorn);
         }
@@ -91,12 +131,16 @@ public static class ScreenReport
     {
         GameObject tGo = pTrans.gameObject;
         if (!tGo.activeInHierarchy) return;
-        if (tGo.GetComponent<UIDressPanel>() != null && Mathf.Abs(pTrans.root.InverseTransformPoint(pTrans.position).x) > Screen.width / 2f) return; // a panel slid off the screen
+        // a panel that has slid off the screen
+        if (tGo.GetComponent<UIDressPanel>() != null && Mathf.Abs(pTrans.root.InverseTransformPoint(pTrans.position).x) > Screen.width / 2f) return;
         Collider tCollider = tGo.GetComponent<Collider>();
         TallenorUIScreenMask tMask = tGo.GetComponent<TallenorUIScreenMask>();
         if (tMask != null)
         {
-            if (tMask.MaskColor.a > 0.01f) pText.AppendLine("mask: alpha " + tMask.MaskColor.a.ToString("0.00") + (tMask.ColliderEnabled ? " (blocks touches)" : string.Empty));
+            if (tMask.MaskColor.a > 0.01f)
+            {
+                pText.AppendLine("mask: alpha " + tMask.MaskColor.a.ToString("0.00") + (tMask.ColliderEnabled ? " (blocks touches)" : string.Empty));
+            }
         }
         else if (tCollider != null && tCollider.enabled)
         {
