@@ -23,6 +23,7 @@ public static class ScreenReport
 
         GameObject tUiRoot = GameObject.FindWithTag("Screen_Root");
         if (tUiRoot != null) DescribeUI(tUiRoot.transform, tText);
+        DescribeGestureIcons(tText);
         GameObject tShelf = GameObject.FindWithTag("MoreApps_AppShelf");
         if (tShelf != null) tText.AppendLine("app shelf: y " + tShelf.transform.localPosition.y.ToString("0"));
         DescribeSound(tUiRoot, tText);
@@ -106,6 +107,20 @@ public static class ScreenReport
         {
             if (tParticles.isPlaying) pText.AppendLine("stage effect " + tParticles.name.Replace("(Clone)", string.Empty));
         }
+    }
+
+    /// <summary>The gestures the scene prompts the player to try (icons not used yet).</summary>
+    private static void DescribeGestureIcons(StringBuilder pText)
+    {
+        GameObject tPanel = GameObject.FindWithTag("UIPanel_GestureIcon");
+        if (tPanel == null) return;
+        GameGesturePanel tGestures = tPanel.GetComponent<GameGesturePanel>();
+        List<string> tShown = new List<string>();
+        for (int i = 0; i < tGestures.gestureTypes.Length && i < tGestures.gestureIconTranses.Length; ++i)
+        {
+            if (tGestures.gestureIconTranses[i].gameObject.activeInHierarchy) tShown.Add(tGestures.gestureTypes[i].ToString());
+        }
+        if (tShown.Count > 0) pText.AppendLine("gesture icons: " + string.Join(", ", tShown.ToArray()));
     }
 
     /// <summary>The background music and whether the buttons' click sounds are on.</summary>

@@ -176,7 +176,10 @@ public class DressTest
     {
         using (GameSession tGame = Enter())
         {
-            Assert.Contains("view: turn 273, content at 0.00 0.00 scale 1.00", tGame.Run("drag 600 400 700 410", "screen"));
+            Assert.Contains("gesture icons: Drag, Pinch", tGame.Screen());
+            string tTurned = tGame.Run("drag 600 400 700 410", "screen");
+            Assert.Contains("view: turn 273, content at 0.00 0.00 scale 1.00", tTurned);
+            Assert.Contains("gesture icons: Pinch", tTurned);
             Assert.Contains("content at 0.00 0.00 scale 1.00", tGame.Run("drag 600 300 605 500", "screen"));
             Assert.Contains("scale 2.50", tGame.Run("pinch 600 400 400", "screen"));
 
@@ -186,6 +189,8 @@ public class DressTest
             tGame.Run("drag 600 20 605 700");
             Assert.Contains("content at 0.00 2.52 ", tGame.Run("drag 600 20 605 700", "screen"));
             Assert.Contains("content at 0.00 0.00 scale 1.00", tGame.Run("pinch 600 400 -150", "screen"));
+            // the icons of gestures once used stay away
+            Assert.DoesNotContain("gesture icons", tGame.Run("back", "click Main_Start", "wait 1", "screen"));
             tGame.AssertNoErrors();
         }
     }
