@@ -7,7 +7,6 @@ using System;
 [Flags]
 public enum GameSceneInteractTriggerType
 {
-    None = 0,
     InArea = 0x1,
     ReachLocation = 0x1 << 1,
 }

@@ -18,25 +18,6 @@ public static class Localization
         set { sLanguage = string.IsNullOrEmpty(value) ? "English" : value; }
     }
 
-    /// <summary>The languages that have texts.</summary>
-    public static string[] knownLanguages
-    {
-        get { return new List<string>(sDictionaries.Keys).ToArray(); }
-    }
-
-    /// <summary>Gives the texts of a language (key to text).</summary>
-    public static void Set(string pLanguage, Dictionary<string, string> pDictionary)
-    {
-        if (string.IsNullOrEmpty(pLanguage)) return;
-        sDictionaries[pLanguage] = pDictionary == null ? new Dictionary<string, string>() : new Dictionary<string, string>(pDictionary);
-    }
-
-    public static bool Exists(string pKey)
-    {
-        Dictionary<string, string> tDictionary;
-        return pKey != null && sDictionaries.TryGetValue(sLanguage, out tDictionary) && tDictionary.ContainsKey(pKey);
-    }
-
     /// <summary>The text of the key in the selected language, or the key itself.</summary>
     public static string Get(string pKey)
     {

@@ -1,7 +1,6 @@
 // Stand-in for NGUI's NGUITools (NGUI is not available here): the helpers the game and the other
-// NGUI stand-ins use (finding components in parents, the camera of a layer, adding children,
-// active state, playing a UI sound).
-using System;
+// NGUI stand-ins use (finding components in parents, the camera of a layer, active state, playing
+// a UI sound).
 using UnityEngine;
 
 public static class NGUITools
@@ -27,11 +26,6 @@ public static class NGUITools
         return tComp;
     }
 
-    public static T FindInParents<T>(Transform pTrans) where T : Component
-    {
-        return pTrans == null ? null : FindInParents<T>(pTrans.gameObject);
-    }
-
     /// <summary>The camera that draws the layer: a UI camera first, then the main camera, then any.</summary>
     public static Camera FindCameraForLayer(int pLayer)
     {
@@ -50,78 +44,7 @@ public static class NGUITools
         return null;
     }
 
-    /// <summary>
-    /// The depth a ray sees for the object: its widget's depth, or the lowest of its children's
-    /// widgets, or int.MaxValue without any.
-    /// </summary>
-    public static int CalculateRaycastDepth(GameObject pGo)
-    {
-        UIWidget tWidget = pGo.GetComponent<UIWidget>();
-        if (tWidget != null) return tWidget.depth;
-        UIWidget[] tWidgets = pGo.GetComponentsInChildren<UIWidget>();
-        if (tWidgets.Length == 0) return 0;
-        int tDepth = int.MaxValue;
-        foreach (UIWidget tChild in tWidgets)
-        {
-            if (tChild.enabled) tDepth = Math.Min(tDepth, tChild.depth);
-        }
-        return tDepth;
-    }
-
-    #region Children
-    /// <summary>A new empty child at the parent's origin, on the parent's layer.</summary>
-    public static GameObject AddChild(GameObject pParent)
-    {
-        GameObject tGo = new GameObject();
-        if (pParent != null)
-        {
-            Transform tTrans = tGo.transform;
-            tTrans.parent = pParent.transform;
-            tTrans.localPosition = Vector3.zero;
-            tTrans.localRotation = Quaternion.identity;
-            tTrans.localScale = Vector3.one;
-            tGo.layer = pParent.layer;
-        }
-        return tGo;
-    }
-
-    /// <summary>A copy of the prefab as a child at the parent's origin, on the parent's layer.</summary>
-    public static GameObject AddChild(GameObject pParent, GameObject pPrefab)
-    {
-        GameObject tGo = UnityEngine.Object.Instantiate(pPrefab) as GameObject;
-        if (tGo != null && pParent != null)
-        {
-            Transform tTrans = tGo.transform;
-            tTrans.parent = pParent.transform;
-            tTrans.localPosition = Vector3.zero;
-            tTrans.localRotation = Quaternion.identity;
-            tTrans.localScale = Vector3.one;
-            tGo.layer = pParent.layer;
-        }
-        return tGo;
-    }
-
-    public static T AddChild<T>(GameObject pParent) where T : Component
-    {
-        GameObject tGo = AddChild(pParent);
-        tGo.name = typeof(T).Name;
-        return tGo.AddComponent<T>();
-    }
-    #endregion
-
     #region Active state
-    public static void SetActive(GameObject pGo, bool pState)
-    {
-        if (pGo != null) pGo.SetActive(pState);
-    }
-
-    public static void SetActiveChildren(GameObject pGo, bool pState)
-    {
-        if (pGo == null) return;
-        Transform tTrans = pGo.transform;
-        for (int i = 0; i < tTrans.childCount; ++i) tTrans.GetChild(i).gameObject.SetActive(pState);
-    }
-
     public static bool GetActive(GameObject pGo)
     {
         return pGo != null && pGo.activeInHierarchy;
@@ -134,16 +57,6 @@ public static class NGUITools
     #endregion
 
     #region Sound
-    public static AudioSource PlaySound(AudioClip pClip)
-    {
-        return PlaySound(pClip, 1f, 1f);
-    }
-
-    public static AudioSource PlaySound(AudioClip pClip, float pVolume)
-    {
-        return PlaySound(pClip, pVolume, 1f);
-    }
-
     /// <summary>Plays the clip once on an AudioSource of the main camera (the listener).</summary>
     public static AudioSource PlaySound(AudioClip pClip, float pVolume, float pPitch)
     {

@@ -1,5 +1,5 @@
 // Stand-in for NGUI's UIAtlas and UISpriteData (NGUI is not available here): an atlas is the list of
-// its sprites (name and rectangle in the atlas texture) and the material that holds the texture.
+// its sprites (name, size and padding in the atlas texture) and the material that holds the texture.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -11,13 +11,6 @@ public class UIAtlas : MonoBehaviour
     [HideInInspector][SerializeField] float mPixelSize = 1f;
     [HideInInspector][SerializeField] UIAtlas mReplacement;
 
-    /// <summary>The atlas that stands in for this one (an HD or SD variant), if any.</summary>
-    public UIAtlas replacement
-    {
-        get { return mReplacement; }
-        set { mReplacement = value == this ? null : value; }
-    }
-
     public Material spriteMaterial
     {
         get { return mReplacement != null ? mReplacement.spriteMaterial : material; }
@@ -25,15 +18,6 @@ public class UIAtlas : MonoBehaviour
         {
             if (mReplacement != null) mReplacement.spriteMaterial = value;
             else material = value;
-        }
-    }
-
-    public Texture texture
-    {
-        get
-        {
-            Material tMaterial = spriteMaterial;
-            return tMaterial != null ? tMaterial.mainTexture : null;
         }
     }
 
@@ -64,77 +48,19 @@ public class UIAtlas : MonoBehaviour
         }
         return null;
     }
-
-    /// <summary>The names of all sprites, sorted.</summary>
-    public List<string> GetListOfSprites()
-    {
-        List<string> tNames = new List<string>();
-        foreach (UISpriteData tSprite in spriteList)
-        {
-            if (tSprite != null && !string.IsNullOrEmpty(tSprite.name)) tNames.Add(tSprite.name);
-        }
-        tNames.Sort(string.CompareOrdinal);
-        return tNames;
-    }
-
-    public void MarkAsChanged()
-    {
-    }
 }
 
-/// <summary>One sprite of an atlas: its name and where it lies in the atlas texture (pixels).</summary>
+/// <summary>One sprite of an atlas: its name and size in the atlas texture (pixels).</summary>
 [Serializable]
 public class UISpriteData
 {
     public string name = "Sprite";
     public int x = 0;
-    public int y = 0;
     public int width = 0;
     public int height = 0;
-
-    public int borderLeft = 0;
-    public int borderRight = 0;
-    public int borderTop = 0;
-    public int borderBottom = 0;
 
     public int paddingLeft = 0;
     public int paddingRight = 0;
     public int paddingTop = 0;
     public int paddingBottom = 0;
-
-    public bool hasBorder
-    {
-        get { return (borderLeft | borderRight | borderTop | borderBottom) != 0; }
-    }
-
-    public bool hasPadding
-    {
-        get { return (paddingLeft | paddingRight | paddingTop | paddingBottom) != 0; }
-    }
-
-    public void SetRect(int pX, int pY, int pWidth, int pHeight)
-    {
-        x = pX;
-        y = pY;
-        width = pWidth;
-        height = pHeight;
-    }
-
-    public void CopyFrom(UISpriteData pSprite)
-    {
-        if (pSprite == null) return;
-        name = pSprite.name;
-        x = pSprite.x;
-        y = pSprite.y;
-        width = pSprite.width;
-        height = pSprite.height;
-        borderLeft = pSprite.borderLeft;
-        borderRight = pSprite.borderRight;
-        borderTop = pSprite.borderTop;
-        borderBottom = pSprite.borderBottom;
-        paddingLeft = pSprite.paddingLeft;
-        paddingRight = pSprite.paddingRight;
-        paddingTop = pSprite.paddingTop;
-        paddingBottom = pSprite.paddingBottom;
-    }
 }

@@ -28,9 +28,7 @@ public class UIGrid : MonoBehaviour
     public int maxPerLine = 0;
     public float cellWidth = 200f;
     public float cellHeight = 200f;
-    public bool animateSmoothly = false;
     public bool hideInactive = true;
-    public bool keepWithinPanel = false;
 
     public OnReposition onReposition;
     public Comparison<Transform> onCustomSort;

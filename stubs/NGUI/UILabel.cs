@@ -1,14 +1,11 @@
 // Stand-in for NGUI's UILabel (NGUI is not available here): keeps its text and font size; the text
 // is not laid out or drawn.
-using System;
 using UnityEngine;
 
 public class UILabel : UIWidget
 {
     [HideInInspector][SerializeField] string mText = string.Empty;
     [HideInInspector][SerializeField] int mFontSize = 16;
-    [HideInInspector][SerializeField] bool mEncoding = true;
-    [HideInInspector][SerializeField] int mMaxLineCount = 0;
 
     public string text
     {
@@ -32,19 +29,6 @@ public class UILabel : UIWidget
             mFontSize = tValue;
             MarkAsChanged();
         }
-    }
-
-    /// <summary>Whether [colour] codes in the text are read.</summary>
-    public bool supportEncoding
-    {
-        get { return mEncoding; }
-        set { mEncoding = value; }
-    }
-
-    public int maxLineCount
-    {
-        get { return mMaxLineCount; }
-        set { mMaxLineCount = Math.Max(0, value); }
     }
 
     /// <summary>A label fits its text in NGUI; with no font here it only snaps to whole pixels.</summary>

@@ -1,22 +1,14 @@
 // Stand-in for NGUI's UIPanel (NGUI is not available here): the group that draws the widgets under
-// it; keeps its depth, alpha and clipping (region, softness and offset). Nothing is drawn or clipped.
+// it; keeps its depth and clipping (region and offset). Nothing is drawn or clipped.
 using System;
 using UnityEngine;
 
 public class UIPanel : MonoBehaviour
 {
-    [HideInInspector][SerializeField] float mAlpha = 1f;
     [HideInInspector][SerializeField] UIDrawCall.Clipping mClipping = UIDrawCall.Clipping.None;
     [HideInInspector][SerializeField] Vector4 mClipRange = new Vector4(0f, 0f, 300f, 200f);
-    [HideInInspector][SerializeField] Vector2 mClipSoftness = new Vector2(4f, 4f);
     [HideInInspector][SerializeField] Vector2 mClipOffset = Vector2.zero;
     [HideInInspector][SerializeField] int mDepth = 0;
-
-    public float alpha
-    {
-        get { return mAlpha; }
-        set { mAlpha = Mathf.Clamp01(value); }
-    }
 
     public int depth
     {
@@ -43,26 +35,11 @@ public class UIPanel : MonoBehaviour
         get { return new Vector4(mClipRange.x + mClipOffset.x, mClipRange.y + mClipOffset.y, mClipRange.z, mClipRange.w); }
     }
 
-    public Vector2 clipSoftness
-    {
-        get { return mClipSoftness; }
-        set { mClipSoftness = value; }
-    }
-
     /// <summary>How far the clipped region is moved (a scroll view scrolls by it).</summary>
     public Vector2 clipOffset
     {
         get { return mClipOffset; }
         set { mClipOffset = value; }
-    }
-
-    public bool hasClipping
-    {
-        get { return mClipping == UIDrawCall.Clipping.SoftClip || mClipping == UIDrawCall.Clipping.TextureMask; }
-    }
-
-    public void Refresh()
-    {
     }
 }
 
@@ -72,8 +49,6 @@ public class UIDrawCall : MonoBehaviour
     public enum Clipping
     {
         None = 0,
-        TextureMask = 1,
         SoftClip = 3,
-        ConstrainButDontClip = 4,
     }
 }

@@ -12,7 +12,6 @@ public class UIPlaySound : MonoBehaviour
         OnMouseOut,
         OnPress,
         OnRelease,
-        Custom,
     }
 
     public AudioClip audioClip;
@@ -46,10 +45,5 @@ public class UIPlaySound : MonoBehaviour
     void OnClick()
     {
         if (canPlay && trigger == Trigger.OnClick) NGUITools.PlaySound(audioClip, volume, pitch);
-    }
-
-    public void Play()
-    {
-        NGUITools.PlaySound(audioClip, volume, pitch);
     }
 }

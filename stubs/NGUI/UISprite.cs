@@ -8,17 +8,12 @@ public class UISprite : UIWidget
     public enum Type
     {
         Simple,
-        Sliced,
-        Tiled,
         Filled,
-        Advanced,
     }
 
     [HideInInspector][SerializeField] UIAtlas mAtlas;
     [HideInInspector][SerializeField] string mSpriteName = string.Empty;
     [HideInInspector][SerializeField] protected Type mType = Type.Simple;
-    [HideInInspector][SerializeField] protected float mFillAmount = 1f;
-    [HideInInspector][SerializeField] protected bool mFillCenter = true;
 
     public UIAtlas atlas
     {
@@ -46,41 +41,6 @@ public class UISprite : UIWidget
             mSpriteName = tValue;
             MarkAsChanged();
         }
-    }
-
-    public Type type
-    {
-        get { return mType; }
-        set
-        {
-            if (mType == value) return;
-            mType = value;
-            MarkAsChanged();
-        }
-    }
-
-    public float fillAmount
-    {
-        get { return mFillAmount; }
-        set
-        {
-            float tValue = Mathf.Clamp01(value);
-            if (mFillAmount == tValue) return;
-            mFillAmount = tValue;
-            MarkAsChanged();
-        }
-    }
-
-    public bool fillCenter
-    {
-        get { return mFillCenter; }
-        set { mFillCenter = value; }
-    }
-
-    /// <summary>The atlas has the sprite.</summary>
-    public bool isValid
-    {
-        get { return GetAtlasSprite() != null; }
     }
 
     public UISpriteData GetAtlasSprite()

@@ -39,17 +39,6 @@ public class UIWidget : MonoBehaviour
         }
     }
 
-    public float alpha
-    {
-        get { return mColor.a; }
-        set
-        {
-            if (mColor.a == value) return;
-            mColor.a = value;
-            MarkAsChanged();
-        }
-    }
-
     public Pivot pivot
     {
         get { return mPivot; }
@@ -107,17 +96,6 @@ public class UIWidget : MonoBehaviour
         get { return 2; }
     }
 
-    public Vector2 localSize
-    {
-        get { return new Vector2(mWidth, mHeight); }
-    }
-
-    /// <summary>Shown when enabled on an active object and not fully transparent.</summary>
-    public bool isVisible
-    {
-        get { return isActiveAndEnabled && mColor.a > 0.001f; }
-    }
-
     public virtual Texture mainTexture
     {
         get
@@ -142,12 +120,6 @@ public class UIWidget : MonoBehaviour
             return tMaterial != null ? tMaterial.shader : null;
         }
         set { throw new NotImplementedException(GetType() + " has no shader setter"); }
-    }
-
-    /// <summary>The panel that draws the widget: the nearest in its parents.</summary>
-    public UIPanel panel
-    {
-        get { return NGUITools.FindInParents<UIPanel>(gameObject); }
     }
     #endregion
 

@@ -14,43 +14,12 @@ namespace UnityEngine
         [SerializeField] private AnimationClip[] m_Animations = new AnimationClip[0];
         [SerializeField] private WrapMode m_WrapMode = WrapMode.Default;
         [SerializeField] private bool m_PlayAutomatically = true;
-        [SerializeField] private bool m_AnimatePhysics;
         [SerializeField] private AnimationCullingType m_CullingType = AnimationCullingType.BasedOnRenderers;
 
         private readonly List<AnimationState> mStates = new List<AnimationState>();
         private readonly Queue<string> mQueued = new Queue<string>();
 
         #region Settings
-        /// <summary>The default clip, played by Play() and when playAutomatically is on.</summary>
-        public AnimationClip clip
-        {
-            get { return m_Animation; }
-            set { m_Animation = value; }
-        }
-
-        public bool playAutomatically
-        {
-            get { return m_PlayAutomatically; }
-            set { m_PlayAutomatically = value; }
-        }
-
-        /// <summary>The wrap mode of the states whose clip has the Default wrap mode.</summary>
-        public WrapMode wrapMode
-        {
-            get { return m_WrapMode; }
-            set
-            {
-                m_WrapMode = value;
-                foreach (AnimationState tState in States) tState.wrapMode = value;
-            }
-        }
-
-        public bool animatePhysics
-        {
-            get { return m_AnimatePhysics; }
-            set { m_AnimatePhysics = value; }
-        }
-
         public AnimationCullingType cullingType
         {
             get { return m_CullingType; }
@@ -123,11 +92,6 @@ namespace UnityEngine
             return tState == null ? null : tState.clip;
         }
 
-        public int GetClipCount()
-        {
-            return States.Count;
-        }
-
         public void AddClip(AnimationClip pClip, string pNewName)
         {
             if (pClip == null || pNewName == null) return;
@@ -142,35 +106,6 @@ namespace UnityEngine
                 tClips[m_Animations.Length] = pClip;
                 m_Animations = tClips;
             }
-        }
-
-        public void AddClip(AnimationClip pClip, string pNewName, int pFirstFrame, int pLastFrame)
-        {
-            AddClip(pClip, pNewName);
-        }
-
-        public void AddClip(AnimationClip pClip, string pNewName, int pFirstFrame, int pLastFrame, bool pAddLoopFrame)
-        {
-            AddClip(pClip, pNewName);
-        }
-
-        public void RemoveClip(string pName)
-        {
-            AnimationState tState = this[pName];
-            if (tState == null) return;
-            mStates.Remove(tState);
-            if (!HasStateOf(tState.clip))
-            {
-                m_Animations = Array.FindAll(m_Animations, delegate(AnimationClip pItem) { return !ReferenceEquals(pItem, tState.clip); });
-                if (ReferenceEquals(m_Animation, tState.clip)) m_Animation = null;
-            }
-        }
-
-        public void RemoveClip(AnimationClip pClip)
-        {
-            States.RemoveAll(delegate(AnimationState pState) { return pState.clip == pClip; });
-            m_Animations = Array.FindAll(m_Animations, delegate(AnimationClip pItem) { return pItem != pClip; });
-            if (m_Animation == pClip) m_Animation = null;
         }
         #endregion
 
@@ -236,76 +171,6 @@ namespace UnityEngine
             Play(pName);
         }
 
-        public void CrossFade(string pName, float pFadeLength)
-        {
-            Play(pName);
-        }
-
-        public void CrossFade(string pName, float pFadeLength, PlayMode pMode)
-        {
-            Play(pName, pMode);
-        }
-
-        /// <summary>Plays the state without stopping the others.</summary>
-        public void Blend(string pName)
-        {
-            Blend(pName, 1f);
-        }
-
-        public void Blend(string pName, float pTargetWeight)
-        {
-            AnimationState tState = this[pName];
-            if (tState == null) return;
-            tState.enabled = true;
-            tState.weight = pTargetWeight;
-        }
-
-        public void Blend(string pName, float pTargetWeight, float pFadeLength)
-        {
-            Blend(pName, pTargetWeight);
-        }
-
-        /// <summary>Plays the state once the others have finished.</summary>
-        public AnimationState PlayQueued(string pName)
-        {
-            AnimationState tState = this[pName];
-            if (tState == null) return null;
-            if (isPlaying) mQueued.Enqueue(pName);
-            else Play(pName);
-            return tState;
-        }
-
-        public AnimationState PlayQueued(string pName, QueueMode pQueue)
-        {
-            if (pQueue == QueueMode.PlayNow)
-            {
-                AnimationState tState = this[pName];
-                if (tState != null) Blend(pName);
-                return tState;
-            }
-            return PlayQueued(pName);
-        }
-
-        public AnimationState PlayQueued(string pName, QueueMode pQueue, PlayMode pMode)
-        {
-            return PlayQueued(pName, pQueue);
-        }
-
-        public AnimationState CrossFadeQueued(string pName)
-        {
-            return PlayQueued(pName);
-        }
-
-        public AnimationState CrossFadeQueued(string pName, float pFadeLength)
-        {
-            return PlayQueued(pName);
-        }
-
-        public AnimationState CrossFadeQueued(string pName, float pFadeLength, QueueMode pQueue)
-        {
-            return PlayQueued(pName, pQueue);
-        }
-
         /// <summary>Stops every state and rewinds it.</summary>
         public void Stop()
         {
@@ -322,21 +187,6 @@ namespace UnityEngine
         public void Rewind()
         {
             foreach (AnimationState tState in States) tState.time = 0f;
-        }
-
-        public void Rewind(string pName)
-        {
-            AnimationState tState = this[pName];
-            if (tState != null) tState.time = 0f;
-        }
-
-        /// <summary>Applies the current times to the object; there are no curves here.</summary>
-        public void Sample()
-        {
-        }
-
-        public void SyncLayer(int pLayer)
-        {
         }
         #endregion
 
@@ -388,7 +238,7 @@ namespace UnityEngine
                 ApplyCurves(tClip, tClamped);
                 return;
             }
-            // Once, Clamp, Default: the state stops at the end and goes back to the start
+            // Once, Default: the state stops at the end and goes back to the start
             if (pState.speed >= 0f && tTo >= tLength)
             {
                 Collect(tClip, pState, tFrom, tLength, true, pEvents);
@@ -507,12 +357,6 @@ namespace UnityEngine
             set { mTime = value * length; }
         }
 
-        public float normalizedSpeed
-        {
-            get { return length > 0f ? speed / length : 0f; }
-            set { speed = value * length; }
-        }
-
         public float length
         {
             get { return mClip == null ? 0f : mClip.length; }
@@ -534,27 +378,13 @@ namespace UnityEngine
             weight = 0f;
             mTime = 0f;
         }
-
-        public void AddMixingTransform(Transform pMix)
-        {
-        }
-
-        public void AddMixingTransform(Transform pMix, bool pRecursive)
-        {
-        }
-
-        public void RemoveMixingTransform(Transform pMix)
-        {
-        }
     }
 
     /// <summary>A clip: its name, length in seconds, wrap mode and events; no curves are kept.</summary>
     public sealed class AnimationClip : Object
     {
         [SerializeField] private float m_Length;
-        [SerializeField] private float m_FrameRate = 60f;
         [SerializeField] private WrapMode m_WrapMode = WrapMode.Default;
-        [SerializeField] private bool m_Legacy = true;
         [SerializeField] private AnimationEvent[] m_Events = new AnimationEvent[0];
         [SerializeField] private AnimationClipCurve[] m_Curves = new AnimationClipCurve[0];
 
@@ -562,34 +392,15 @@ namespace UnityEngine
         {
         }
 
-        internal AnimationClip(string pName, float pLength, WrapMode pWrapMode)
-        {
-            name = pName;
-            m_Length = Math.Max(0f, pLength);
-            m_WrapMode = pWrapMode;
-        }
-
         public float length
         {
             get { return m_Length; }
-        }
-
-        public float frameRate
-        {
-            get { return m_FrameRate; }
-            set { m_FrameRate = value; }
         }
 
         public WrapMode wrapMode
         {
             get { return m_WrapMode; }
             set { m_WrapMode = value; }
-        }
-
-        public bool legacy
-        {
-            get { return m_Legacy; }
-            set { m_Legacy = value; }
         }
 
         public AnimationEvent[] events
@@ -603,15 +414,6 @@ namespace UnityEngine
             get { return m_Curves ?? new AnimationClipCurve[0]; }
         }
 
-        public void AddEvent(AnimationEvent pEvent)
-        {
-            if (pEvent == null) return;
-            AnimationEvent[] tEvents = new AnimationEvent[m_Events.Length + 1];
-            m_Events.CopyTo(tEvents, 0);
-            tEvents[m_Events.Length] = pEvent;
-            m_Events = tEvents;
-        }
-
         /// <summary>A curve sets the clip's length to its last key; the values are not kept.</summary>
         public void SetCurve(string pRelativePath, Type pType, string pPropertyName, AnimationCurve pCurve)
         {
@@ -620,11 +422,6 @@ namespace UnityEngine
             {
                 if (tKey.time > m_Length) m_Length = tKey.time;
             }
-        }
-
-        public void ClearCurves()
-        {
-            m_Length = 0f;
         }
     }
 
@@ -661,7 +458,6 @@ namespace UnityEngine
         PingPong = 4,
         Default = 0,
         ClampForever = 8,
-        Clamp = 1,
     }
 
     public enum PlayMode
@@ -670,23 +466,14 @@ namespace UnityEngine
         StopAll = 4,
     }
 
-    public enum QueueMode
-    {
-        CompleteOthers = 0,
-        PlayNow = 2,
-    }
-
     public enum AnimationCullingType
     {
         AlwaysAnimate = 0,
         BasedOnRenderers = 1,
-        BasedOnClipBounds = 2,
-        BasedOnUserBounds = 3,
     }
 
     public enum AnimationBlendMode
     {
         Blend = 0,
-        Additive = 1,
     }
 }

@@ -28,16 +28,6 @@ namespace UnityEngine
             set { m_Keys = SortedCopy(value); }
         }
 
-        public Keyframe this[int index]
-        {
-            get { return m_Keys[index]; }
-        }
-
-        public int length
-        {
-            get { return m_Keys == null ? 0 : m_Keys.Length; }
-        }
-
         private static Keyframe[] SortedCopy(Keyframe[] keys)
         {
             if (keys == null) return new Keyframe[0];
@@ -84,63 +74,6 @@ namespace UnityEngine
             return h00 * k0.value + h10 * dt * k0.outTangent + h01 * k1.value + h11 * dt * k1.inTangent;
         }
 
-        // Inserts the key in time order; returns its index, or -1 if a key already has that time.
-        public int AddKey(Keyframe key)
-        {
-            Keyframe[] k = m_Keys ?? new Keyframe[0];
-            int index = 0;
-            while (index < k.Length && k[index].time < key.time) index++;
-            if (index < k.Length && k[index].time == key.time) return -1;
-            Keyframe[] n = new Keyframe[k.Length + 1];
-            Array.Copy(k, 0, n, 0, index);
-            n[index] = key;
-            Array.Copy(k, index, n, index + 1, k.Length - index);
-            m_Keys = n;
-            return index;
-        }
-
-        // Adds a key with smooth tangents.
-        public int AddKey(float time, float value)
-        {
-            int index = AddKey(new Keyframe(time, value));
-            if (index >= 0) SmoothTangents(index, 0f);
-            return index;
-        }
-
-        public int MoveKey(int index, Keyframe key)
-        {
-            RemoveKey(index);
-            int added = AddKey(key);
-            return added;
-        }
-
-        public void RemoveKey(int index)
-        {
-            Keyframe[] k = m_Keys;
-            if (k == null || index < 0 || index >= k.Length) throw new ArgumentOutOfRangeException("index");
-            Keyframe[] n = new Keyframe[k.Length - 1];
-            Array.Copy(k, 0, n, 0, index);
-            Array.Copy(k, index + 1, n, index, k.Length - index - 1);
-            m_Keys = n;
-        }
-
-        // Sets both tangents of the key to the slope between its neighbours (weight is ignored).
-        public void SmoothTangents(int index, float weight)
-        {
-            Keyframe[] k = m_Keys;
-            if (k == null || index < 0 || index >= k.Length) return;
-            float slope = 0f;
-            if (k.Length > 1)
-            {
-                Keyframe prev = k[Math.Max(0, index - 1)];
-                Keyframe next = k[Math.Min(k.Length - 1, index + 1)];
-                float dt = next.time - prev.time;
-                if (dt > 0f) slope = (next.value - prev.value) / dt;
-            }
-            k[index].inTangent = slope;
-            k[index].outTangent = slope;
-        }
-
         public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
         {
             float dt = timeEnd - timeStart;
@@ -148,13 +81,6 @@ namespace UnityEngine
             return new AnimationCurve(
                 new Keyframe(timeStart, valueStart, 0f, slope),
                 new Keyframe(timeEnd, valueEnd, slope, 0f));
-        }
-
-        public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd)
-        {
-            return new AnimationCurve(
-                new Keyframe(timeStart, valueStart, 0f, 0f),
-                new Keyframe(timeEnd, valueEnd, 0f, 0f));
         }
     }
 }

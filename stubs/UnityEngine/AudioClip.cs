@@ -8,18 +8,15 @@ namespace UnityEngine
     {
         [SerializeField] internal int m_Samples;
         [SerializeField] internal int m_Frequency = 44100;
-        [SerializeField] internal int m_Channels = 1;
-        [SerializeField] internal float[] m_Data = new float[0];
 
         public AudioClip()
         {
         }
 
-        internal AudioClip(string pName, int pSamples, int pChannels, int pFrequency)
+        internal AudioClip(string pName, int pSamples, int pFrequency)
         {
             name = pName;
             m_Samples = Math.Max(0, pSamples);
-            m_Channels = Math.Max(1, pChannels);
             m_Frequency = Math.Max(1, pFrequency);
         }
 
@@ -44,64 +41,13 @@ namespace UnityEngine
                 }
                 i += 8 + tSize + (tSize & 1);
             }
-            return new AudioClip(pName, tDataSize / Math.Max(1, tChannels * tBits / 8), tChannels, tFrequency);
+            return new AudioClip(pName, tDataSize / Math.Max(1, tChannels * tBits / 8), tFrequency);
         }
 
         /// <summary>Seconds.</summary>
         public float length
         {
             get { return m_Frequency <= 0 ? 0f : (float)m_Samples / m_Frequency; }
-        }
-
-        /// <summary>Samples per channel.</summary>
-        public int samples
-        {
-            get { return m_Samples; }
-        }
-
-        public int frequency
-        {
-            get { return m_Frequency; }
-        }
-
-        public int channels
-        {
-            get { return m_Channels; }
-        }
-
-        public bool isReadyToPlay
-        {
-            get { return true; }
-        }
-
-        public static AudioClip Create(string pName, int pLengthSamples, int pChannels, int pFrequency, bool p3D, bool pStream)
-        {
-            AudioClip tClip = new AudioClip(pName, pLengthSamples, pChannels, pFrequency);
-            tClip.m_Data = new float[tClip.m_Samples * tClip.m_Channels];
-            return tClip;
-        }
-
-        public bool GetData(float[] pData, int pOffsetSamples)
-        {
-            if (pData == null) return false;
-            for (int i = 0; i < pData.Length; ++i)
-            {
-                int tIndex = pOffsetSamples * m_Channels + i;
-                pData[i] = tIndex >= 0 && tIndex < m_Data.Length ? m_Data[tIndex] : 0f;
-            }
-            return true;
-        }
-
-        public bool SetData(float[] pData, int pOffsetSamples)
-        {
-            if (pData == null) return false;
-            if (m_Data.Length < m_Samples * m_Channels) Array.Resize(ref m_Data, m_Samples * m_Channels);
-            for (int i = 0; i < pData.Length; ++i)
-            {
-                int tIndex = pOffsetSamples * m_Channels + i;
-                if (tIndex >= 0 && tIndex < m_Data.Length) m_Data[tIndex] = pData[i];
-            }
-            return true;
         }
     }
 }

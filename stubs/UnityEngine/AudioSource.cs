@@ -10,15 +10,9 @@ namespace UnityEngine
         [SerializeField] private AudioClip m_AudioClip;
         [SerializeField] private bool m_PlayOnAwake = true;
         [SerializeField] private bool m_Loop;
-        [SerializeField] private bool m_Mute;
-        [SerializeField] private float m_Volume = 1f;
         [SerializeField] private float m_Pitch = 1f;
-        [SerializeField] private int m_Priority = 128;
-        [SerializeField] private bool m_IgnoreListenerVolume;
-        [SerializeField] private bool m_IgnoreListenerPause;
 
         private bool mPlaying;
-        private bool mPaused;
         private float mTime;
 
         /// <summary>The clips given to PlayOneShot, in order (for tests).</summary>
@@ -33,7 +27,6 @@ namespace UnityEngine
                 if (m_AudioClip == value) return;
                 m_AudioClip = value;
                 mPlaying = false;
-                mPaused = false;
                 mTime = 0f;
             }
         }
@@ -50,64 +43,21 @@ namespace UnityEngine
             set { m_Loop = value; }
         }
 
-        public bool mute
-        {
-            get { return m_Mute; }
-            set { m_Mute = value; }
-        }
-
-        public float volume
-        {
-            get { return m_Volume; }
-            set { m_Volume = Mathf.Clamp01(value); }
-        }
-
         public float pitch
         {
             get { return m_Pitch; }
             set { m_Pitch = value; }
         }
-
-        public int priority
-        {
-            get { return m_Priority; }
-            set { m_Priority = value; }
-        }
-
-        public bool ignoreListenerVolume
-        {
-            get { return m_IgnoreListenerVolume; }
-            set { m_IgnoreListenerVolume = value; }
-        }
-
-        public bool ignoreListenerPause
-        {
-            get { return m_IgnoreListenerPause; }
-            set { m_IgnoreListenerPause = value; }
-        }
         #endregion
 
         #region Playing
-        /// <summary>True from Play until the clip's length has passed (never for a loop) or Stop/Pause.</summary>
+        /// <summary>True from Play until the clip's length has passed (never for a loop) or Stop.</summary>
         public bool isPlaying
         {
             get { return mPlaying; }
         }
 
-        /// <summary>Seconds into the clip.</summary>
-        public float time
-        {
-            get { return mTime; }
-            set { mTime = Mathf.Clamp(value, 0f, m_AudioClip == null ? 0f : m_AudioClip.length); }
-        }
-
-        public int timeSamples
-        {
-            get { return m_AudioClip == null ? 0 : (int)(mTime * m_AudioClip.frequency); }
-            set { time = m_AudioClip == null ? 0f : (float)value / m_AudioClip.frequency; }
-        }
-
-        /// <summary>Plays the clip from the start, or goes on after Pause.</summary>
+        /// <summary>Plays the clip from the start.</summary>
         public void Play()
         {
             if (m_AudioClip == null) return;
@@ -116,33 +66,14 @@ namespace UnityEngine
                 Debug.LogWarning("Can not play a disabled audio source");
                 return;
             }
-            if (!mPaused) mTime = 0f;
-            mPaused = false;
+            mTime = 0f;
             mPlaying = true;
-        }
-
-        public void Play(ulong pDelay)
-        {
-            Play();
-        }
-
-        public void PlayDelayed(float pDelay)
-        {
-            Play();
         }
 
         public void Stop()
         {
             mPlaying = false;
-            mPaused = false;
             mTime = 0f;
-        }
-
-        public void Pause()
-        {
-            if (!mPlaying) return;
-            mPlaying = false;
-            mPaused = true;
         }
 
         /// <summary>Plays a clip once on top of the source's own clip; isPlaying does not change.</summary>
@@ -155,14 +86,6 @@ namespace UnityEngine
         {
             if (pClip == null || !isActiveAndEnabled) return;
             mOneShots.Add(pClip);
-        }
-
-        public static void PlayClipAtPoint(AudioClip pClip, Vector3 pPosition)
-        {
-        }
-
-        public static void PlayClipAtPoint(AudioClip pClip, Vector3 pPosition, float pVolume)
-        {
         }
         #endregion
 

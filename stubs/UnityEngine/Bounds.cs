@@ -1,6 +1,5 @@
 // Stand-in for UnityEngine.Bounds (Unity is not available here): axis-aligned bounding box.
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
@@ -28,12 +27,6 @@ namespace UnityEngine
             set { m_Extents = value * 0.5f; }
         }
 
-        public Vector3 extents
-        {
-            get { return m_Extents; }
-            set { m_Extents = value; }
-        }
-
         public Vector3 min
         {
             get { return m_Center - m_Extents; }
@@ -57,23 +50,6 @@ namespace UnityEngine
             SetMinMax(Vector3.Min(min, point), Vector3.Max(max, point));
         }
 
-        public void Encapsulate(Bounds bounds)
-        {
-            Encapsulate(bounds.min);
-            Encapsulate(bounds.max);
-        }
-
-        public void Expand(float amount)
-        {
-            amount *= 0.5f;
-            m_Extents += new Vector3(amount, amount, amount);
-        }
-
-        public void Expand(Vector3 amount)
-        {
-            m_Extents += amount * 0.5f;
-        }
-
         // Inclusive of the faces.
         public bool Contains(Vector3 point)
         {
@@ -93,22 +69,6 @@ namespace UnityEngine
             return lo.x <= ohi.x && hi.x >= olo.x
                 && lo.y <= ohi.y && hi.y >= olo.y
                 && lo.z <= ohi.z && hi.z >= olo.z;
-        }
-
-        public Vector3 ClosestPoint(Vector3 point)
-        {
-            return Vector3.Min(Vector3.Max(point, min), max);
-        }
-
-        public float SqrDistance(Vector3 point)
-        {
-            return (ClosestPoint(point) - point).sqrMagnitude;
-        }
-
-        public bool IntersectRay(Ray ray)
-        {
-            float distance;
-            return IntersectRay(ray, out distance);
         }
 
         // Slab test. distance is where the ray enters the box (0 when the origin is inside).
@@ -156,41 +116,6 @@ namespace UnityEngine
             }
             distance = tNear > 0.0 ? (float)tNear : 0f;
             return true;
-        }
-
-        public static bool operator ==(Bounds lhs, Bounds rhs)
-        {
-            return lhs.m_Center == rhs.m_Center && lhs.m_Extents == rhs.m_Extents;
-        }
-
-        public static bool operator !=(Bounds lhs, Bounds rhs)
-        {
-            return !(lhs == rhs);
-        }
-
-        public override bool Equals(object other)
-        {
-            if (!(other is Bounds)) return false;
-            Bounds o = (Bounds)other;
-            return m_Center.Equals(o.m_Center) && m_Extents.Equals(o.m_Extents);
-        }
-
-        public override int GetHashCode()
-        {
-            unchecked
-            {
-                return m_Center.GetHashCode() * 397 ^ m_Extents.GetHashCode();
-            }
-        }
-
-        public override string ToString()
-        {
-            return string.Format(CultureInfo.InvariantCulture, "Center: {0}, Extents: {1}", m_Center, m_Extents);
-        }
-
-        public string ToString(string format)
-        {
-            return string.Format(CultureInfo.InvariantCulture, "Center: {0}, Extents: {1}", m_Center.ToString(format), m_Extents.ToString(format));
         }
     }
 }

@@ -8,8 +8,6 @@ namespace UnityEngine
 {
     public sealed class Camera : Behaviour
     {
-        [SerializeField] private CameraClearFlags m_ClearFlags = CameraClearFlags.Skybox;
-        [SerializeField] private Color m_BackGroundColor = new Color(0.19215687f, 0.3019608f, 0.4745098f, 0.019607844f);
         [SerializeField] private Rect m_NormalizedViewPortRect = new Rect(0f, 0f, 1f, 1f);
         [SerializeField] private float m_NearClipPlane = 0.3f;
         [SerializeField] private float m_FarClipPlane = 1000f;
@@ -59,11 +57,6 @@ namespace UnityEngine
                 return tCameras;
             }
         }
-
-        public static Camera current
-        {
-            get { return null; }
-        }
         #endregion
 
         #region Settings
@@ -91,12 +84,6 @@ namespace UnityEngine
             set { m_Orthographic = value; }
         }
 
-        public bool isOrthoGraphic
-        {
-            get { return m_Orthographic; }
-            set { m_Orthographic = value; }
-        }
-
         public float orthographicSize
         {
             get { return m_OrthographicSize; }
@@ -113,25 +100,6 @@ namespace UnityEngine
         {
             get { return m_CullingMask; }
             set { m_CullingMask = value; }
-        }
-
-        public Color backgroundColor
-        {
-            get { return m_BackGroundColor; }
-            set { m_BackGroundColor = value; }
-        }
-
-        public CameraClearFlags clearFlags
-        {
-            get { return m_ClearFlags; }
-            set { m_ClearFlags = value; }
-        }
-
-        /// <summary>The part of the screen the camera draws to, from 0 to 1.</summary>
-        public Rect rect
-        {
-            get { return m_NormalizedViewPortRect; }
-            set { m_NormalizedViewPortRect = value; }
         }
 
         public Rect pixelRect
@@ -167,15 +135,6 @@ namespace UnityEngine
                 return tHeight > 0f ? pixelWidth / tHeight : 1f;
             }
             set { m_Aspect = value; }
-        }
-
-        public void ResetAspect()
-        {
-            m_Aspect = -1f;
-        }
-
-        public void Render()
-        {
         }
         #endregion
 
@@ -256,14 +215,5 @@ namespace UnityEngine
             return ViewportPointToRay(ScreenToViewportPoint(pPosition));
         }
         #endregion
-    }
-
-    public enum CameraClearFlags
-    {
-        Skybox = 1,
-        Color = 2,
-        SolidColor = 2,
-        Depth = 3,
-        Nothing = 4,
     }
 }

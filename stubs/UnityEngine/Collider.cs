@@ -29,12 +29,6 @@ namespace UnityEngine
             set { m_IsTrigger = value; }
         }
 
-        /// <summary>There is no rigidbody stand-in: no collider has one.</summary>
-        public Component attachedRigidbody
-        {
-            get { return null; }
-        }
-
         /// <summary>The shape's box in the object's own space; a collider without a shape has none.</summary>
         internal virtual void LocalBox(out Vector3 pCenter, out Vector3 pSize)
         {
@@ -84,40 +78,8 @@ namespace UnityEngine
             Vector3 tPoint = pRay.GetPoint(tDistance);
             pHitInfo.m_Point = tPoint;
             pHitInfo.m_Distance = tDistance;
-            pHitInfo.m_Normal = FaceNormal(tBounds, tPoint);
             pHitInfo.m_Collider = this;
             return true;
-        }
-
-        private static Vector3 FaceNormal(Bounds pBounds, Vector3 pPoint)
-        {
-            Vector3 tMin = pBounds.min;
-            Vector3 tMax = pBounds.max;
-            Vector3 tNormal = Vector3.zero;
-            float tBest = float.MaxValue;
-            for (int i = 0; i < 3; ++i)
-            {
-                float tToMin = Math.Abs(pPoint[i] - tMin[i]);
-                float tToMax = Math.Abs(pPoint[i] - tMax[i]);
-                if (tToMin < tBest)
-                {
-                    tBest = tToMin;
-                    tNormal = Vector3.zero;
-                    tNormal[i] = -1f;
-                }
-                if (tToMax < tBest)
-                {
-                    tBest = tToMax;
-                    tNormal = Vector3.zero;
-                    tNormal[i] = 1f;
-                }
-            }
-            return tNormal;
-        }
-
-        public Vector3 ClosestPointOnBounds(Vector3 pPosition)
-        {
-            return bounds.ClosestPoint(pPosition);
         }
 
         #region Triggers
@@ -192,41 +154,6 @@ namespace UnityEngine
         }
     }
 
-    public class SphereCollider : Collider
-    {
-        [SerializeField] private Vector3 m_Center = Vector3.zero;
-        [SerializeField] private float m_Radius = 0.5f;
-
-        public Vector3 center
-        {
-            get { return m_Center; }
-            set { m_Center = value; }
-        }
-
-        public float radius
-        {
-            get { return m_Radius; }
-            set { m_Radius = value; }
-        }
-
-        internal override void LocalBox(out Vector3 pCenter, out Vector3 pSize)
-        {
-            pCenter = m_Center;
-            pSize = Vector3.one * (m_Radius * 2f);
-        }
-
-        /// <summary>A sphere stays round: its radius grows with the largest scale.</summary>
-        public override Bounds bounds
-        {
-            get
-            {
-                Vector3 tScale = transform.lossyScale;
-                float tScaleMax = Math.Max(Math.Abs(tScale.x), Math.Max(Math.Abs(tScale.y), Math.Abs(tScale.z)));
-                return new Bounds(transform.TransformPoint(m_Center), Vector3.one * (m_Radius * 2f * tScaleMax));
-            }
-        }
-    }
-
     public class CapsuleCollider : Collider
     {
         [SerializeField] private Vector3 m_Center = Vector3.zero;
@@ -253,47 +180,11 @@ namespace UnityEngine
             set { m_Height = value; }
         }
 
-        public int direction
-        {
-            get { return m_Direction; }
-            set { m_Direction = value; }
-        }
-
         internal override void LocalBox(out Vector3 pCenter, out Vector3 pSize)
         {
             pCenter = m_Center;
             pSize = Vector3.one * (m_Radius * 2f);
             if (m_Direction >= 0 && m_Direction <= 2) pSize[m_Direction] = Math.Max(m_Height, m_Radius * 2f);
-        }
-    }
-
-    /// <summary>A collider shaped as a mesh; there are no meshes here, so it has no box and is never hit.</summary>
-    public class MeshCollider : Collider
-    {
-        [SerializeField] private bool m_Convex;
-        [SerializeField] private bool m_SmoothSphereCollisions;
-
-        public bool convex
-        {
-            get { return m_Convex; }
-            set { m_Convex = value; }
-        }
-
-        public bool smoothSphereCollisions
-        {
-            get { return m_SmoothSphereCollisions; }
-            set { m_SmoothSphereCollisions = value; }
-        }
-
-        public override Bounds bounds
-        {
-            get { return new Bounds(transform.position, Vector3.zero); }
-        }
-
-        internal override void LocalBox(out Vector3 pCenter, out Vector3 pSize)
-        {
-            pCenter = Vector3.zero;
-            pSize = Vector3.zero;
         }
     }
 }

@@ -1,6 +1,5 @@
 // Stand-in for UnityEngine.Component and Behaviour (Unity is not available here): the parts every
 // component shares, forwarding to its GameObject.
-using System;
 
 namespace UnityEngine
 {
@@ -24,35 +23,15 @@ namespace UnityEngine
             set { if (mGameObject == null) base.name = value; else mGameObject.name = value; }
         }
 
-        public string tag
-        {
-            get { return mGameObject.tag; }
-            set { mGameObject.tag = value; }
-        }
-
         public bool CompareTag(string pTag)
         {
             return mGameObject.CompareTag(pTag);
         }
 
         public T GetComponent<T>() { return mGameObject.GetComponent<T>(); }
-        public Component GetComponent(Type pType) { return mGameObject.GetComponent(pType); }
-        public Component GetComponent(string pTypeName) { return mGameObject.GetComponent(pTypeName); }
-        public T[] GetComponents<T>() { return mGameObject.GetComponents<T>(); }
-        public Component[] GetComponents(Type pType) { return mGameObject.GetComponents(pType); }
         public T GetComponentInChildren<T>() { return mGameObject.GetComponentInChildren<T>(); }
-        public Component GetComponentInChildren(Type pType) { return mGameObject.GetComponentInChildren(pType); }
         public T[] GetComponentsInChildren<T>() { return mGameObject.GetComponentsInChildren<T>(); }
         public T[] GetComponentsInChildren<T>(bool pIncludeInactive) { return mGameObject.GetComponentsInChildren<T>(pIncludeInactive); }
-        public Component[] GetComponentsInChildren(Type pType, bool pIncludeInactive = false) { return mGameObject.GetComponentsInChildren(pType, pIncludeInactive); }
-        public T GetComponentInParent<T>() { return mGameObject.GetComponentInParent<T>(); }
-
-        public void SendMessage(string pMethodName) { mGameObject.SendMessage(pMethodName); }
-        public void SendMessage(string pMethodName, object pValue) { mGameObject.SendMessage(pMethodName, pValue); }
-        public void SendMessage(string pMethodName, object pValue, SendMessageOptions pOptions) { mGameObject.SendMessage(pMethodName, pValue, pOptions); }
-        public void SendMessage(string pMethodName, SendMessageOptions pOptions) { mGameObject.SendMessage(pMethodName, pOptions); }
-        public void SendMessageUpwards(string pMethodName, object pValue = null, SendMessageOptions pOptions = SendMessageOptions.RequireReceiver) { mGameObject.SendMessageUpwards(pMethodName, pValue, pOptions); }
-        public void BroadcastMessage(string pMethodName, object pValue = null, SendMessageOptions pOptions = SendMessageOptions.RequireReceiver) { mGameObject.BroadcastMessage(pMethodName, pValue, pOptions); }
 
         #region Shortcuts
         public Animation animation { get { return mGameObject.animation; } }
@@ -60,7 +39,6 @@ namespace UnityEngine
         public Collider collider { get { return mGameObject.collider; } }
         public Renderer renderer { get { return mGameObject.renderer; } }
         public ParticleSystem particleSystem { get { return mGameObject.particleSystem; } }
-        public Camera camera { get { return mGameObject.camera; } }
         #endregion
 
         #region Engine hooks of the built-in components

@@ -1,5 +1,5 @@
 // Stand-in for the Unity player loop (Unity is not available here). The host drives it one fixed
-// frame of 1/30 s at a time: level loads, Invoke, Start, physics, Update, coroutines, animation,
+// frame of 1/30 s at a time: level loads, Start, physics, Update, coroutines, animation,
 // LateUpdate, OnGUI, end-of-frame coroutines, then the destroys that are due. Messages are called
 // by reflection; an exception in one is logged and the frame goes on, as in Unity.
 using System;
@@ -19,7 +19,6 @@ namespace UnityEngine
         private static readonly List<Component> sPreUpdateTickers = new List<Component>();
         private static readonly List<Component> sPostUpdateTickers = new List<Component>();
         private static readonly List<KeyValuePair<Object, float>> sDestroyQueue = new List<KeyValuePair<Object, float>>();
-        private static readonly List<InvokeRequest> sInvokes = new List<InvokeRequest>();
         private static readonly Dictionary<string, MethodInfo> sMethodCache = new Dictionary<string, MethodInfo>();
         private static readonly List<KeyValuePair<string, Action>> sLevels = new List<KeyValuePair<string, Action>>();
         private static readonly List<string> sErrors = new List<string>();
@@ -56,7 +55,6 @@ namespace UnityEngine
             sPreUpdateTickers.Clear();
             sPostUpdateTickers.Clear();
             sDestroyQueue.Clear();
-            sInvokes.Clear();
             sErrors.Clear();
             sPendingLevel = null;
             FrameCount = 0;
@@ -82,16 +80,6 @@ namespace UnityEngine
         {
             sLevels.RemoveAll(delegate(KeyValuePair<string, Action> pLevel) { return pLevel.Key == pName; });
             sLevels.Add(new KeyValuePair<string, Action>(pName, pBuilder));
-        }
-
-        public static void ClearLevels()
-        {
-            sLevels.Clear();
-        }
-
-        internal static int LevelCount
-        {
-            get { return sLevels.Count; }
         }
 
         internal static void RequestLevel(string pName)
@@ -314,7 +302,6 @@ namespace UnityEngine
                 StopCoroutines(tBehaviour);
                 if (tBehaviour.mAwoken) InvokeMessage(tBehaviour, "OnDestroy", null, false);
                 sBehaviours.RemoveAll(delegate(MonoBehaviour pItem) { return ReferenceEquals(pItem, tBehaviour); });
-                CancelInvoke(tBehaviour, null);
             }
             else
             {
@@ -340,8 +327,6 @@ namespace UnityEngine
                 sPendingLevel = null;
                 LoadLevelNow(tLevel);
             }
-
-            RunInvokes();
 
             foreach (MonoBehaviour tBehaviour in sBehaviours.ToArray())
             {
@@ -395,15 +380,6 @@ namespace UnityEngine
             foreach (KeyValuePair<Object, float> tItem in tDue)
             {
                 DestroyNow(tItem.Key);
-            }
-        }
-
-        /// <summary>Calls OnApplicationPause(pPause) on every behaviour, as a phone does when the app goes away.</summary>
-        public static void Pause(bool pPause)
-        {
-            foreach (MonoBehaviour tBehaviour in sBehaviours.ToArray())
-            {
-                if (tBehaviour.isActiveAndEnabled) InvokeMessage(tBehaviour, "OnApplicationPause", pPause, true);
             }
         }
 
@@ -497,43 +473,6 @@ namespace UnityEngine
         }
         #endregion
 
-        #region Invoke
-        private class InvokeRequest
-        {
-            public MonoBehaviour behaviour;
-            public string method;
-            public float time;
-            public float repeat;
-        }
-
-        internal static void Invoke(MonoBehaviour pBehaviour, string pMethod, float pDelay, float pRepeat)
-        {
-            sInvokes.Add(new InvokeRequest { behaviour = pBehaviour, method = pMethod, time = Time + pDelay, repeat = pRepeat });
-        }
-
-        internal static void CancelInvoke(MonoBehaviour pBehaviour, string pMethod)
-        {
-            sInvokes.RemoveAll(delegate(InvokeRequest pItem) { return pItem.behaviour == pBehaviour && (pMethod == null || pItem.method == pMethod); });
-        }
-
-        internal static bool IsInvoking(MonoBehaviour pBehaviour, string pMethod)
-        {
-            return sInvokes.Exists(delegate(InvokeRequest pItem) { return pItem.behaviour == pBehaviour && pItem.method == pMethod; });
-        }
-
-        private static void RunInvokes()
-        {
-            foreach (InvokeRequest tItem in sInvokes.ToArray())
-            {
-                if (tItem.time > Time + 1e-4f) continue;
-                if (tItem.repeat > 0f) tItem.time += tItem.repeat;
-                else sInvokes.Remove(tItem);
-                if (tItem.behaviour == null) { sInvokes.Remove(tItem); continue; }
-                if (tItem.behaviour.isActiveAndEnabled) InvokeMessage(tItem.behaviour, tItem.method, null, false);
-            }
-        }
-        #endregion
-
         #region Reflection
         private static MethodInfo FindMethod(Type pType, string pName)
         {
@@ -571,17 +510,6 @@ namespace UnityEngine
                 pBehaviour.StartCoroutine(tRoutine);
             }
             return true;
-        }
-
-        internal static object InvokeMethod(MonoBehaviour pBehaviour, string pName, object pValue)
-        {
-            MethodInfo tMethod = FindMethod(pBehaviour.GetType(), pName);
-            if (tMethod == null)
-            {
-                Debug.LogError("Method " + pName + " not found on " + pBehaviour.GetType().Name);
-                return null;
-            }
-            return Call(pBehaviour, tMethod, pValue);
         }
 
         private static object Call(MonoBehaviour pBehaviour, MethodInfo pMethod, object pValue)
@@ -628,13 +556,7 @@ namespace UnityEngine
     public static class Time
     {
         public static float time { get { return Engine.Time; } }
-        public static float timeSinceLevelLoad { get { return Engine.Time; } }
         public static float deltaTime { get { return Engine.FrameTime * timeScale; } }
-        public static float smoothDeltaTime { get { return deltaTime; } }
-        public static float unscaledDeltaTime { get { return Engine.FrameTime; } }
-        public static float unscaledTime { get { return Engine.Time; } }
-        public static float fixedDeltaTime { get { return Engine.FrameTime; } set { } }
-        public static float realtimeSinceStartup { get { return Engine.Time; } }
         public static int frameCount { get { return Engine.FrameCount; } }
         public static float timeScale = 1f;
     }

@@ -23,11 +23,6 @@ namespace UnityEngine
         {
         }
 
-        public GameObject(string pName, params Type[] pComponents) : this(pName, false)
-        {
-            foreach (Type tType in pComponents) AddComponent(tType);
-        }
-
         internal GameObject(string pName, bool pIsAsset)
         {
             name = pName;
@@ -40,11 +35,6 @@ namespace UnityEngine
         public Transform transform
         {
             get { return mTransform; }
-        }
-
-        public GameObject gameObject
-        {
-            get { return this; }
         }
 
         public string tag
@@ -72,14 +62,6 @@ namespace UnityEngine
             }
         }
 
-        public bool active
-        {
-            get { return activeInHierarchy; }
-            set { SetActive(value); }
-        }
-
-        public bool isStatic { get; set; }
-
         public void SetActive(bool pValue)
         {
             if (mActiveSelf == pValue) return;
@@ -94,14 +76,6 @@ namespace UnityEngine
             else
             {
                 Engine.DeactivateHierarchy(this);
-            }
-        }
-
-        public void SetActiveRecursively(bool pValue)
-        {
-            foreach (Transform tChild in mTransform.GetComponentsInChildren<Transform>(true))
-            {
-                tChild.gameObject.SetActive(pValue);
             }
         }
 
@@ -148,26 +122,10 @@ namespace UnityEngine
             return null;
         }
 
-        public Component GetComponent(string pTypeName)
-        {
-            foreach (Component tComponent in mComponents)
-            {
-                if (!tComponent.mDestroyed && tComponent.GetType().Name == pTypeName) return tComponent;
-            }
-            return null;
-        }
-
         public T[] GetComponents<T>()
         {
             List<T> tFound = new List<T>();
             CollectComponents(typeof(T), tFound);
-            return tFound.ToArray();
-        }
-
-        public Component[] GetComponents(Type pType)
-        {
-            List<Component> tFound = new List<Component>();
-            CollectComponents(pType, tFound);
             return tFound.ToArray();
         }
 
@@ -213,13 +171,6 @@ namespace UnityEngine
             return tFound.ToArray();
         }
 
-        public Component[] GetComponentsInChildren(Type pType, bool pIncludeInactive = false)
-        {
-            List<Component> tFound = new List<Component>();
-            CollectInChildren(pType, pIncludeInactive, tFound);
-            return tFound.ToArray();
-        }
-
         private void CollectInChildren<T>(Type pType, bool pIncludeInactive, List<T> pFound)
         {
             if (!pIncludeInactive && !mActiveSelf) return;
@@ -229,16 +180,6 @@ namespace UnityEngine
                 tChild.mGameObject.CollectInChildren(pType, pIncludeInactive, pFound);
             }
         }
-
-        public T GetComponentInParent<T>()
-        {
-            for (Transform tTrans = mTransform; tTrans != null; tTrans = tTrans.mParent)
-            {
-                Component tFound = tTrans.mGameObject.GetComponent(typeof(T));
-                if (tFound != null) return (T)(object)tFound;
-            }
-            return default(T);
-        }
         #endregion
 
         #region Shortcuts
@@ -247,25 +188,9 @@ namespace UnityEngine
         public Collider collider { get { return GetComponent<Collider>(); } }
         public Renderer renderer { get { return GetComponent<Renderer>(); } }
         public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
-        public Camera camera { get { return GetComponent<Camera>(); } }
         #endregion
 
         #region Messages
-        public void SendMessage(string pMethodName)
-        {
-            SendMessage(pMethodName, null, SendMessageOptions.RequireReceiver);
-        }
-
-        public void SendMessage(string pMethodName, object pValue)
-        {
-            SendMessage(pMethodName, pValue, SendMessageOptions.RequireReceiver);
-        }
-
-        public void SendMessage(string pMethodName, SendMessageOptions pOptions)
-        {
-            SendMessage(pMethodName, null, pOptions);
-        }
-
         /// <summary>
         /// Calls the named method on every MonoBehaviour of this object, as Unity does; an inactive
         /// object gets nothing.
@@ -283,23 +208,6 @@ namespace UnityEngine
             if (!tReceived && pOptions == SendMessageOptions.RequireReceiver)
             {
                 Debug.LogError("SendMessage " + pMethodName + " has no receiver! (" + name + ")");
-            }
-        }
-
-        public void SendMessageUpwards(string pMethodName, object pValue = null, SendMessageOptions pOptions = SendMessageOptions.RequireReceiver)
-        {
-            for (Transform tTrans = mTransform; tTrans != null; tTrans = tTrans.mParent)
-            {
-                tTrans.mGameObject.SendMessage(pMethodName, pValue, SendMessageOptions.DontRequireReceiver);
-            }
-        }
-
-        public void BroadcastMessage(string pMethodName, object pValue = null, SendMessageOptions pOptions = SendMessageOptions.RequireReceiver)
-        {
-            SendMessage(pMethodName, pValue, SendMessageOptions.DontRequireReceiver);
-            foreach (Transform tChild in mTransform.mChildren.ToArray())
-            {
-                tChild.mGameObject.BroadcastMessage(pMethodName, pValue, pOptions);
             }
         }
         #endregion
@@ -344,16 +252,6 @@ namespace UnityEngine
                 if (tGo.mTag == pTag && tGo.activeInHierarchy) return tGo;
             }
             return null;
-        }
-
-        public static GameObject[] FindGameObjectsWithTag(string pTag)
-        {
-            List<GameObject> tFound = new List<GameObject>();
-            foreach (GameObject tGo in Engine.SceneObjects)
-            {
-                if (tGo.mTag == pTag && tGo.activeInHierarchy) tFound.Add(tGo);
-            }
-            return tFound.ToArray();
         }
         #endregion
 

@@ -14,8 +14,6 @@ namespace UnityEngine
         internal bool mOnEnableCalled;
         internal readonly List<Coroutine> mCoroutines = new List<Coroutine>();
 
-        public bool useGUILayout { get; set; }
-
         public Coroutine StartCoroutine(IEnumerator pRoutine)
         {
             if (pRoutine == null) throw new ArgumentNullException("pRoutine");
@@ -29,78 +27,12 @@ namespace UnityEngine
             return tCoroutine;
         }
 
-        public Coroutine StartCoroutine(string pMethodName)
-        {
-            return StartCoroutine(pMethodName, null);
-        }
-
-        public Coroutine StartCoroutine(string pMethodName, object pValue)
-        {
-            object tResult = Engine.InvokeMethod(this, pMethodName, pValue);
-            IEnumerator tRoutine = tResult as IEnumerator;
-            if (tRoutine == null) return null;
-            Coroutine tCoroutine = StartCoroutine(tRoutine);
-            tCoroutine.mMethodName = pMethodName;
-            return tCoroutine;
-        }
-
-        public void StopCoroutine(string pMethodName)
-        {
-            foreach (Coroutine tCoroutine in mCoroutines.ToArray())
-            {
-                if (tCoroutine.mMethodName == pMethodName) tCoroutine.Stop();
-            }
-        }
-
-        public void StopCoroutine(IEnumerator pRoutine)
-        {
-            foreach (Coroutine tCoroutine in mCoroutines.ToArray())
-            {
-                if (tCoroutine.mRoutine == pRoutine) tCoroutine.Stop();
-            }
-        }
-
-        public void StopCoroutine(Coroutine pCoroutine)
-        {
-            if (pCoroutine != null) pCoroutine.Stop();
-        }
-
         public void StopAllCoroutines()
         {
             foreach (Coroutine tCoroutine in mCoroutines.ToArray())
             {
                 tCoroutine.Stop();
             }
-        }
-
-        public void Invoke(string pMethodName, float pTime)
-        {
-            Engine.Invoke(this, pMethodName, pTime, -1f);
-        }
-
-        public void InvokeRepeating(string pMethodName, float pTime, float pRepeatRate)
-        {
-            Engine.Invoke(this, pMethodName, pTime, pRepeatRate);
-        }
-
-        public void CancelInvoke()
-        {
-            Engine.CancelInvoke(this, null);
-        }
-
-        public void CancelInvoke(string pMethodName)
-        {
-            Engine.CancelInvoke(this, pMethodName);
-        }
-
-        public bool IsInvoking(string pMethodName)
-        {
-            return Engine.IsInvoking(this, pMethodName);
-        }
-
-        public static void print(object pMessage)
-        {
-            Debug.Log(pMessage);
         }
     }
 
@@ -117,7 +49,6 @@ namespace UnityEngine
     {
         internal readonly MonoBehaviour mOwner;
         internal readonly IEnumerator mRoutine;
-        internal string mMethodName;
         internal bool mDone;
         internal object mWaitFor;
         internal float mWaitUntil;
@@ -152,17 +83,9 @@ namespace UnityEngine
     {
     }
 
-    public sealed class WaitForFixedUpdate : YieldInstruction
-    {
-    }
-
     public class AsyncOperation : YieldInstruction
     {
         internal bool mIsDone;
-
-        public AsyncOperation()
-        {
-        }
 
         internal AsyncOperation(bool pIsDone)
         {
@@ -173,13 +96,5 @@ namespace UnityEngine
         {
             get { return mIsDone; }
         }
-
-        public virtual float progress
-        {
-            get { return mIsDone ? 1f : 0f; }
-        }
-
-        public int priority { get; set; }
-        public bool allowSceneActivation { get; set; }
     }
 }

@@ -8,16 +8,8 @@ namespace UnityEngine
     public sealed class NavMeshAgent : Behaviour
     {
         [SerializeField] private float m_Radius = 0.5f;
-        [SerializeField] private float m_Height = 2f;
-        [SerializeField] private float m_BaseOffset;
         [SerializeField] private float m_Speed = 3.5f;
         [SerializeField] private float m_AngularSpeed = 120f;
-        [SerializeField] private float m_Acceleration = 8f;
-        [SerializeField] private float m_StoppingDistance;
-        [SerializeField] private bool m_AutoBraking = true;
-        [SerializeField] private bool m_AutoRepath = true;
-        [SerializeField] private int m_AvoidancePriority = 50;
-        [SerializeField] private int m_WalkableMask = -1;
 
         private Vector3 mDestination;
         private bool mHasPath;
@@ -31,18 +23,6 @@ namespace UnityEngine
             set { m_Radius = value; }
         }
 
-        public float height
-        {
-            get { return m_Height; }
-            set { m_Height = value; }
-        }
-
-        public float baseOffset
-        {
-            get { return m_BaseOffset; }
-            set { m_BaseOffset = value; }
-        }
-
         public float speed
         {
             get { return m_Speed; }
@@ -53,42 +33,6 @@ namespace UnityEngine
         {
             get { return m_AngularSpeed; }
             set { m_AngularSpeed = value; }
-        }
-
-        public float acceleration
-        {
-            get { return m_Acceleration; }
-            set { m_Acceleration = value; }
-        }
-
-        public float stoppingDistance
-        {
-            get { return m_StoppingDistance; }
-            set { m_StoppingDistance = value; }
-        }
-
-        public bool autoBraking
-        {
-            get { return m_AutoBraking; }
-            set { m_AutoBraking = value; }
-        }
-
-        public bool autoRepath
-        {
-            get { return m_AutoRepath; }
-            set { m_AutoRepath = value; }
-        }
-
-        public int avoidancePriority
-        {
-            get { return m_AvoidancePriority; }
-            set { m_AvoidancePriority = value; }
-        }
-
-        public int walkableMask
-        {
-            get { return m_WalkableMask; }
-            set { m_WalkableMask = value; }
         }
 
         public bool updatePosition { get; set; }
@@ -127,16 +71,6 @@ namespace UnityEngine
             get { return false; }
         }
 
-        public bool hasPath
-        {
-            get { return mHasPath; }
-        }
-
-        public NavMeshPathStatus pathStatus
-        {
-            get { return NavMeshPathStatus.PathComplete; }
-        }
-
         /// <summary>The straight distance left to the destination (0 without a path).</summary>
         public float remainingDistance
         {
@@ -149,69 +83,16 @@ namespace UnityEngine
             set { mVelocity = value; }
         }
 
-        public Vector3 desiredVelocity
-        {
-            get { return mVelocity; }
-        }
-
-        public Vector3 steeringTarget
-        {
-            get { return mHasPath ? mDestination : transform.position; }
-        }
-
-        public Vector3 nextPosition
-        {
-            get { return transform.position; }
-            set { }
-        }
-
-        public bool isOnNavMesh
-        {
-            get { return isActiveAndEnabled; }
-        }
-
-        public bool isOnOffMeshLink
-        {
-            get { return false; }
-        }
-
-        public bool isStopped
-        {
-            get { return mStopped; }
-        }
-
         public void Stop()
         {
             mStopped = true;
             mVelocity = Vector3.zero;
         }
 
-        public void Stop(bool pStopUpdates)
-        {
-            Stop();
-        }
-
-        public void Resume()
-        {
-            mStopped = false;
-        }
-
         public void ResetPath()
         {
             mHasPath = false;
             mVelocity = Vector3.zero;
-        }
-
-        public bool Warp(Vector3 pNewPosition)
-        {
-            transform.position = pNewPosition;
-            ResetPath();
-            return true;
-        }
-
-        public void Move(Vector3 pOffset)
-        {
-            transform.position = transform.position + pOffset;
         }
         #endregion
 
@@ -249,12 +130,5 @@ namespace UnityEngine
             if (tNext == mDestination) mVelocity = Vector3.zero;
         }
         #endregion
-    }
-
-    public enum NavMeshPathStatus
-    {
-        PathComplete = 0,
-        PathPartial = 1,
-        PathInvalid = 2,
     }
 }

@@ -45,13 +45,6 @@ namespace UnityEngine
             set { mName = value ?? string.Empty; }
         }
 
-        public HideFlags hideFlags { get; set; }
-
-        public int GetInstanceID()
-        {
-            return mInstanceId;
-        }
-
         internal static bool IsAlive(Object pObject)
         {
             return !ReferenceEquals(pObject, null) && !pObject.mDestroyed;
@@ -104,19 +97,6 @@ namespace UnityEngine
             return ObjectCloner.Clone(pOriginal);
         }
 
-        public static Object Instantiate(Object pOriginal, Vector3 pPosition, Quaternion pRotation)
-        {
-            Object tClone = Instantiate(pOriginal);
-            Transform tTrans = tClone is GameObject ? ((GameObject)tClone).transform
-                             : tClone is Component ? ((Component)tClone).transform : null;
-            if (tTrans != null)
-            {
-                tTrans.position = pPosition;
-                tTrans.rotation = pRotation;
-            }
-            return tClone;
-        }
-
         public static void Destroy(Object pObject)
         {
             Destroy(pObject, 0f);
@@ -133,33 +113,11 @@ namespace UnityEngine
             Destroy(pObject, 0f);
         }
 
-        public static void DestroyObject(Object pObject, float pDelay)
-        {
-            Destroy(pObject, pDelay);
-        }
-
-        public static void DestroyImmediate(Object pObject)
-        {
-            if (!IsAlive(pObject)) return;
-            Engine.DestroyNow(pObject);
-        }
-
-        public static void DestroyImmediate(Object pObject, bool pAllowDestroyingAssets)
-        {
-            DestroyImmediate(pObject);
-        }
-
         public static void DontDestroyOnLoad(Object pTarget)
         {
             GameObject tGo = pTarget as GameObject;
             if (tGo == null && pTarget is Component) tGo = ((Component)pTarget).gameObject;
             if (tGo != null) tGo.mKeptOnLoad = true;
-        }
-
-        public static Object FindObjectOfType(Type pType)
-        {
-            Object[] tFound = FindObjectsOfType(pType);
-            return tFound.Length > 0 ? tFound[0] : null;
         }
 
         public static Object[] FindObjectsOfType(Type pType)
@@ -184,16 +142,5 @@ namespace UnityEngine
         {
             mDestroyed = true;
         }
-    }
-
-    [Flags]
-    public enum HideFlags
-    {
-        None = 0,
-        HideInHierarchy = 1,
-        HideInInspector = 2,
-        DontSave = 4,
-        NotEditable = 8,
-        HideAndDontSave = 13,
     }
 }

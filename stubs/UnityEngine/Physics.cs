@@ -8,72 +8,10 @@ namespace UnityEngine
 {
     public static class Physics
     {
-        public const int IgnoreRaycastLayer = 1 << 2;
-        public const int DefaultRaycastLayers = ~IgnoreRaycastLayer;
-        public const int AllLayers = -1;
-
-        public static Vector3 gravity = new Vector3(0f, -9.81f, 0f);
-
         #region Raycast
-        public static bool Raycast(Vector3 pOrigin, Vector3 pDirection)
-        {
-            RaycastHit tHit;
-            return Raycast(new Ray(pOrigin, pDirection), out tHit, Mathf.Infinity, DefaultRaycastLayers);
-        }
-
-        public static bool Raycast(Vector3 pOrigin, Vector3 pDirection, float pDistance)
-        {
-            RaycastHit tHit;
-            return Raycast(new Ray(pOrigin, pDirection), out tHit, pDistance, DefaultRaycastLayers);
-        }
-
-        public static bool Raycast(Vector3 pOrigin, Vector3 pDirection, float pDistance, int pLayerMask)
-        {
-            RaycastHit tHit;
-            return Raycast(new Ray(pOrigin, pDirection), out tHit, pDistance, pLayerMask);
-        }
-
-        public static bool Raycast(Vector3 pOrigin, Vector3 pDirection, out RaycastHit pHitInfo)
-        {
-            return Raycast(new Ray(pOrigin, pDirection), out pHitInfo, Mathf.Infinity, DefaultRaycastLayers);
-        }
-
-        public static bool Raycast(Vector3 pOrigin, Vector3 pDirection, out RaycastHit pHitInfo, float pDistance)
-        {
-            return Raycast(new Ray(pOrigin, pDirection), out pHitInfo, pDistance, DefaultRaycastLayers);
-        }
-
         public static bool Raycast(Vector3 pOrigin, Vector3 pDirection, out RaycastHit pHitInfo, float pDistance, int pLayerMask)
         {
             return Raycast(new Ray(pOrigin, pDirection), out pHitInfo, pDistance, pLayerMask);
-        }
-
-        public static bool Raycast(Ray pRay)
-        {
-            RaycastHit tHit;
-            return Raycast(pRay, out tHit, Mathf.Infinity, DefaultRaycastLayers);
-        }
-
-        public static bool Raycast(Ray pRay, float pDistance)
-        {
-            RaycastHit tHit;
-            return Raycast(pRay, out tHit, pDistance, DefaultRaycastLayers);
-        }
-
-        public static bool Raycast(Ray pRay, float pDistance, int pLayerMask)
-        {
-            RaycastHit tHit;
-            return Raycast(pRay, out tHit, pDistance, pLayerMask);
-        }
-
-        public static bool Raycast(Ray pRay, out RaycastHit pHitInfo)
-        {
-            return Raycast(pRay, out pHitInfo, Mathf.Infinity, DefaultRaycastLayers);
-        }
-
-        public static bool Raycast(Ray pRay, out RaycastHit pHitInfo, float pDistance)
-        {
-            return Raycast(pRay, out pHitInfo, pDistance, DefaultRaycastLayers);
         }
 
         /// <summary>The nearest hit of the ray within pDistance on the layers of pLayerMask.</summary>
@@ -94,21 +32,6 @@ namespace UnityEngine
         #endregion
 
         #region RaycastAll
-        public static RaycastHit[] RaycastAll(Ray pRay)
-        {
-            return RaycastAll(pRay, Mathf.Infinity, DefaultRaycastLayers);
-        }
-
-        public static RaycastHit[] RaycastAll(Ray pRay, float pDistance)
-        {
-            return RaycastAll(pRay, pDistance, DefaultRaycastLayers);
-        }
-
-        public static RaycastHit[] RaycastAll(Vector3 pOrigin, Vector3 pDirection, float pDistance, int pLayerMask)
-        {
-            return RaycastAll(new Ray(pOrigin, pDirection), pDistance, pLayerMask);
-        }
-
         /// <summary>Every hit of the ray within pDistance on the layers of pLayerMask, in the scene's order.</summary>
         public static RaycastHit[] RaycastAll(Ray pRay, float pDistance, int pLayerMask)
         {
@@ -132,7 +55,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         internal Vector3 m_Point;
-        internal Vector3 m_Normal;
         internal float m_Distance;
         internal Collider m_Collider;
 
@@ -140,12 +62,6 @@ namespace UnityEngine
         {
             get { return m_Point; }
             set { m_Point = value; }
-        }
-
-        public Vector3 normal
-        {
-            get { return m_Normal; }
-            set { m_Normal = value; }
         }
 
         public float distance
@@ -165,28 +81,11 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>A set of layers as bits; layer names are Unity's defaults.</summary>
+    /// <summary>A set of layers as bits.</summary>
     [Serializable]
     public struct LayerMask
     {
-        private static readonly string[] sLayerNames = new string[32];
-
         [SerializeField] private int m_Mask;
-
-        static LayerMask()
-        {
-            sLayerNames[0] = "Default";
-            sLayerNames[1] = "TransparentFX";
-            sLayerNames[2] = "Ignore Raycast";
-            sLayerNames[4] = "Water";
-            sLayerNames[5] = "UI";
-        }
-
-        public int value
-        {
-            get { return m_Mask; }
-            set { m_Mask = value; }
-        }
 
         public static implicit operator int(LayerMask pMask)
         {
@@ -197,32 +96,6 @@ namespace UnityEngine
         {
             LayerMask tMask = new LayerMask();
             tMask.m_Mask = pValue;
-            return tMask;
-        }
-
-        public static string LayerToName(int pLayer)
-        {
-            if (pLayer < 0 || pLayer >= 32) return string.Empty;
-            return sLayerNames[pLayer] ?? string.Empty;
-        }
-
-        public static int NameToLayer(string pLayerName)
-        {
-            for (int i = 0; i < 32; ++i)
-            {
-                if (sLayerNames[i] != null && sLayerNames[i] == pLayerName) return i;
-            }
-            return -1;
-        }
-
-        public static int GetMask(params string[] pLayerNames)
-        {
-            int tMask = 0;
-            foreach (string tName in pLayerNames)
-            {
-                int tLayer = NameToLayer(tName);
-                if (tLayer >= 0) tMask |= 1 << tLayer;
-            }
             return tMask;
         }
     }

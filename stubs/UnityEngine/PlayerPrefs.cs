@@ -33,13 +33,6 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Forgets what is in memory; the next use reads the file again.</summary>
-        internal static void Reload()
-        {
-            sValues = null;
-            sFilePath = null;
-        }
-
         private static void Load(string pPath)
         {
             sValues = new Dictionary<string, object>();
@@ -140,23 +133,6 @@ namespace UnityEngine
             return pDefaultValue;
         }
 
-        public static void SetFloat(string pKey, float pValue)
-        {
-            Set(pKey, pValue);
-        }
-
-        public static float GetFloat(string pKey)
-        {
-            return GetFloat(pKey, 0f);
-        }
-
-        public static float GetFloat(string pKey, float pDefaultValue)
-        {
-            object tValue;
-            if (pKey != null && Values.TryGetValue(pKey, out tValue) && tValue is float) return (float)tValue;
-            return pDefaultValue;
-        }
-
         public static void SetString(string pKey, string pValue)
         {
             Set(pKey, pValue ?? string.Empty);
@@ -172,16 +148,6 @@ namespace UnityEngine
             object tValue;
             if (pKey != null && Values.TryGetValue(pKey, out tValue) && tValue is string) return (string)tValue;
             return pDefaultValue;
-        }
-
-        public static void DeleteKey(string pKey)
-        {
-            if (pKey != null) Values.Remove(pKey);
-        }
-
-        public static void DeleteAll()
-        {
-            Values.Clear();
         }
 
         public static void Save()

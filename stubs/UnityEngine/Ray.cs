@@ -1,6 +1,5 @@
 // Stand-in for UnityEngine.Ray (Unity is not available here): origin plus unit direction.
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
@@ -32,16 +31,6 @@ namespace UnityEngine
         public Vector3 GetPoint(float distance)
         {
             return m_Origin + m_Direction * distance;
-        }
-
-        public override string ToString()
-        {
-            return string.Format(CultureInfo.InvariantCulture, "Origin: {0}, Dir: {1}", m_Origin, m_Direction);
-        }
-
-        public string ToString(string format)
-        {
-            return string.Format(CultureInfo.InvariantCulture, "Origin: {0}, Dir: {1}", m_Origin.ToString(format), m_Direction.ToString(format));
         }
     }
 }

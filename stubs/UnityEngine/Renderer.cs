@@ -9,10 +9,7 @@ namespace UnityEngine
     public class Renderer : Component
     {
         [SerializeField] private bool m_Enabled = true;
-        [SerializeField] private bool m_CastShadows = true;
-        [SerializeField] private bool m_ReceiveShadows = true;
         [SerializeField] private Material[] m_Materials = new Material[0];
-        [SerializeField] private int m_SortingOrder;
 
         /// <summary>The materials that this renderer made or was given as its own (not cloned again).</summary>
         private readonly List<Material> mOwnMaterials = new List<Material>();
@@ -21,35 +18,6 @@ namespace UnityEngine
         {
             get { return m_Enabled; }
             set { m_Enabled = value; }
-        }
-
-        public bool castShadows
-        {
-            get { return m_CastShadows; }
-            set { m_CastShadows = value; }
-        }
-
-        public bool receiveShadows
-        {
-            get { return m_ReceiveShadows; }
-            set { m_ReceiveShadows = value; }
-        }
-
-        public int sortingOrder
-        {
-            get { return m_SortingOrder; }
-            set { m_SortingOrder = value; }
-        }
-
-        /// <summary>Drawn when enabled on an active object (nothing is culled here).</summary>
-        public bool isVisible
-        {
-            get { return m_Enabled && mGameObject != null && mGameObject.activeInHierarchy; }
-        }
-
-        public Bounds bounds
-        {
-            get { return new Bounds(transform.position, Vector3.zero); }
         }
 
         #region Materials
@@ -61,12 +29,6 @@ namespace UnityEngine
                 if (m_Materials.Length == 0) m_Materials = new Material[1];
                 m_Materials[0] = value;
             }
-        }
-
-        public Material[] sharedMaterials
-        {
-            get { return (Material[])m_Materials.Clone(); }
-            set { m_Materials = value == null ? new Material[0] : (Material[])value.Clone(); }
         }
 
         /// <summary>The renderer's own material: on first use a copy of the shared one, as in Unity.</summary>
@@ -82,23 +44,6 @@ namespace UnityEngine
             {
                 sharedMaterial = value;
                 if (value != null && !mOwnMaterials.Contains(value)) mOwnMaterials.Add(value);
-            }
-        }
-
-        public Material[] materials
-        {
-            get
-            {
-                for (int i = 0; i < m_Materials.Length; ++i) m_Materials[i] = Own(m_Materials[i]);
-                return (Material[])m_Materials.Clone();
-            }
-            set
-            {
-                sharedMaterials = value;
-                foreach (Material tMaterial in m_Materials)
-                {
-                    if (tMaterial != null && !mOwnMaterials.Contains(tMaterial)) mOwnMaterials.Add(tMaterial);
-                }
             }
         }
 
@@ -120,9 +65,7 @@ namespace UnityEngine
     public class SkinnedMeshRenderer : Renderer
     {
         [SerializeField] private Transform[] m_Bones = new Transform[0];
-        [SerializeField] private Transform m_RootBone;
         [SerializeField] private bool m_UpdateWhenOffscreen;
-        [SerializeField] private Bounds m_LocalBounds;
 
         public Transform[] bones
         {
@@ -130,22 +73,10 @@ namespace UnityEngine
             set { m_Bones = value == null ? new Transform[0] : (Transform[])value.Clone(); }
         }
 
-        public Transform rootBone
-        {
-            get { return m_RootBone; }
-            set { m_RootBone = value; }
-        }
-
         public bool updateWhenOffscreen
         {
             get { return m_UpdateWhenOffscreen; }
             set { m_UpdateWhenOffscreen = value; }
-        }
-
-        public Bounds localBounds
-        {
-            get { return m_LocalBounds; }
-            set { m_LocalBounds = value; }
         }
     }
 }

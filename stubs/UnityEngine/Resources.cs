@@ -38,11 +38,6 @@ namespace UnityEngine
             return pType.IsInstanceOfType(tAsset) ? tAsset : null;
         }
 
-        public static T Load<T>(string pPath) where T : Object
-        {
-            return (T)Load(pPath, typeof(T));
-        }
-
         /// <summary>
         /// The file of that name whose kind fits the type: .prefab (JSON, see PrefabLoader) for a
         /// GameObject, .png for a texture, .wav for a sound, .txt or .bytes for a TextAsset.
@@ -71,26 +66,6 @@ namespace UnityEngine
                 }
             }
             return null;
-        }
-
-        public static Object[] LoadAll(string pPath)
-        {
-            return LoadAll(pPath, typeof(Object));
-        }
-
-        public static Object[] LoadAll(string pPath, Type pType)
-        {
-            List<Object> tFound = new List<Object>();
-            string tFolder = Path.Combine(ResourcesPath, (pPath ?? string.Empty).Replace('/', Path.DirectorySeparatorChar));
-            if (!Directory.Exists(tFolder)) return tFound.ToArray();
-            foreach (string tFile in Directory.GetFiles(tFolder, "*", SearchOption.AllDirectories))
-            {
-                string tRelative = tFile.Substring(ResourcesPath.Length).TrimStart(Path.DirectorySeparatorChar, '/');
-                string tName = Path.Combine(Path.GetDirectoryName(tRelative), Path.GetFileNameWithoutExtension(tRelative)).Replace(Path.DirectorySeparatorChar, '/');
-                Object tAsset = Load(tName, pType);
-                if (tAsset != null && !tFound.Contains(tAsset)) tFound.Add(tAsset);
-            }
-            return tFound.ToArray();
         }
 
         /// <summary>Frees an asset loaded from Resources; the next Load makes it anew.</summary>

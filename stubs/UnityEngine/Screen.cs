@@ -16,22 +16,14 @@ namespace UnityEngine
             get { return 768; }
         }
 
-        public static float dpi
-        {
-            get { return 132f; }
-        }
-
         public static ScreenOrientation orientation { get; set; }
 
         public static int sleepTimeout { get; set; }
 
-        public static bool autorotateToPortrait { get; set; }
-        public static bool autorotateToPortraitUpsideDown { get; set; }
         public static bool autorotateToLandscapeLeft { get; set; }
         public static bool autorotateToLandscapeRight { get; set; }
 
         public static bool fullScreen { get; set; }
-        public static bool showCursor { get; set; }
 
         static Screen()
         {
@@ -45,29 +37,18 @@ namespace UnityEngine
 
     public static class SleepTimeout
     {
-        public const int NeverSleep = -1;
         public const int SystemSetting = -2;
     }
 
     public enum ScreenOrientation
     {
         Unknown = 0,
-        Portrait = 1,
-        PortraitUpsideDown = 2,
         LandscapeLeft = 3,
         LandscapeRight = 4,
-        AutoRotation = 5,
-        Landscape = 3,
     }
 
     public enum DeviceOrientation
     {
-        Unknown = 0,
-        Portrait = 1,
-        PortraitUpsideDown = 2,
         LandscapeLeft = 3,
-        LandscapeRight = 4,
-        FaceUp = 5,
-        FaceDown = 6,
     }
 }

@@ -29,22 +29,5 @@ namespace UnityEngine
             }
             return tShader;
         }
-
-        public bool isSupported
-        {
-            get { return true; }
-        }
-
-        public int maximumLOD { get; set; }
-
-        public int renderQueue
-        {
-            get { return 2000; }
-        }
-
-        public static int PropertyToID(string pName)
-        {
-            return pName == null ? 0 : pName.GetHashCode();
-        }
     }
 }

@@ -14,11 +14,6 @@ namespace UnityEngine
         {
         }
 
-        public TextAsset(string pText)
-        {
-            m_Bytes = Encoding.UTF8.GetBytes(pText ?? string.Empty);
-        }
-
         internal TextAsset(string pName, byte[] pBytes)
         {
             name = pName;
@@ -32,11 +27,6 @@ namespace UnityEngine
                 string tText = Encoding.UTF8.GetString(m_Bytes);
                 return tText.Length > 0 && tText[0] == '\uFEFF' ? tText.Substring(1) : tText;
             }
-        }
-
-        public byte[] bytes
-        {
-            get { return (byte[])m_Bytes.Clone(); }
         }
 
         public override string ToString()

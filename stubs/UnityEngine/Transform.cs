@@ -25,11 +25,6 @@ namespace UnityEngine
             set { SetParent(value, true); }
         }
 
-        public void SetParent(Transform pParent)
-        {
-            SetParent(pParent, true);
-        }
-
         public void SetParent(Transform pParent, bool pWorldPositionStays)
         {
             if (pParent == mParent) return;
@@ -88,33 +83,6 @@ namespace UnityEngine
             return mChildren[pIndex];
         }
 
-        public int GetSiblingIndex()
-        {
-            return mParent == null ? 0 : mParent.mChildren.IndexOf(this);
-        }
-
-        public void SetSiblingIndex(int pIndex)
-        {
-            if (mParent == null) return;
-            mParent.mChildren.Remove(this);
-            mParent.mChildren.Insert(Mathf.Clamp(pIndex, 0, mParent.mChildren.Count), this);
-        }
-
-        public void SetAsLastSibling()
-        {
-            SetSiblingIndex(int.MaxValue);
-        }
-
-        public void SetAsFirstSibling()
-        {
-            SetSiblingIndex(0);
-        }
-
-        public void DetachChildren()
-        {
-            foreach (Transform tChild in mChildren.ToArray()) tChild.parent = null;
-        }
-
         /// <summary>
         /// A child by name, or a descendant by a path such as "a/b"; inactive ones too.
         /// </summary>
@@ -134,11 +102,6 @@ namespace UnityEngine
                 tCurrent = tNext;
             }
             return tCurrent;
-        }
-
-        public Transform FindChild(string pName)
-        {
-            return Find(pName);
         }
 
         public bool IsChildOf(Transform pParent)
@@ -228,16 +191,6 @@ namespace UnityEngine
             }
         }
 
-        public Vector3 right
-        {
-            get { return rotation * Vector3.right; }
-        }
-
-        public Vector3 up
-        {
-            get { return rotation * Vector3.up; }
-        }
-
         public Vector3 forward
         {
             get { return rotation * Vector3.forward; }
@@ -249,68 +202,13 @@ namespace UnityEngine
             return localToWorldMatrix.MultiplyPoint3x4(pPosition);
         }
 
-        public Vector3 TransformPoint(float pX, float pY, float pZ)
-        {
-            return TransformPoint(new Vector3(pX, pY, pZ));
-        }
-
         public Vector3 InverseTransformPoint(Vector3 pPosition)
         {
             return worldToLocalMatrix.MultiplyPoint3x4(pPosition);
         }
-
-        public Vector3 InverseTransformPoint(float pX, float pY, float pZ)
-        {
-            return InverseTransformPoint(new Vector3(pX, pY, pZ));
-        }
-
-        public Vector3 TransformDirection(Vector3 pDirection)
-        {
-            return rotation * pDirection;
-        }
-
-        public Vector3 InverseTransformDirection(Vector3 pDirection)
-        {
-            return Quaternion.Inverse(rotation) * pDirection;
-        }
-
-        public Vector3 TransformVector(Vector3 pVector)
-        {
-            return localToWorldMatrix.MultiplyVector(pVector);
-        }
-
-        public Vector3 InverseTransformVector(Vector3 pVector)
-        {
-            return worldToLocalMatrix.MultiplyVector(pVector);
-        }
         #endregion
 
         #region Moving
-        public void Translate(Vector3 pTranslation)
-        {
-            Translate(pTranslation, Space.Self);
-        }
-
-        public void Translate(Vector3 pTranslation, Space pRelativeTo)
-        {
-            position += pRelativeTo == Space.World ? pTranslation : TransformDirection(pTranslation);
-        }
-
-        public void Translate(float pX, float pY, float pZ)
-        {
-            Translate(new Vector3(pX, pY, pZ), Space.Self);
-        }
-
-        public void Translate(float pX, float pY, float pZ, Space pRelativeTo)
-        {
-            Translate(new Vector3(pX, pY, pZ), pRelativeTo);
-        }
-
-        public void Rotate(Vector3 pEulerAngles)
-        {
-            Rotate(pEulerAngles, Space.Self);
-        }
-
         public void Rotate(Vector3 pEulerAngles, Space pRelativeTo)
         {
             Quaternion tRotation = Quaternion.Euler(pEulerAngles);
@@ -327,46 +225,6 @@ namespace UnityEngine
         public void Rotate(float pX, float pY, float pZ)
         {
             Rotate(new Vector3(pX, pY, pZ), Space.Self);
-        }
-
-        public void Rotate(float pX, float pY, float pZ, Space pRelativeTo)
-        {
-            Rotate(new Vector3(pX, pY, pZ), pRelativeTo);
-        }
-
-        public void Rotate(Vector3 pAxis, float pAngle)
-        {
-            Rotate(pAxis, pAngle, Space.Self);
-        }
-
-        public void Rotate(Vector3 pAxis, float pAngle, Space pRelativeTo)
-        {
-            Quaternion tRotation = Quaternion.AngleAxis(pAngle, pAxis);
-            if (pRelativeTo == Space.Self)
-            {
-                m_LocalRotation = m_LocalRotation * tRotation;
-            }
-            else
-            {
-                rotation = tRotation * rotation;
-            }
-        }
-
-        public void RotateAround(Vector3 pPoint, Vector3 pAxis, float pAngle)
-        {
-            Quaternion tRotation = Quaternion.AngleAxis(pAngle, pAxis);
-            position = pPoint + tRotation * (position - pPoint);
-            rotation = tRotation * rotation;
-        }
-
-        public void LookAt(Transform pTarget)
-        {
-            if (pTarget != null) LookAt(pTarget.position, Vector3.up);
-        }
-
-        public void LookAt(Transform pTarget, Vector3 pWorldUp)
-        {
-            if (pTarget != null) LookAt(pTarget.position, pWorldUp);
         }
 
         public void LookAt(Vector3 pWorldPosition)
@@ -390,7 +248,6 @@ namespace UnityEngine
 
     public enum Space
     {
-        World = 0,
         Self = 1,
     }
 }

@@ -45,13 +45,6 @@ public class iTween : MonoBehaviour
         punch,
     }
 
-    public enum LoopType
-    {
-        none,
-        loop,
-        pingPong,
-    }
-
     /// <summary>iTween's defaults.</summary>
     public static class Defaults
     {
@@ -111,20 +104,10 @@ public class iTween : MonoBehaviour
         tTween.Init("move", "to", tArgs);
     }
 
-    public static void MoveTo(GameObject pTarget, Vector3 pPosition, float pTime)
-    {
-        MoveTo(pTarget, Hash("position", pPosition, "time", pTime));
-    }
-
     public static void Stop(GameObject pTarget)
     {
         if (pTarget == null) return;
         foreach (iTween tTween in pTarget.GetComponents<iTween>()) Destroy(tTween);
-    }
-
-    public static void Stop()
-    {
-        foreach (UnityEngine.Object tTween in FindObjectsOfType(typeof(iTween))) Destroy(tTween);
     }
 
     public static void Pause(GameObject pTarget)
@@ -137,11 +120,6 @@ public class iTween : MonoBehaviour
     {
         if (pTarget == null) return;
         foreach (iTween tTween in pTarget.GetComponents<iTween>()) tTween.isPaused = false;
-    }
-
-    public static int Count(GameObject pTarget)
-    {
-        return pTarget == null ? 0 : pTarget.GetComponents<iTween>().Length;
     }
 
     /// <summary>The keys in lower case, as iTween reads them.</summary>

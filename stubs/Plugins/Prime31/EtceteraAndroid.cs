@@ -46,22 +46,12 @@ public static class EtceteraAndroid
         ShowDialog("promptForPictureFromAlbum " + pName);
     }
 
-    public static void promptToTakePhoto(string pName)
-    {
-        ShowDialog("promptToTakePhoto " + pName);
-    }
-
     /// <summary>Adds the image file to the gallery; false when there is no such file.</summary>
     public static bool saveImageToGallery(string pPathToPhoto, string pTitle)
     {
         bool tExists = !string.IsNullOrEmpty(pPathToPhoto) && File.Exists(pPathToPhoto);
         Log("saveImageToGallery " + pPathToPhoto + " \"" + pTitle + "\" -> " + (tExists ? "saved" : "no such file"));
         return tExists;
-    }
-
-    public static void showEmailComposer(string pToAddress, string pSubject, string pText, bool pIsHTML)
-    {
-        showEmailComposer(pToAddress, pSubject, pText, pIsHTML, null);
     }
 
     public static void showEmailComposer(string pToAddress, string pSubject, string pText, bool pIsHTML, string pAttachmentFilePath)
@@ -72,10 +62,5 @@ public static class EtceteraAndroid
     public static void showWebView(string pUrl)
     {
         Log("showWebView " + pUrl);
-    }
-
-    public static void showToast(string pText, bool pUseShortDuration)
-    {
-        Log("showToast \"" + pText + "\"");
     }
 }

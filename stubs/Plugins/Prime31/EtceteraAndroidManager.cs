@@ -12,13 +12,8 @@ public class EtceteraAndroidManager : MonoBehaviour
 #pragma warning disable 0067 // raised by the native side, which has no stand-in for all of them
     public static event Action<string> alertButtonClickedEvent;
     public static event Action alertCancelledEvent;
-    public static event Action<string, string> promptFinishedWithTextEvent;
-    public static event Action promptCancelledEvent;
     public static event Action<string> albumChooserSucceededEvent;
     public static event Action albumChooserCancelledEvent;
-    public static event Action<string> photoChooserSucceededEvent;
-    public static event Action photoChooserCancelledEvent;
-    public static event Action<string> webViewCancelledEvent;
 #pragma warning restore 0067
 
     private static EtceteraAndroidManager sInstance;
@@ -44,11 +39,6 @@ public class EtceteraAndroidManager : MonoBehaviour
         if (alertButtonClickedEvent != null) alertButtonClickedEvent(pPositiveButton);
     }
 
-    public void alertCancelled(string pEmpty)
-    {
-        if (alertCancelledEvent != null) alertCancelledEvent();
-    }
-
     /// <summary>The user picked the image at this path from the album.</summary>
     public void albumChooserSucceeded(string pImagePath)
     {
@@ -58,20 +48,5 @@ public class EtceteraAndroidManager : MonoBehaviour
     public void albumChooserCancelled(string pEmpty)
     {
         if (albumChooserCancelledEvent != null) albumChooserCancelledEvent();
-    }
-
-    public void photoChooserSucceeded(string pImagePath)
-    {
-        if (photoChooserSucceededEvent != null) photoChooserSucceededEvent(pImagePath);
-    }
-
-    public void photoChooserCancelled(string pEmpty)
-    {
-        if (photoChooserCancelledEvent != null) photoChooserCancelledEvent();
-    }
-
-    public void webViewCancelled(string pUrl)
-    {
-        if (webViewCancelledEvent != null) webViewCancelledEvent(pUrl);
     }
 }
