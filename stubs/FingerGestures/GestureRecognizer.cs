@@ -97,6 +97,50 @@ public abstract class GestureRecognizer : MonoBehaviour
         return tIds;
     }
 
+    private int mStrokeFingerId = -1;
+    private float mStrokeStartTime;
+
+    /// <summary>Where the finger of the last stroke went down.</summary>
+    protected Vector2 StrokeStart { get; private set; }
+
+    /// <summary>How far (pixels) the finger of the last stroke strayed from where it went down.</summary>
+    protected float StrokeFarthest { get; private set; }
+
+    /// <summary>How long (seconds) the finger of the last stroke stayed down.</summary>
+    protected float StrokeDuration { get; private set; }
+
+    /// <summary>
+    /// Follows one finger from going down to lifting: true in the frame it lifts (pEnd is its last
+    /// touch); a cancelled or replaced finger ends no stroke.
+    /// </summary>
+    protected bool StrokeEnded(out Touch pEnd)
+    {
+        pEnd = new Touch();
+        Touch[] tFingers = GetFingers();
+        if (tFingers == null)
+        {
+            mStrokeFingerId = -1;
+            return false;
+        }
+        Touch tTouch = tFingers[0];
+        if (tTouch.phase == TouchPhase.Began)
+        {
+            mStrokeFingerId = tTouch.fingerId;
+            mStrokeStartTime = Time.time;
+            StrokeStart = tTouch.position;
+            StrokeFarthest = 0f;
+            return false;
+        }
+        if (tTouch.fingerId != mStrokeFingerId) return false;
+        StrokeFarthest = Mathf.Max(StrokeFarthest, Vector2.Distance(tTouch.position, StrokeStart));
+        if (tTouch.phase == TouchPhase.Canceled) mStrokeFingerId = -1;
+        if (tTouch.phase != TouchPhase.Ended) return false;
+        mStrokeFingerId = -1;
+        StrokeDuration = Time.time - mStrokeStartTime;
+        pEnd = tTouch;
+        return true;
+    }
+
     protected static Vector2 AveragePosition(Touch[] pFingers)
     {
         Vector2 tSum = Vector2.zero;

@@ -20,10 +20,6 @@ public class SwipeRecognizer : GestureRecognizerTS<SwipeGesture>
     /// <summary>The longest (seconds) from the finger going down to its lifting.</summary>
     private const float MaxDuration = 0.25f;
 
-    private int mFingerId = -1;
-    private Vector2 mStartPosition;
-    private float mStartTime;
-
     protected override string EventMessageName
     {
         get { return "OnSwipe"; }
@@ -31,35 +27,14 @@ public class SwipeRecognizer : GestureRecognizerTS<SwipeGesture>
 
     void Update()
     {
-        Touch[] tFingers = GetFingers();
-        if (tFingers == null)
-        {
-            mFingerId = -1;
-            return;
-        }
-        Touch tTouch = tFingers[0];
-        if (tTouch.phase == TouchPhase.Began)
-        {
-            mFingerId = tTouch.fingerId;
-            mStartPosition = tTouch.position;
-            mStartTime = Time.time;
-            return;
-        }
-        if (tTouch.fingerId != mFingerId) return;
-        if (tTouch.phase == TouchPhase.Canceled)
-        {
-            mFingerId = -1;
-            return;
-        }
-        if (tTouch.phase != TouchPhase.Ended) return;
-        mFingerId = -1;
-
-        Vector2 tMove = tTouch.position - mStartPosition;
-        float tDuration = Time.time - mStartTime;
+        Touch tEnd;
+        if (!StrokeEnded(out tEnd)) return;
+        Vector2 tMove = tEnd.position - StrokeStart;
+        float tDuration = StrokeDuration;
         if (tMove.magnitude < MinDistance || tDuration > MaxDuration + 1e-4f) return;
         SwipeGesture tGesture = new SwipeGesture();
-        tGesture.StartPosition = mStartPosition;
-        tGesture.Position = tTouch.position;
+        tGesture.StartPosition = StrokeStart;
+        tGesture.Position = tEnd.position;
         tGesture.Move = tMove;
         tGesture.Velocity = tMove.magnitude / tDuration;
         if (Math.Abs(tMove.x) >= Math.Abs(tMove.y))

@@ -63,7 +63,7 @@ namespace UnityEngine
 
         private AnimationState AddState(AnimationClip pClip, string pName)
         {
-            AnimationState tState = new AnimationState(this, pClip, pName);
+            AnimationState tState = new AnimationState(pClip, pName);
             WrapMode tClipMode = pClip.wrapMode;
             tState.wrapMode = tClipMode != WrapMode.Default ? tClipMode : m_WrapMode;
             mStates.Add(tState);
@@ -322,14 +322,12 @@ namespace UnityEngine
     /// <summary>The playing state of one clip in an Animation.</summary>
     public sealed class AnimationState
     {
-        private readonly Animation mOwner;
         private readonly AnimationClip mClip;
         private readonly string mName;
         private float mTime;
 
-        internal AnimationState(Animation pOwner, AnimationClip pClip, string pName)
+        internal AnimationState(AnimationClip pClip, string pName)
         {
-            mOwner = pOwner;
             mClip = pClip;
             mName = pName;
             speed = 1f;

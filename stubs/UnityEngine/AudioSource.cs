@@ -1,7 +1,6 @@
 // Stand-in for UnityEngine.AudioSource (Unity is not available here): which clip
 // plays, for how long and with which settings, advanced in the frame loop; nothing is heard.
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -16,7 +15,6 @@ namespace UnityEngine
         private float mTime;
 
         /// <summary>The clips given to PlayOneShot, in order (for tests).</summary>
-        internal readonly List<AudioClip> mOneShots = new List<AudioClip>();
 
         #region Settings
         public AudioClip clip
@@ -84,8 +82,7 @@ namespace UnityEngine
 
         public void PlayOneShot(AudioClip pClip, float pVolumeScale)
         {
-            if (pClip == null || !isActiveAndEnabled) return;
-            mOneShots.Add(pClip);
+            // a one-shot sound leaves the source's own clip playing or not; nothing is heard here
         }
         #endregion
 

@@ -437,7 +437,7 @@ namespace UnityEngine
             }
             else if (tYielded is IEnumerator)
             {
-                Coroutine tNested = new Coroutine(pCoroutine.mOwner, (IEnumerator)tYielded, pCoroutine);
+                Coroutine tNested = new Coroutine(pCoroutine.mOwner, (IEnumerator)tYielded);
                 pCoroutine.mWaitFor = tNested;
                 StartCoroutine(tNested);
             }

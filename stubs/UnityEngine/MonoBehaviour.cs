@@ -20,9 +20,9 @@ namespace UnityEngine
             if (!gameObject.activeInHierarchy)
             {
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
-                return new Coroutine(this, pRoutine, null) { mDone = true };
+                return new Coroutine(this, pRoutine) { mDone = true };
             }
-            Coroutine tCoroutine = new Coroutine(this, pRoutine, null);
+            Coroutine tCoroutine = new Coroutine(this, pRoutine);
             Engine.StartCoroutine(tCoroutine);
             return tCoroutine;
         }
@@ -53,13 +53,11 @@ namespace UnityEngine
         internal object mWaitFor;
         internal float mWaitUntil;
         internal int mWaitStamp;
-        internal Coroutine mParent;
 
-        internal Coroutine(MonoBehaviour pOwner, IEnumerator pRoutine, Coroutine pParent)
+        internal Coroutine(MonoBehaviour pOwner, IEnumerator pRoutine)
         {
             mOwner = pOwner;
             mRoutine = pRoutine;
-            mParent = pParent;
         }
 
         internal void Stop()
