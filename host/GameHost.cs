@@ -29,11 +29,6 @@ public class GameHost : MarshalByRefObject
         return tHost;
     }
 
-    public static void Unload(GameHost pHost)
-    {
-        AppDomain.Unload(pHost.Domain);
-    }
-
     public override object InitializeLifetimeService()
     {
         return null;

@@ -6,7 +6,9 @@ using Xunit;
 
 /// <summary>
 /// A game started through the host exactly as a user starts it, in an AppDomain of its own, with
-/// its saved data in a folder of its own (kept across Restart, removed on Dispose).
+/// its saved data in a folder of its own (kept across Restart, removed on Dispose). The domains are
+/// not unloaded: Mono's AppDomain.Unload now and then leaves the runtime spinning, so an ended
+/// game's domain stays idle until the test process ends.
 /// </summary>
 public sealed class GameSession : IDisposable
 {
@@ -49,10 +51,9 @@ public sealed class GameSession : IDisposable
         return mHost.Run("screen");
     }
 
-    /// <summary>Quits and starts the game again on the same saved data.</summary>
+    /// <summary>Leaves the game as the phone kills an app (nothing more is saved) and starts it again on the same saved data.</summary>
     public void Restart()
     {
-        GameHost.Unload(mHost);
         mHost = GameHost.StartInNewDomain(mDataPath);
     }
 
@@ -64,7 +65,6 @@ public sealed class GameSession : IDisposable
 
     public void Dispose()
     {
-        GameHost.Unload(mHost);
         try { Directory.Delete(mDataPath, true); } catch (IOException) { }
     }
 }
