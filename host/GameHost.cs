@@ -92,7 +92,7 @@ public class GameHost : MarshalByRefObject
     /// <summary>Runs one typed command and about two seconds of frames; returns what was printed.</summary>
     public string Run(string pLine)
     {
-        string[] tWords = (pLine ?? string.Empty).Trim().Split(new char[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+        string[] tWords = pLine.Trim().Split(new char[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
         if (tWords.Length == 0) return TakeOutput();
         string tRest = pLine.Trim().Substring(tWords[0].Length).Trim();
         try
@@ -189,25 +189,18 @@ public class GameHost : MarshalByRefObject
         foreach (Touch[] tTouches in pFrames)
         {
             Input.SetTouches(tTouches);
-            Frame();
+            RunFrames(1);
         }
         Input.SetTouches();
         RunFrames(Math.Max(0, FramesPerCommand - pFrames.Count));
-    }
-
-    private static Touch Finger(int pId, Vector2 pPosition, Vector2 pDelta, TouchPhase pPhase)
-    {
-        Touch tTouch = new Touch(pId, pPosition, pDelta, pPhase);
-        tTouch.deltaTime = Engine.FrameTime;
-        return tTouch;
     }
 
     private static List<Touch[]> Taps(float pX, float pY)
     {
         Vector2 tAt = new Vector2(pX, pY);
         List<Touch[]> tFrames = new List<Touch[]>();
-        tFrames.Add(new Touch[] { Finger(0, tAt, Vector2.zero, TouchPhase.Began) });
-        tFrames.Add(new Touch[] { Finger(0, tAt, Vector2.zero, TouchPhase.Ended) });
+        tFrames.Add(new Touch[] { new Touch(0, tAt, TouchPhase.Began) });
+        tFrames.Add(new Touch[] { new Touch(0, tAt, TouchPhase.Ended) });
         return tFrames;
     }
 
@@ -215,22 +208,19 @@ public class GameHost : MarshalByRefObject
     private static List<Touch[]> Move(Vector2 pFrom, Vector2 pTo, int pSteps, Vector2[] pOffsets)
     {
         List<Touch[]> tFrames = new List<Touch[]>();
-        tFrames.Add(Fingers(pOffsets, pFrom, Vector2.zero, TouchPhase.Began));
-        Vector2 tLast = pFrom;
+        tFrames.Add(Fingers(pOffsets, pFrom, TouchPhase.Began));
         for (int i = 1; i <= pSteps; ++i)
         {
-            Vector2 tAt = Vector2.Lerp(pFrom, pTo, (float)i / pSteps);
-            tFrames.Add(Fingers(pOffsets, tAt, tAt - tLast, TouchPhase.Moved));
-            tLast = tAt;
+            tFrames.Add(Fingers(pOffsets, Vector2.Lerp(pFrom, pTo, (float)i / pSteps), TouchPhase.Moved));
         }
-        tFrames.Add(Fingers(pOffsets, pTo, Vector2.zero, TouchPhase.Ended));
+        tFrames.Add(Fingers(pOffsets, pTo, TouchPhase.Ended));
         return tFrames;
     }
 
-    private static Touch[] Fingers(Vector2[] pOffsets, Vector2 pAt, Vector2 pDelta, TouchPhase pPhase)
+    private static Touch[] Fingers(Vector2[] pOffsets, Vector2 pAt, TouchPhase pPhase)
     {
         Touch[] tTouches = new Touch[pOffsets.Length];
-        for (int i = 0; i < pOffsets.Length; ++i) tTouches[i] = Finger(i, pAt + pOffsets[i], pDelta, pPhase);
+        for (int i = 0; i < pOffsets.Length; ++i) tTouches[i] = new Touch(i, pAt + pOffsets[i], pPhase);
         return tTouches;
     }
 
@@ -240,15 +230,15 @@ public class GameHost : MarshalByRefObject
         const int tSteps = 15;
         List<Touch[]> tFrames = new List<Touch[]>();
         Vector2 tHalf = new Vector2(100f, 0f);
-        tFrames.Add(new Touch[] { Finger(0, pAt - tHalf, Vector2.zero, TouchPhase.Began), Finger(1, pAt + tHalf, Vector2.zero, TouchPhase.Began) });
+        tFrames.Add(new Touch[] { new Touch(0, pAt - tHalf, TouchPhase.Began), new Touch(1, pAt + tHalf, TouchPhase.Began) });
         Vector2 tStep = new Vector2(pDelta / 2f / tSteps, 0f);
         for (int i = 1; i <= tSteps; ++i)
         {
             Vector2 tOffset = tHalf + tStep * i;
-            tFrames.Add(new Touch[] { Finger(0, pAt - tOffset, -tStep, TouchPhase.Moved), Finger(1, pAt + tOffset, tStep, TouchPhase.Moved) });
+            tFrames.Add(new Touch[] { new Touch(0, pAt - tOffset, TouchPhase.Moved), new Touch(1, pAt + tOffset, TouchPhase.Moved) });
         }
         Vector2 tEnd = tHalf + tStep * tSteps;
-        tFrames.Add(new Touch[] { Finger(0, pAt - tEnd, Vector2.zero, TouchPhase.Ended), Finger(1, pAt + tEnd, Vector2.zero, TouchPhase.Ended) });
+        tFrames.Add(new Touch[] { new Touch(0, pAt - tEnd, TouchPhase.Ended), new Touch(1, pAt + tEnd, TouchPhase.Ended) });
         return tFrames;
     }
     #endregion
@@ -256,13 +246,7 @@ public class GameHost : MarshalByRefObject
     #region Frames and output
     private void RunFrames(int pCount)
     {
-        for (int i = 0; i < pCount && !Engine.QuitRequested; ++i) Frame();
-    }
-
-    private void Frame()
-    {
-        if (Engine.QuitRequested) return;
-        Engine.Frame();
+        for (int i = 0; i < pCount && !Engine.QuitRequested; ++i) Engine.Frame();
     }
 
     private void OnLogged(string pCategory, string pMessage)

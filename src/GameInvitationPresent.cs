@@ -45,10 +45,7 @@ public class GameInvitationPresent : MonoBehaviour
         transform.localScale = Vector3.one;
         transform.position = screenRootTrans.position + pAppearPos;
 
-        if (countLabel != null)
-        {
-            countLabel.text = "+" + pCount;
-        }
+        countLabel.text = "+" + pCount;
 
         // The mask collider and a dark dim route clicks outside the popup to OnMaskClicked.
         gameController.MainScreenMask.ColliderEnabled = true;

@@ -25,7 +25,6 @@ public class GameScreenshotCapture : MonoBehaviour
     private Texture2D mScreenshotTexture;
     private bool mPopupIsShowed;
     private bool mPluginIsProcessing;
-    private bool mIsClosed;
 
     #region Capture
 
@@ -162,11 +161,6 @@ public class GameScreenshotCapture : MonoBehaviour
 
     private void ClosePopup()
     {
-        if (mIsClosed)
-        {
-            return;
-        }
-        mIsClosed = true;
         mPopupIsShowed = false;
 
         mGameMainController.ShowScreenMask(false);

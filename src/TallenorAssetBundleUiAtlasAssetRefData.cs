@@ -13,13 +13,6 @@ public class TallenorAssetBundleUiAtlasAssetRefData : TallenorAssetBundleAssetRe
     protected override void ObtainDatasFromWWW(WWW pWWW)
     {
         base.ObtainDatasFromWWW(pWWW);
-        if (mAsset == null)
-        {
-            GameObject lAtlasPrefab = mAssetBundle.mainAsset as GameObject;
-            if (lAtlasPrefab != null)
-            {
-                mAsset = lAtlasPrefab.GetComponent<UIAtlas>();
-            }
-        }
+        mAsset = ((GameObject)mAssetBundle.mainAsset).GetComponent<UIAtlas>();
     }
 }

@@ -19,15 +19,11 @@ public class TallenorSceneRoleAnimClipInfo
     }
 
     /// <summary>
-    /// The clip of the role in that slot; empty for a slot beyond the names.
+    /// The clip of the role in that slot.
     /// </summary>
     public string RoleAnimationName(int pRoleIndex)
     {
-        if (mRoleAnimationNames == null || pRoleIndex < 0 || pRoleIndex >= mRoleAnimationNames.Length)
-        {
-            return string.Empty;
-        }
-        return mRoleAnimationNames[pRoleIndex] ?? string.Empty;
+        return mRoleAnimationNames[pRoleIndex];
     }
 
     public TallenorSceneRoleAnimFlowFollowInfoBase RoleFollowInfo

@@ -20,19 +20,14 @@ public class TallenorSceneRoleAnimFlowClipInfo
     /// </summary>
     public TallenorSceneRoleAnimClipInfo[] ClipInfos
     {
-        get { return mClipInfos ?? new TallenorSceneRoleAnimClipInfo[0]; }
+        get { return mClipInfos; }
     }
 
     /// <summary>
-    /// How the camera moves while the role clip of the same index plays; the last one also serves
-    /// the role clips after it. Null when the camera is not moved.
+    /// How the camera moves while the role clip of the same index plays.
     /// </summary>
     public TallenorSceneRoleAnimFlowFollowInfoBase CameraFollowInfo(int pClipIndex)
     {
-        if (mCameraFollowInfos == null || mCameraFollowInfos.Length <= 0)
-        {
-            return null;
-        }
-        return mCameraFollowInfos[Mathf.Min(pClipIndex, mCameraFollowInfos.Length - 1)];
+        return mCameraFollowInfos[pClipIndex];
     }
 }

@@ -102,7 +102,7 @@ public class TallenorSceneRoleAnimationFlowController : MonoBehaviour
     {
         do
         {
-            for (int i = 0; mFlowClipInfos != null && i < mFlowClipInfos.Length; i++)
+            for (int i = 0; i < mFlowClipInfos.Length; i++)
             {
                 TallenorSceneRoleAnimFlowClipInfo flowClipInfo = mFlowClipInfos[i];
 
@@ -153,7 +153,7 @@ public class TallenorSceneRoleAnimationFlowController : MonoBehaviour
         mPlayingAnims.Clear();
 
         float clipTime = 0f;
-        for (int i = 0; mRoles != null && i < mRoles.Length; i++)
+        for (int i = 0; i < mRoles.Length; i++)
         {
             string animName = pClipInfo.RoleAnimationName(i);
             if (string.IsNullOrEmpty(animName) || mRoles[i] == null || mRoles[i].RoleObject == null)
@@ -199,10 +199,8 @@ public class TallenorSceneRoleAnimationFlowController : MonoBehaviour
             mFocusObj.transform.parent = transform;
         }
 
-        mFocusIsOnPath = (pFocusFollowInfo != null && pFocusFollowInfo.StartFollow(mFocusObj, pTime));
-
-        if (pCameraFollowInfo != null)
-            pCameraFollowInfo.StartFollow(mCamera.gameObject, pTime);
+        mFocusIsOnPath = pFocusFollowInfo.StartFollow(mFocusObj, pTime);
+        pCameraFollowInfo.StartFollow(mCamera.gameObject, pTime);
     }
 
     void LateUpdate()
@@ -210,7 +208,7 @@ public class TallenorSceneRoleAnimationFlowController : MonoBehaviour
         if (!mIsPlaying || mIsCameraFixed || mCamera == null || mFocusObj == null)
             return;
 
-        if (!mFocusIsOnPath && mRoles != null && mRoles.Length > 0 && mRoles[0] != null && mRoles[0].RootBoneTrans != null)
+        if (!mFocusIsOnPath)
             mFocusObj.transform.position = mRoles[0].RootBoneTrans.position;
 
         mCamera.transform.LookAt(mFocusObj.transform.position);

@@ -17,13 +17,6 @@ public class TallenorSkinnedMeshParticleEffect : MonoBehaviour
     private void Start()
     {
         mParticleSystem = particleSystem;
-        SkinnedMeshRenderer lMeshRenderer = (transform.parent != null) ? transform.parent.GetComponent<SkinnedMeshRenderer>() : null;
-        if (mParticleSystem == null || lMeshRenderer == null)
-        {
-            Destroy(gameObject);
-            return;
-        }
-
         mParticleSystem.loop = isLooped;
         mParticleSystem.emissionRate *= Random.Range(emitCountRatioMin, emitCountRatioMax);
         mParticleSystem.Play();
@@ -31,7 +24,7 @@ public class TallenorSkinnedMeshParticleEffect : MonoBehaviour
 
     private void Update()
     {
-        if (mParticleSystem == null || isLooped)
+        if (isLooped)
         {
             return;
         }

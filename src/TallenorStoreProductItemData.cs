@@ -67,14 +67,11 @@ public class TallenorStoreProductItemData
     {
         get
         {
-            if (mContents != null)
+            foreach (TallenorStoreProductItemContentBaseData content in mContents)
             {
-                foreach (TallenorStoreProductItemContentBaseData content in mContents)
+                if (!content.IsObtained())
                 {
-                    if (!content.IsObtained())
-                    {
-                        return false;
-                    }
+                    return false;
                 }
             }
             return true;

@@ -20,7 +20,6 @@ public class TallenorUIWidget<T> : MonoBehaviour where T : TallenorUIWidgetData
 
     private bool mIsPressed = false;
     private int mDepth = 0;
-    private bool mIsInited = false;
 
     #region Properties
     /// <summary>
@@ -49,11 +48,6 @@ public class TallenorUIWidget<T> : MonoBehaviour where T : TallenorUIWidgetData
 
     protected void Start()
     {
-        if (mIsInited)
-        {
-            return;
-        }
-        mIsInited = true;
         Init();
     }
 

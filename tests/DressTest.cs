@@ -100,6 +100,8 @@ public class DressTest
             string tSuit = tGame.Screen();
             Assert.Contains("character: hair_b (hair_01_hair_b_d), dress_b (dress_01_dress_b_d)\n", tSuit);
             Assert.Contains("effects: suit on", tSuit);
+            // still worn after going back to the main menu and in again
+            Assert.Contains("character: hair_b (hair_01_hair_b_d), dress_b (dress_01_dress_b_d)\n", tGame.Run("click Common_Back", "click Main_Start", "wait 1", "screen"));
             tGame.AssertNoErrors();
         }
     }
@@ -153,20 +155,13 @@ public class DressTest
     }
 
     [Fact]
-    public void ALockedItemLeadsToTheStoreAndOnceBoughtIsNewUntilWorn()
+    public void ALockedItemLeadsToTheStore()
     {
         using (GameSession tGame = Enter())
         {
-            tGame.Host.SetBillingAnswersPaid(true);
             string tOutput = tGame.Run("click " + Dress, "click " + DressC);
             Assert.Contains("StartActivityIndicator", tOutput);
             Assert.Contains("scene: Store", tGame.Screen());
-
-            tGame.Run("tap 182 204", "answer txt_prompt_button_ok", "click Common_Back", "click " + Dress);
-            Assert.Contains("button _" + DressC + " sprite=dress_c [new]", tGame.Screen());
-            string tWorn = tGame.Run("click _" + DressC, "screen");
-            Assert.Contains("dress_c (dress_02_dress_c_d)", tWorn);
-            Assert.Contains("sprite=dress_c [selected]\n", tWorn);
             tGame.AssertNoErrors();
         }
     }

@@ -209,7 +209,7 @@ public class PhotoTest
     }
 
     [Fact]
-    public void WhileThePopupShowsTheSceneIgnoresItsButtonsAndBackClosesThePopupFirst()
+    public void WhileThePopupShowsTheSceneIgnoresItsButtonsAndBackClosesThePopupFirstThenReturnsToTheDressingRoom()
     {
         using (GameSession tGame = new GameSession())
         {
@@ -223,18 +223,8 @@ public class PhotoTest
             tScreen = tGame.Run("back", "screen");
             Assert.Contains("scene: Photo_Camera", tScreen);
             Assert.DoesNotContain("Popup_", tScreen);
-            Assert.Contains("scene: Dress", tGame.Run("back", "wait 1", "screen"));
-            tGame.AssertNoErrors();
-        }
-    }
 
-    [Fact]
-    public void BackReturnsToTheDressingRoom()
-    {
-        using (GameSession tGame = new GameSession())
-        {
-            Enter(tGame, "Dress_ImagePhoto");
-            string tScreen = tGame.Run("click Common_Back", "wait 1", "screen");
+            tScreen = tGame.Run("back", "wait 1", "screen");
             Assert.Contains("scene: Dress", tScreen);
             Assert.Contains("background: dress_bg", tScreen);
             Assert.DoesNotContain("role ", tScreen);

@@ -75,6 +75,10 @@ public class StoreTest
             Assert.Contains("\"$4.99\"", tStore);
             tGame.Run("click Common_Back", "click category 002");
             Assert.Matches(@"sprite=dress_c \[new\]", tGame.Screen());
+            // worn once, it is no longer new
+            string tWorn = tGame.Run("click _style 001 - item 004", "screen");
+            Assert.Contains("dress_c (dress_02_dress_c_d)", tWorn);
+            Assert.Contains("sprite=dress_c [selected]\n", tWorn);
             tGame.AssertNoErrors();
 
             tGame.Restart();
@@ -120,10 +124,7 @@ public class StoreTest
 
             tGame.Run("answer " + Ok, "back");
             Assert.Contains("scene: Dress", tGame.Screen());
-            // A locked dress item leads to the store too.
-            tGame.Run("click category 002", "click style 001 - item 004");
-            Assert.Contains("scene: Store", tGame.Screen());
-            tGame.Run("click Common_Back");
+            tGame.Run("click Dress_Store", "click Common_Back");
             Assert.Contains("scene: Dress", tGame.Screen());
             tGame.AssertNoErrors();
         }

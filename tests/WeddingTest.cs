@@ -25,18 +25,25 @@ public class WeddingTest
     }
 
     /// <summary>Groom 01 in the church, up to the ring panel.</summary>
-    private static string EnterChurchUntilRings(GameSession pGame)
+    private static void EnterChurchUntilRings(GameSession pGame)
     {
         EnterSelect(pGame);
         pGame.Run(Groom01, Church, UntilRings);
-        return pGame.Screen();
     }
 
-    private static string EnterChurchUntilFreeWalk(GameSession pGame)
+    private static void EnterChurchUntilFreeWalk(GameSession pGame)
     {
         EnterChurchUntilRings(pGame);
         pGame.Run("click Common_Next", UntilFreeWalk);
-        return pGame.Screen();
+    }
+
+    /// <summary>A game in free walk after the ceremony, in the church that FurnishChurch furnishes.</summary>
+    private static GameSession FreeWalkInFurnishedChurch()
+    {
+        GameSession tGame = new GameSession();
+        tGame.Host.Domain.DoCallBack(FurnishChurch);
+        EnterChurchUntilFreeWalk(tGame);
+        return tGame;
     }
 
     [Fact]
@@ -211,10 +218,9 @@ public class WeddingTest
     [Fact]
     public void InFreeWalkATapWalksTheBrideADragTurnsAndAPinchZoomsTheCameraWithinItsLimits()
     {
-        using (GameSession tGame = new GameSession())
+        using (GameSession tGame = FreeWalkInFurnishedChurch())
         {
-            tGame.Host.Domain.DoCallBack(FurnishChurch);
-            Assert.Contains("stage: bride at (0.0, 0.0, 0.0), camera at (9.0, 10.0, 22.0), 25.8 away", EnterChurchUntilFreeWalk(tGame));
+            Assert.Contains("stage: bride at (0.0, 0.0, 0.0), camera at (9.0, 10.0, 22.0), 25.8 away", tGame.Screen());
 
             tGame.Run("tap 403 65");
             Assert.Contains("stage: bride at (3.0, 0.0, 3.0), camera at (12.0, 10.0, 25.0), 25.8 away", tGame.Screen());
@@ -237,10 +243,8 @@ public class WeddingTest
     [Fact]
     public void ATapOnAnInteractionWalksToItsAreaAndPlaysTheRoleClipWhichATapMeanwhileInterrupts()
     {
-        using (GameSession tGame = new GameSession())
+        using (GameSession tGame = FreeWalkInFurnishedChurch())
         {
-            tGame.Host.Domain.DoCallBack(FurnishChurch);
-            EnterChurchUntilFreeWalk(tGame);
             // the bride stops as she enters the area, then stands on its spot facing its way
             tGame.Run("tap 165 198");
             string tBlessing = tGame.Screen();
@@ -261,10 +265,8 @@ public class WeddingTest
     [Fact]
     public void AnAreasSongPlaysOnTheMusicChannelUntilItEndsOrTheBrideLeavesAndItsFireworksShowForTheirTime()
     {
-        using (GameSession tGame = new GameSession())
+        using (GameSession tGame = FreeWalkInFurnishedChurch())
         {
-            tGame.Host.Domain.DoCallBack(FurnishChurch);
-            EnterChurchUntilFreeWalk(tGame);
             tGame.Run("tap 803 286");
             Assert.Contains("music: 3.4 playing", tGame.Screen());
             tGame.Run("wait 4");
@@ -286,10 +288,8 @@ public class WeddingTest
     [Fact]
     public void AnAreasHiddenDressIsGivenOnceWithItsPopupThenPutOnAndTheGroomChanged()
     {
-        using (GameSession tGame = new GameSession())
+        using (GameSession tGame = FreeWalkInFurnishedChurch())
         {
-            tGame.Host.Domain.DoCallBack(FurnishChurch);
-            EnterChurchUntilFreeWalk(tGame);
             tGame.Run("tap 754 46");
             Assert.Contains("picture Present present_hidden_dress", tGame.Screen());
 

@@ -9,20 +9,13 @@ public class DragGesture : ContinuousGesture
 {
     /// <summary>The move since the previous event of the drag (at its start, since the fingers went down; pixels).</summary>
     public Vector2 DeltaMove { get; set; }
-    /// <summary>The move since the fingers went down (pixels).</summary>
-    public Vector2 TotalMove { get; set; }
 }
 
 public class DragRecognizer : GestureRecognizerTS<DragGesture>
 {
     private int[] mFingerIds;
     private DragGesture mGesture;
-    private bool mStarted;
-
-    protected override string EventMessageName
-    {
-        get { return "OnDrag"; }
-    }
+    private bool mIsStarted;
 
     void Update()
     {
@@ -50,13 +43,12 @@ public class DragRecognizer : GestureRecognizerTS<DragGesture>
             return;
         }
         if (tPosition == mGesture.Position) return;
-        bool tStarted = mStarted;
+        bool tStarted = mIsStarted;
         if (!tStarted && Vector2.Distance(tPosition, mGesture.StartPosition) < MoveThreshold) return;
         mGesture.Phase = tStarted ? ContinuousGesturePhase.Updated : ContinuousGesturePhase.Started;
         mGesture.DeltaMove = tStarted ? tPosition - mGesture.Position : tPosition - mGesture.StartPosition;
         mGesture.Position = tPosition;
-        mGesture.TotalMove = tPosition - mGesture.StartPosition;
-        mStarted = true;
+        mIsStarted = true;
         RaiseEvent(mGesture);
     }
 
@@ -66,14 +58,13 @@ public class DragRecognizer : GestureRecognizerTS<DragGesture>
         DragGesture tGesture = mGesture;
         mFingerIds = null;
         mGesture = null;
-        bool tStarted = mStarted;
-        mStarted = false;
+        bool tStarted = mIsStarted;
+        mIsStarted = false;
         if (tGesture == null || !tStarted) return;
         Vector2 tPosition = pPosition.HasValue ? pPosition.Value : tGesture.Position;
         tGesture.Phase = ContinuousGesturePhase.Ended;
         tGesture.DeltaMove = tPosition - tGesture.Position;
         tGesture.Position = tPosition;
-        tGesture.TotalMove = tPosition - tGesture.StartPosition;
         RaiseEvent(tGesture);
     }
 }

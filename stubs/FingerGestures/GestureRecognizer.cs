@@ -31,18 +31,21 @@ public abstract class GestureRecognizer : MonoBehaviour
     /// <summary>Screen pixels the fingers move before a drag or pinch starts, or a tap fails.</summary>
     protected const float MoveThreshold = 10f;
 
-    [SerializeField] int requiredFingerCount = 1;
+    [SerializeField] int mRequiredFingerCount = 1;
 
     /// <summary>Recognizes only while exactly RequiredFingerCount fingers are down.</summary>
     public bool IsExclusive = false;
 
-    /// <summary>Whether the gestures are also sent as a message (OnTap, OnDrag, ...) to the recognizer's object.</summary>
+    /// <summary>
+    /// Whether the gestures are also sent as messages to the recognizer's object; the game turns it
+    /// off, and the stand-in sends none.
+    /// </summary>
     public bool UseSendMessage = true;
 
     public virtual int RequiredFingerCount
     {
-        get { return requiredFingerCount; }
-        set { requiredFingerCount = value; }
+        get { return mRequiredFingerCount; }
+        set { mRequiredFingerCount = value; }
     }
 
     /// <summary>
@@ -115,7 +118,7 @@ public abstract class GestureRecognizer : MonoBehaviour
     /// </summary>
     protected bool StrokeEnded(out Touch pEnd)
     {
-        pEnd = new Touch();
+        pEnd = default(Touch);
         Touch[] tFingers = GetFingers();
         if (tFingers == null)
         {
@@ -156,13 +159,9 @@ public abstract class GestureRecognizerTS<T> : GestureRecognizer where T : Gestu
 
     public event GestureEventHandler OnGesture;
 
-    /// <summary>The message the gestures are sent as when UseSendMessage is set.</summary>
-    protected abstract string EventMessageName { get; }
-
-    /// <summary>Gives the gesture to the OnGesture handlers and, if UseSendMessage, as a message to the object.</summary>
+    /// <summary>Gives the gesture to the OnGesture handlers.</summary>
     protected void RaiseEvent(T pGesture)
     {
         if (OnGesture != null) OnGesture(pGesture);
-        if (UseSendMessage) gameObject.SendMessage(EventMessageName, pGesture, SendMessageOptions.DontRequireReceiver);
     }
 }

@@ -17,18 +17,13 @@ public class PinchRecognizer : GestureRecognizerTS<PinchGesture>
 {
     private int[] mFingerIds;
     private PinchGesture mGesture;
-    private bool mStarted;
+    private bool mIsStarted;
     private float mStartGap;
 
     /// <summary>A pinch always takes two fingers.</summary>
     public override int RequiredFingerCount
     {
         get { return 2; }
-    }
-
-    protected override string EventMessageName
-    {
-        get { return "OnPinch"; }
     }
 
     void Update()
@@ -59,13 +54,13 @@ public class PinchRecognizer : GestureRecognizerTS<PinchGesture>
             return;
         }
         if (tGap == mGesture.Gap) return;
-        bool tStarted = mStarted;
+        bool tStarted = mIsStarted;
         if (!tStarted && Math.Abs(tGap - mStartGap) < MoveThreshold) return;
         mGesture.Phase = tStarted ? ContinuousGesturePhase.Updated : ContinuousGesturePhase.Started;
         mGesture.Delta = tStarted ? tGap - mGesture.Gap : tGap - mStartGap;
         mGesture.Gap = tGap;
         mGesture.Position = AveragePosition(tFingers);
-        mStarted = true;
+        mIsStarted = true;
         RaiseEvent(mGesture);
     }
 
@@ -75,8 +70,8 @@ public class PinchRecognizer : GestureRecognizerTS<PinchGesture>
         PinchGesture tGesture = mGesture;
         mFingerIds = null;
         mGesture = null;
-        bool tStarted = mStarted;
-        mStarted = false;
+        bool tStarted = mIsStarted;
+        mIsStarted = false;
         if (tGesture == null || !tStarted) return;
         float tGap = pFingers != null ? Vector2.Distance(pFingers[0].position, pFingers[1].position) : tGesture.Gap;
         tGesture.Phase = ContinuousGesturePhase.Ended;

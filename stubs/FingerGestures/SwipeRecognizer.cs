@@ -5,8 +5,6 @@ using UnityEngine;
 
 public class SwipeGesture : Gesture
 {
-    /// <summary>The whole move (pixels).</summary>
-    public Vector2 Move { get; set; }
     /// <summary>The speed of the move (pixels per second).</summary>
     public float Velocity { get; set; }
     /// <summary>The axis the finger moved most along.</summary>
@@ -20,11 +18,6 @@ public class SwipeRecognizer : GestureRecognizerTS<SwipeGesture>
     /// <summary>The longest (seconds) from the finger going down to its lifting.</summary>
     private const float MaxDuration = 0.25f;
 
-    protected override string EventMessageName
-    {
-        get { return "OnSwipe"; }
-    }
-
     void Update()
     {
         Touch tEnd;
@@ -35,7 +28,6 @@ public class SwipeRecognizer : GestureRecognizerTS<SwipeGesture>
         SwipeGesture tGesture = new SwipeGesture();
         tGesture.StartPosition = StrokeStart;
         tGesture.Position = tEnd.position;
-        tGesture.Move = tMove;
         tGesture.Velocity = tMove.magnitude / tDuration;
         if (Math.Abs(tMove.x) >= Math.Abs(tMove.y))
         {

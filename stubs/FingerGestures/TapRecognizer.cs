@@ -11,11 +11,6 @@ public class TapRecognizer : GestureRecognizerTS<TapGesture>
     /// <summary>The longest (seconds) a finger may stay down and still tap.</summary>
     private const float MaxDuration = 0.5f;
 
-    protected override string EventMessageName
-    {
-        get { return "OnTap"; }
-    }
-
     void Update()
     {
         Touch tEnd;

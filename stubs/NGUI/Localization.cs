@@ -1,30 +1,17 @@
-// Stand-in for NGUI's Localization (NGUI is not available here): texts by key for the selected
-// language; a key without an entry gives the key itself, as NGUI does. No text file is read.
-using System;
-using System.Collections.Generic;
-using UnityEngine;
+// Stand-in for NGUI's Localization (NGUI is not available here): no text file is read, so a key has
+// no entry in any language and gives the key itself, as NGUI does.
 
 public static class Localization
 {
     /// <summary>Set by the game once it has chosen the language.</summary>
     public static bool localizationHasBeenSet = false;
 
-    private static string sLanguage = "English";
-    private static readonly Dictionary<string, Dictionary<string, string>> sDictionaries = new Dictionary<string, Dictionary<string, string>>();
+    /// <summary>The language the game chose, such as "language_ja".</summary>
+    public static string language = "English";
 
-    public static string language
-    {
-        get { return sLanguage; }
-        set { sLanguage = string.IsNullOrEmpty(value) ? "English" : value; }
-    }
-
-    /// <summary>The text of the key in the selected language, or the key itself.</summary>
+    /// <summary>The text of the key in the selected language: the key itself.</summary>
     public static string Get(string pKey)
     {
-        if (string.IsNullOrEmpty(pKey)) return pKey;
-        Dictionary<string, string> tDictionary;
-        string tText;
-        if (sDictionaries.TryGetValue(sLanguage, out tDictionary) && tDictionary.TryGetValue(pKey, out tText)) return tText;
         return pKey;
     }
 }

@@ -5,15 +5,6 @@ using UnityEngine;
 
 public static class NGUITools
 {
-    private static float sSoundVolume = 1f;
-
-    /// <summary>The volume of the UI sounds, 0 to 1.</summary>
-    public static float soundVolume
-    {
-        get { return sSoundVolume; }
-        set { sSoundVolume = Mathf.Clamp01(value); }
-    }
-
     /// <summary>The component on the object or the nearest of its parents.</summary>
     public static T FindInParents<T>(GameObject pGo) where T : Component
     {
@@ -60,7 +51,6 @@ public static class NGUITools
     /// <summary>Plays the clip once on an AudioSource of the main camera (the listener).</summary>
     public static AudioSource PlaySound(AudioClip pClip, float pVolume, float pPitch)
     {
-        pVolume *= soundVolume;
         if (pClip == null || pVolume <= 0.01f) return null;
         Camera tListener = Camera.main;
         if (tListener == null)

@@ -34,9 +34,6 @@ public class UICamera : MonoBehaviour
     private static GameObject sClickTarget;
     private static bool sClickPressed;
 
-    /// <summary>The layers whose colliders get the events (with the camera's culling mask).</summary>
-    public LayerMask eventReceiverMask = -1;
-
     private readonly Dictionary<int, TouchState> mTouches = new Dictionary<int, TouchState>();
 
     public Camera cachedCamera
@@ -179,8 +176,7 @@ public class UICamera : MonoBehaviour
             if (tViewport.x < 0f || tViewport.x > 1f || tViewport.y < 0f || tViewport.y > 1f) continue;
 
             Ray tRay = tCamera.ScreenPointToRay(pInPos);
-            int tMask = tCamera.cullingMask & (int)tEventCamera.eventReceiverMask;
-            RaycastHit[] tHits = Physics.RaycastAll(tRay, tCamera.farClipPlane - tCamera.nearClipPlane, tMask);
+            RaycastHit[] tHits = Physics.RaycastAll(tRay, tCamera.farClipPlane - tCamera.nearClipPlane, tCamera.cullingMask);
             if (tHits.Length == 0) continue;
             int tBest = -1;
             int tBestDepth = int.MinValue;

@@ -1,13 +1,11 @@
-// Stand-in for NGUI's UIGrid (NGUI is not available here): lays its children out in cells of a
-// fixed size, in rows (or columns) of maxPerLine, sorted as asked, on Start and when repositionNow is set.
-using System;
+// Stand-in for NGUI's UIGrid (NGUI is not available here): lays its active children out in cells of
+// a fixed size, in rows (or columns) of maxPerLine, by name if asked, on Start and when repositionNow
+// is set.
 using System.Collections.Generic;
 using UnityEngine;
 
 public class UIGrid : MonoBehaviour
 {
-    public delegate void OnReposition();
-
     public enum Arrangement
     {
         Horizontal,
@@ -18,9 +16,6 @@ public class UIGrid : MonoBehaviour
     {
         None,
         Alphabetic,
-        Horizontal,
-        Vertical,
-        Custom,
     }
 
     public Arrangement arrangement = Arrangement.Horizontal;
@@ -28,12 +23,8 @@ public class UIGrid : MonoBehaviour
     public int maxPerLine = 0;
     public float cellWidth = 200f;
     public float cellHeight = 200f;
-    public bool hideInactive = true;
 
-    public OnReposition onReposition;
-    public Comparison<Transform> onCustomSort;
-
-    protected bool mReposition = false;
+    private bool mReposition = false;
 
     /// <summary>Lays the children out again in the next Update.</summary>
     public bool repositionNow
@@ -46,70 +37,42 @@ public class UIGrid : MonoBehaviour
         }
     }
 
-    protected virtual void Start()
+    void Start()
     {
         Reposition();
         enabled = false;
     }
 
-    protected virtual void Update()
+    void Update()
     {
         if (mReposition) Reposition();
         enabled = false;
     }
 
-    public static int SortByName(Transform pA, Transform pB)
-    {
-        return string.Compare(pA.name, pB.name);
-    }
-
-    public static int SortHorizontal(Transform pA, Transform pB)
-    {
-        return pA.localPosition.x.CompareTo(pB.localPosition.x);
-    }
-
-    public static int SortVertical(Transform pA, Transform pB)
-    {
-        return pB.localPosition.y.CompareTo(pA.localPosition.y);
-    }
-
-    protected virtual void Sort(List<Transform> pList)
-    {
-        if (onCustomSort != null) pList.Sort(onCustomSort);
-    }
-
-    /// <summary>The children that take a cell, in their order.</summary>
-    public List<Transform> GetChildList()
+    /// <summary>The active children, in their order (by name, keeping that order for equal names, if sorted).</summary>
+    private List<Transform> GetChildList()
     {
         Transform tTrans = transform;
         List<Transform> tList = new List<Transform>();
         for (int i = 0; i < tTrans.childCount; ++i)
         {
             Transform tChild = tTrans.GetChild(i);
-            if (tChild != null && (!hideInactive || NGUITools.GetActive(tChild.gameObject))) tList.Add(tChild);
+            if (tChild != null && NGUITools.GetActive(tChild.gameObject)) tList.Add(tChild);
         }
-        switch (sorting)
+        if (sorting == Sorting.Alphabetic)
         {
-            case Sorting.Alphabetic: StableSort(tList, SortByName); break;
-            case Sorting.Horizontal: StableSort(tList, SortHorizontal); break;
-            case Sorting.Vertical: StableSort(tList, SortVertical); break;
-            case Sorting.Custom: Sort(tList); break;
+            List<Transform> tOriginal = new List<Transform>(tList);
+            tList.Sort(delegate(Transform pA, Transform pB)
+            {
+                int tResult = string.Compare(pA.name, pB.name);
+                return tResult != 0 ? tResult : tOriginal.IndexOf(pA).CompareTo(tOriginal.IndexOf(pB));
+            });
         }
         return tList;
     }
 
-    private static void StableSort(List<Transform> pList, Comparison<Transform> pComparison)
-    {
-        List<Transform> tOriginal = new List<Transform>(pList);
-        pList.Sort(delegate(Transform pA, Transform pB)
-        {
-            int tResult = pComparison(pA, pB);
-            return tResult != 0 ? tResult : tOriginal.IndexOf(pA).CompareTo(tOriginal.IndexOf(pB));
-        });
-    }
-
     /// <summary>Puts each child in its cell: cellWidth to the right and cellHeight down per step.</summary>
-    public virtual void Reposition()
+    private void Reposition()
     {
         mReposition = false;
         int tX = 0;
@@ -126,6 +89,5 @@ public class UIGrid : MonoBehaviour
                 ++tY;
             }
         }
-        if (onReposition != null) onReposition();
     }
 }

@@ -1,5 +1,5 @@
 // Stand-in for NGUI's UIPanel (NGUI is not available here): the group that draws the widgets under
-// it; keeps its depth and clipping (region and offset). Nothing is drawn or clipped.
+// it; keeps its clipping (region and offset). Nothing is drawn or clipped.
 using System;
 using UnityEngine;
 
@@ -8,13 +8,6 @@ public class UIPanel : MonoBehaviour
     [HideInInspector][SerializeField] UIDrawCall.Clipping mClipping = UIDrawCall.Clipping.None;
     [HideInInspector][SerializeField] Vector4 mClipRange = new Vector4(0f, 0f, 300f, 200f);
     [HideInInspector][SerializeField] Vector2 mClipOffset = Vector2.zero;
-    [HideInInspector][SerializeField] int mDepth = 0;
-
-    public int depth
-    {
-        get { return mDepth; }
-        set { mDepth = value; }
-    }
 
     public UIDrawCall.Clipping clipping
     {

@@ -1,6 +1,5 @@
 // Stand-in for NGUI's UIPlaySound (NGUI is not available here): plays its clip through
 // NGUITools.PlaySound when its object is clicked, pressed or released, as set by trigger.
-using System;
 using UnityEngine;
 
 public class UIPlaySound : MonoBehaviour
@@ -8,8 +7,6 @@ public class UIPlaySound : MonoBehaviour
     public enum Trigger
     {
         OnClick,
-        OnMouseOver,
-        OnMouseOut,
         OnPress,
         OnRelease,
     }
@@ -19,23 +16,9 @@ public class UIPlaySound : MonoBehaviour
     public float volume = 1f;
     public float pitch = 1f;
 
-    bool canPlay
-    {
-        get { return enabled; }
-    }
-
-    void OnHover(bool pIsOver)
-    {
-        if (!canPlay) return;
-        if ((pIsOver && trigger == Trigger.OnMouseOver) || (!pIsOver && trigger == Trigger.OnMouseOut))
-        {
-            NGUITools.PlaySound(audioClip, volume, pitch);
-        }
-    }
-
     void OnPress(bool pIsPressed)
     {
-        if (!canPlay) return;
+        if (!enabled) return;
         if ((pIsPressed && trigger == Trigger.OnPress) || (!pIsPressed && trigger == Trigger.OnRelease))
         {
             NGUITools.PlaySound(audioClip, volume, pitch);
@@ -44,6 +27,6 @@ public class UIPlaySound : MonoBehaviour
 
     void OnClick()
     {
-        if (canPlay && trigger == Trigger.OnClick) NGUITools.PlaySound(audioClip, volume, pitch);
+        if (enabled && trigger == Trigger.OnClick) NGUITools.PlaySound(audioClip, volume, pitch);
     }
 }

@@ -97,8 +97,9 @@ public class UIScrollView : MonoBehaviour
         Transform tTrans = transform;
         foreach (UIWidget tWidget in GetComponentsInChildren<UIWidget>())
         {
-            float tLeft, tBottom;
-            PivotOffset(tWidget.pivot, tWidget.width, tWidget.height, out tLeft, out tBottom);
+            // a widget is centred on its position
+            float tLeft = -tWidget.width * 0.5f;
+            float tBottom = -tWidget.height * 0.5f;
             for (int i = 0; i < 4; ++i)
             {
                 Vector3 tCorner = new Vector3(tLeft + ((i & 1) == 0 ? 0f : tWidget.width), tBottom + ((i & 2) == 0 ? 0f : tWidget.height), 0f);
@@ -109,23 +110,6 @@ public class UIScrollView : MonoBehaviour
             }
         }
         return tFound;
-    }
-
-    /// <summary>Where the widget's bottom-left corner is from its position, by its pivot.</summary>
-    private static void PivotOffset(UIWidget.Pivot pPivot, int pWidth, int pHeight, out float pLeft, out float pBottom)
-    {
-        switch (pPivot)
-        {
-            case UIWidget.Pivot.TopLeft: case UIWidget.Pivot.Left: case UIWidget.Pivot.BottomLeft: pLeft = 0f; break;
-            case UIWidget.Pivot.TopRight: case UIWidget.Pivot.Right: case UIWidget.Pivot.BottomRight: pLeft = -pWidth; break;
-            default: pLeft = -pWidth * 0.5f; break;
-        }
-        switch (pPivot)
-        {
-            case UIWidget.Pivot.BottomLeft: case UIWidget.Pivot.Bottom: case UIWidget.Pivot.BottomRight: pBottom = 0f; break;
-            case UIWidget.Pivot.TopLeft: case UIWidget.Pivot.Top: case UIWidget.Pivot.TopRight: pBottom = -pHeight; break;
-            default: pBottom = -pHeight * 0.5f; break;
-        }
     }
 
     /// <summary>The panel's clipped region (panel space), or the screen's when it does not clip.</summary>

@@ -1,6 +1,5 @@
 // Stand-in for NGUI's UITexture (NGUI is not available here): a widget that shows one texture
 // (through its own material or a shader), keeping the texture, material, shader and UV rectangle.
-using System;
 using UnityEngine;
 
 public class UITexture : UIWidget
@@ -10,7 +9,7 @@ public class UITexture : UIWidget
     [HideInInspector][SerializeField] Material mMat;
     [HideInInspector][SerializeField] Shader mShader;
 
-    public override Texture mainTexture
+    public Texture mainTexture
     {
         get
         {
@@ -18,41 +17,22 @@ public class UITexture : UIWidget
             if (mMat != null) return mMat.mainTexture;
             return null;
         }
-        set
-        {
-            if (mTexture == value) return;
-            mTexture = value;
-            MarkAsChanged();
-        }
+        set { mTexture = value; }
     }
 
     /// <summary>The material set on the widget (null when it draws with a shader).</summary>
-    public override Material material
+    public Material material
     {
         get { return mMat; }
-        set
-        {
-            if (mMat == value) return;
-            mShader = null;
-            mMat = value;
-            MarkAsChanged();
-        }
     }
 
-    public override Shader shader
+    public Shader shader
     {
-        get
-        {
-            if (mMat != null) return mMat.shader;
-            if (mShader == null) mShader = Shader.Find("Unlit/Transparent Colored");
-            return mShader;
-        }
+        get { return mMat != null ? mMat.shader : mShader; }
         set
         {
-            if (mShader == value) return;
             mShader = value;
             mMat = null;
-            MarkAsChanged();
         }
     }
 
@@ -60,12 +40,7 @@ public class UITexture : UIWidget
     public Rect uvRect
     {
         get { return mRect; }
-        set
-        {
-            if (mRect == value) return;
-            mRect = value;
-            MarkAsChanged();
-        }
+        set { mRect = value; }
     }
 
     /// <summary>Takes the size of the texture.</summary>

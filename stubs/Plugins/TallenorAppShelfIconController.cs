@@ -1,5 +1,5 @@
 // Stand-in for the Tallenor app-shelf icon plug-in (not available here): the "more apps" icon fed
-// from a JSON index; the request is logged and the controller object made, nothing is downloaded.
+// from a JSON index; the request is logged, nothing is downloaded or shown.
 using System;
 using UnityEngine;
 
@@ -26,8 +26,6 @@ namespace TallenorCommon.EmbeddedAdvertising
         public static void InitAd(string pIndexJsonUrl)
         {
             Engine.Log("plugin", "TallenorAppShelfIconController.InitAd " + pIndexJsonUrl);
-            // later: download the index and show the icon
-            SharedController.enabled = true;
         }
     }
 }

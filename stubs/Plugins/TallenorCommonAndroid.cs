@@ -1,7 +1,6 @@
 // Stand-in for the Tallenor Android helper plug-in (not available here): the phone's language,
 // installed apps and sharing. Requests are logged; a share is reported done in the next frame.
 using System;
-using System.Collections;
 using UnityEngine;
 
 public static class TallenorCommonAndroid
@@ -56,34 +55,9 @@ public static class TallenorCommonAndroid
     private static void Share(string pMessage)
     {
         Log(pMessage);
-        Later(delegate
+        NativeCallbacks.Later(delegate
         {
             if (shareContentSucceeded != null) shareContentSucceeded();
         });
     }
-
-    #region The next frame
-    /// <summary>Runs the plug-in's answers a frame later, as the native callbacks arrive.</summary>
-    private sealed class NativeCallbacks : MonoBehaviour
-    {
-        public IEnumerator Run(Action pAction)
-        {
-            yield return null;
-            pAction();
-        }
-    }
-
-    private static NativeCallbacks sCallbacks;
-
-    private static void Later(Action pAction)
-    {
-        if (sCallbacks == null)
-        {
-            GameObject tGo = new GameObject("TallenorCommonAndroid");
-            UnityEngine.Object.DontDestroyOnLoad(tGo);
-            sCallbacks = tGo.AddComponent<NativeCallbacks>();
-        }
-        sCallbacks.StartCoroutine(sCallbacks.Run(pAction));
-    }
-    #endregion
 }

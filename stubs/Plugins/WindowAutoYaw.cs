@@ -4,5 +4,4 @@ using UnityEngine;
 
 public class WindowAutoYaw : MonoBehaviour
 {
-    // later: yaw the object as NGUI's example does, if the game needs it
 }

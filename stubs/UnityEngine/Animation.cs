@@ -12,12 +12,9 @@ namespace UnityEngine
     {
         [SerializeField] private AnimationClip m_Animation;
         [SerializeField] private AnimationClip[] m_Animations = new AnimationClip[0];
-        [SerializeField] private WrapMode m_WrapMode = WrapMode.Default;
-        [SerializeField] private bool m_PlayAutomatically = true;
         [SerializeField] private AnimationCullingType m_CullingType = AnimationCullingType.BasedOnRenderers;
 
         private readonly List<AnimationState> mStates = new List<AnimationState>();
-        private readonly Queue<string> mQueued = new Queue<string>();
 
         #region Settings
         public AnimationCullingType cullingType
@@ -33,7 +30,6 @@ namespace UnityEngine
         {
             get
             {
-                if (m_Animations == null) m_Animations = new AnimationClip[0];
                 if (m_Animation != null && !HasStateOf(m_Animation)) AddState(m_Animation, m_Animation.name);
                 foreach (AnimationClip tClip in m_Animations)
                 {
@@ -52,22 +48,11 @@ namespace UnityEngine
             return false;
         }
 
-        private AnimationState FindState(string pName)
-        {
-            foreach (AnimationState tState in mStates)
-            {
-                if (tState.name == pName) return tState;
-            }
-            return null;
-        }
-
-        private AnimationState AddState(AnimationClip pClip, string pName)
+        private void AddState(AnimationClip pClip, string pName)
         {
             AnimationState tState = new AnimationState(pClip, pName);
-            WrapMode tClipMode = pClip.wrapMode;
-            tState.wrapMode = tClipMode != WrapMode.Default ? tClipMode : m_WrapMode;
+            tState.wrapMode = pClip.wrapMode;
             mStates.Add(tState);
-            return tState;
         }
 
         /// <summary>The state of a clip by name, or null.</summary>
@@ -75,9 +60,11 @@ namespace UnityEngine
         {
             get
             {
-                if (pName == null) return null;
-                List<AnimationState> tStates = States;
-                return FindState(pName);
+                foreach (AnimationState tState in States)
+                {
+                    if (tState.name == pName) return tState;
+                }
+                return null;
             }
         }
 
@@ -128,27 +115,18 @@ namespace UnityEngine
             return tState != null && tState.enabled;
         }
 
+        /// <summary>Plays the default clip.</summary>
         public bool Play()
         {
-            return Play(PlayMode.StopSameLayer);
-        }
-
-        public bool Play(PlayMode pMode)
-        {
             if (m_Animation == null) return false;
-            return Play(m_Animation.name, pMode);
-        }
-
-        public bool Play(string pName)
-        {
-            return Play(pName, PlayMode.StopSameLayer);
+            return Play(m_Animation.name);
         }
 
         /// <summary>
         /// Plays the named state from its current time (a stopped state is at its start), stopping
-        /// the others of its layer (or all).
+        /// the others.
         /// </summary>
-        public bool Play(string pName, PlayMode pMode)
+        public bool Play(string pName)
         {
             AnimationState tState = this[pName];
             if (tState == null)
@@ -158,11 +136,9 @@ namespace UnityEngine
             }
             foreach (AnimationState tOther in States)
             {
-                if (tOther == tState) continue;
-                if (pMode == PlayMode.StopAll || tOther.layer == tState.layer) tOther.StopState();
+                if (tOther != tState) tOther.StopState();
             }
             tState.enabled = true;
-            tState.weight = 1f;
             return true;
         }
 
@@ -174,7 +150,6 @@ namespace UnityEngine
         /// <summary>Stops every state and rewinds it.</summary>
         public void Stop()
         {
-            mQueued.Clear();
             foreach (AnimationState tState in States) tState.StopState();
         }
 
@@ -194,7 +169,6 @@ namespace UnityEngine
         internal override void OnEngineAwake()
         {
             Engine.AddTicker(this, Engine.TickPhase.AfterUpdate);
-            if (m_PlayAutomatically && m_Animation != null && m_Enabled) Play();
         }
 
         /// <summary>Advances the playing states by the frame's time; a clip that does not loop ends at its length.</summary>
@@ -202,20 +176,19 @@ namespace UnityEngine
         {
             if (!m_Enabled) return;
             float tDeltaTime = Time.deltaTime;
-            List<KeyValuePair<AnimationEvent, AnimationState>> tEvents = new List<KeyValuePair<AnimationEvent, AnimationState>>();
+            List<AnimationEvent> tEvents = new List<AnimationEvent>();
             foreach (AnimationState tState in States.ToArray())
             {
                 if (tState.enabled) Advance(tState, tDeltaTime, tEvents);
             }
-            foreach (KeyValuePair<AnimationEvent, AnimationState> tEvent in tEvents)
+            foreach (AnimationEvent tEvent in tEvents)
             {
                 if (mDestroyed || mGameObject == null) break;
-                Send(tEvent.Key);
+                mGameObject.SendMessage(tEvent.functionName, null, SendMessageOptions.RequireReceiver);
             }
-            if (!mDestroyed && mQueued.Count > 0 && !isPlaying) Play(mQueued.Dequeue());
         }
 
-        private void Advance(AnimationState pState, float pDeltaTime, List<KeyValuePair<AnimationEvent, AnimationState>> pEvents)
+        private void Advance(AnimationState pState, float pDeltaTime, List<AnimationEvent> pEvents)
         {
             float tLength = pState.length;
             float tFrom = pState.time;
@@ -223,38 +196,23 @@ namespace UnityEngine
             WrapMode tMode = pState.wrapMode;
             AnimationClip tClip = pState.clip;
 
-            if (tMode == WrapMode.Loop || tMode == WrapMode.PingPong)
+            if (tMode == WrapMode.Loop)
             {
-                if (tLength > 0f && tTo > tFrom) CollectLooped(tClip, pState, tFrom, tTo, tLength, pEvents);
+                if (tLength > 0f && tTo > tFrom) CollectLooped(tClip, tFrom, tTo, tLength, pEvents);
                 pState.time = tTo;
                 ApplyCurves(tClip, tLength > 0f ? Mathf.Repeat(tTo, tLength) : 0f);
                 return;
             }
-            if (tMode == WrapMode.ClampForever)
-            {
-                float tClamped = Mathf.Clamp(tTo, 0f, tLength);
-                if (tFrom < tLength || (tFrom == 0f && tLength == 0f)) Collect(tClip, pState, tFrom, tClamped, true, pEvents);
-                pState.time = tClamped;
-                ApplyCurves(tClip, tClamped);
-                return;
-            }
             // Once, Default: the state stops at the end and goes back to the start
-            if (pState.speed >= 0f && tTo >= tLength)
+            if (tTo >= tLength)
             {
-                Collect(tClip, pState, tFrom, tLength, true, pEvents);
+                Collect(tClip, tFrom, tLength, true, pEvents);
                 ApplyCurves(tClip, tLength);
-                pState.StopState();
-            }
-            else if (pState.speed < 0f && tTo <= 0f)
-            {
-                Collect(tClip, pState, 0f, tFrom, true, pEvents);
-                ApplyCurves(tClip, 0f);
                 pState.StopState();
             }
             else
             {
-                if (pState.speed >= 0f) Collect(tClip, pState, tFrom, tTo, false, pEvents);
-                else Collect(tClip, pState, tTo, tFrom, false, pEvents);
+                Collect(tClip, tFrom, tTo, false, pEvents);
                 pState.time = tTo;
                 ApplyCurves(tClip, tTo);
             }
@@ -278,43 +236,28 @@ namespace UnityEngine
         }
 
         /// <summary>The events with pFrom &lt;= time &lt; pTo (or &lt;= pTo at the end of the clip).</summary>
-        private static void Collect(AnimationClip pClip, AnimationState pState, float pFrom, float pTo, bool pIncludeEnd, List<KeyValuePair<AnimationEvent, AnimationState>> pEvents)
+        private static void Collect(AnimationClip pClip, float pFrom, float pTo, bool pIncludeEnd, List<AnimationEvent> pEvents)
         {
             if (pClip == null) return;
             List<AnimationEvent> tSorted = new List<AnimationEvent>(pClip.events);
             tSorted.Sort(delegate(AnimationEvent pA, AnimationEvent pB) { return pA.time.CompareTo(pB.time); });
             foreach (AnimationEvent tEvent in tSorted)
             {
-                if (tEvent == null) continue;
-                if (tEvent.time >= pFrom && (tEvent.time < pTo || (pIncludeEnd && tEvent.time <= pTo)))
-                {
-                    pEvents.Add(new KeyValuePair<AnimationEvent, AnimationState>(tEvent, pState));
-                }
+                if (tEvent.time >= pFrom && (tEvent.time < pTo || (pIncludeEnd && tEvent.time <= pTo))) pEvents.Add(tEvent);
             }
         }
 
-        private static void CollectLooped(AnimationClip pClip, AnimationState pState, float pFrom, float pTo, float pLength, List<KeyValuePair<AnimationEvent, AnimationState>> pEvents)
+        private static void CollectLooped(AnimationClip pClip, float pFrom, float pTo, float pLength, List<AnimationEvent> pEvents)
         {
             float tRemaining = pTo - pFrom;
             float tPosition = Mathf.Repeat(pFrom, pLength);
             for (int i = 0; i < 1000 && tRemaining > 0f; ++i)
             {
                 float tSegment = Math.Min(tRemaining, pLength - tPosition);
-                Collect(pClip, pState, tPosition, tPosition + tSegment, false, pEvents);
+                Collect(pClip, tPosition, tPosition + tSegment, false, pEvents);
                 tRemaining -= tSegment;
                 tPosition = 0f;
             }
-        }
-
-        private void Send(AnimationEvent pEvent)
-        {
-            if (string.IsNullOrEmpty(pEvent.functionName)) return;
-            object tValue = null;
-            if (pEvent.objectReferenceParameter != null) tValue = pEvent.objectReferenceParameter;
-            else if (!string.IsNullOrEmpty(pEvent.stringParameter)) tValue = pEvent.stringParameter;
-            else if (pEvent.floatParameter != 0f) tValue = pEvent.floatParameter;
-            else if (pEvent.intParameter != 0) tValue = pEvent.intParameter;
-            mGameObject.SendMessage(pEvent.functionName, tValue, pEvent.messageOptions);
         }
         #endregion
     }
@@ -331,17 +274,12 @@ namespace UnityEngine
             mClip = pClip;
             mName = pName;
             speed = 1f;
-            weight = 0f;
-            blendMode = AnimationBlendMode.Blend;
         }
 
         /// <summary>Whether the state is playing.</summary>
         public bool enabled { get; set; }
-        public float weight { get; set; }
         public WrapMode wrapMode { get; set; }
         public float speed { get; set; }
-        public int layer { get; set; }
-        public AnimationBlendMode blendMode { get; set; }
 
         public float time
         {
@@ -373,12 +311,14 @@ namespace UnityEngine
         internal void StopState()
         {
             enabled = false;
-            weight = 0f;
             mTime = 0f;
         }
     }
 
-    /// <summary>A clip: its name, length in seconds, wrap mode and events; no curves are kept.</summary>
+    /// <summary>
+    /// A clip: its name, length in seconds, wrap mode, events, and the position curves a prefab
+    /// gives it (SetCurve keeps just the length).
+    /// </summary>
     public sealed class AnimationClip : Object
     {
         [SerializeField] private float m_Length;
@@ -404,12 +344,11 @@ namespace UnityEngine
         public AnimationEvent[] events
         {
             get { return (AnimationEvent[])m_Events.Clone(); }
-            set { m_Events = value == null ? new AnimationEvent[0] : (AnimationEvent[])value.Clone(); }
         }
 
         internal AnimationClipCurve[] curves
         {
-            get { return m_Curves ?? new AnimationClipCurve[0]; }
+            get { return m_Curves; }
         }
 
         /// <summary>A curve sets the clip's length to its last key; the values are not kept.</summary>
@@ -437,12 +376,7 @@ namespace UnityEngine
     public sealed class AnimationEvent
     {
         public string functionName = string.Empty;
-        public string stringParameter = string.Empty;
-        public float floatParameter;
-        public int intParameter;
-        public Object objectReferenceParameter;
         public float time;
-        public SendMessageOptions messageOptions = SendMessageOptions.RequireReceiver;
 
         public AnimationEvent()
         {
@@ -453,25 +387,12 @@ namespace UnityEngine
     {
         Once = 1,
         Loop = 2,
-        PingPong = 4,
         Default = 0,
-        ClampForever = 8,
-    }
-
-    public enum PlayMode
-    {
-        StopSameLayer = 0,
-        StopAll = 4,
     }
 
     public enum AnimationCullingType
     {
         AlwaysAnimate = 0,
         BasedOnRenderers = 1,
-    }
-
-    public enum AnimationBlendMode
-    {
-        Blend = 0,
     }
 }

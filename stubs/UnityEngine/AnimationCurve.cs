@@ -25,7 +25,6 @@ namespace UnityEngine
         public Keyframe[] keys
         {
             get { return m_Keys == null ? new Keyframe[0] : (Keyframe[])m_Keys.Clone(); }
-            set { m_Keys = SortedCopy(value); }
         }
 
         private static Keyframe[] SortedCopy(Keyframe[] keys)

@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine.AssetBundle (Unity is not available here): a downloaded bundle and its
-// main asset. A bundle file is written here as its main asset in the plainest form: a picture (PNG
-// or JPG) is a Texture2D, any other file is JSON {"type": "TypeName", "name": "...", fields...}
+// main asset. A bundle file is written here as its main asset in the plainest form: a PNG picture
+// is a Texture2D, any other file is JSON {"type": "TypeName", "name": "...", fields...}
 // read with the prefab rules (PrefabLoader): a ScriptableObject with its serialized fields, a
 // "GameObject" as a prefab (e.g. an NGUI atlas: a GameObject with a UIAtlas), a "Material" by its
 // "shader" name. The asset's name is its "name", else the file's name.
@@ -26,7 +26,7 @@ namespace UnityEngine
         {
             string tName = Path.GetFileNameWithoutExtension(pPath);
             Object tAsset;
-            if (IsPicture(pBytes))
+            if (IsPng(pBytes))
             {
                 Texture2D tTexture = new Texture2D(2, 2);
                 tTexture.LoadImage(pBytes);
@@ -47,11 +47,9 @@ namespace UnityEngine
             return tBundle;
         }
 
-        private static bool IsPicture(byte[] pBytes)
+        private static bool IsPng(byte[] pBytes)
         {
-            bool tPng = pBytes.Length > 4 && pBytes[0] == 0x89 && pBytes[1] == (byte)'P' && pBytes[2] == (byte)'N' && pBytes[3] == (byte)'G';
-            bool tJpg = pBytes.Length > 2 && pBytes[0] == 0xFF && pBytes[1] == 0xD8;
-            return tPng || tJpg;
+            return pBytes.Length > 4 && pBytes[0] == 0x89 && pBytes[1] == (byte)'P' && pBytes[2] == (byte)'N' && pBytes[3] == (byte)'G';
         }
 
         private static Object ReadJsonAsset(byte[] pBytes, string pPath)

@@ -14,8 +14,6 @@ namespace UnityEngine
         private bool mPlaying;
         private float mTime;
 
-        /// <summary>The clips given to PlayOneShot, in order (for tests).</summary>
-
         #region Settings
         public AudioClip clip
         {

@@ -8,7 +8,6 @@ namespace UnityEngine
 {
     public sealed class Camera : Behaviour
     {
-        [SerializeField] private Rect m_NormalizedViewPortRect = new Rect(0f, 0f, 1f, 1f);
         [SerializeField] private float m_NearClipPlane = 0.3f;
         [SerializeField] private float m_FarClipPlane = 1000f;
         [SerializeField] private float m_FieldOfView = 60f;
@@ -16,7 +15,6 @@ namespace UnityEngine
         [SerializeField] private float m_OrthographicSize = 5f;
         [SerializeField] private float m_Depth;
         [SerializeField] private int m_CullingMask = -1;
-        [SerializeField] private float m_Aspect = -1f;
 
         #region Cameras of the scene
         /// <summary>The first enabled camera tagged "MainCamera" on an active object.</summary>
@@ -102,17 +100,10 @@ namespace UnityEngine
             set { m_CullingMask = value; }
         }
 
+        /// <summary>Every camera here draws on the whole screen.</summary>
         public Rect pixelRect
         {
-            get
-            {
-                Rect tRect = m_NormalizedViewPortRect;
-                return new Rect(tRect.x * Screen.width, tRect.y * Screen.height, tRect.width * Screen.width, tRect.height * Screen.height);
-            }
-            set
-            {
-                m_NormalizedViewPortRect = new Rect(value.x / Screen.width, value.y / Screen.height, value.width / Screen.width, value.height / Screen.height);
-            }
+            get { return new Rect(0f, 0f, Screen.width, Screen.height); }
         }
 
         public float pixelWidth
@@ -125,16 +116,10 @@ namespace UnityEngine
             get { return pixelRect.height; }
         }
 
-        /// <summary>Width over height: the pixel rectangle's unless set.</summary>
+        /// <summary>Width over height.</summary>
         public float aspect
         {
-            get
-            {
-                if (m_Aspect > 0f) return m_Aspect;
-                float tHeight = pixelHeight;
-                return tHeight > 0f ? pixelWidth / tHeight : 1f;
-            }
-            set { m_Aspect = value; }
+            get { return pixelWidth / pixelHeight; }
         }
         #endregion
 

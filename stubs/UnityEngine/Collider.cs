@@ -37,7 +37,7 @@ namespace UnityEngine
         }
 
         /// <summary>The world-space box around the collider.</summary>
-        public virtual Bounds bounds
+        public Bounds bounds
         {
             get
             {
@@ -159,8 +159,6 @@ namespace UnityEngine
         [SerializeField] private Vector3 m_Center = Vector3.zero;
         [SerializeField] private float m_Radius = 0.5f;
         [SerializeField] private float m_Height = 2f;
-        /// <summary>The axis of the capsule: 0 x, 1 y, 2 z.</summary>
-        [SerializeField] private int m_Direction = 1;
 
         public Vector3 center
         {
@@ -180,11 +178,12 @@ namespace UnityEngine
             set { m_Height = value; }
         }
 
+        /// <summary>An upright capsule (along y).</summary>
         internal override void LocalBox(out Vector3 pCenter, out Vector3 pSize)
         {
             pCenter = m_Center;
             pSize = Vector3.one * (m_Radius * 2f);
-            if (m_Direction >= 0 && m_Direction <= 2) pSize[m_Direction] = Math.Max(m_Height, m_Radius * 2f);
+            pSize.y = Math.Max(m_Height, m_Radius * 2f);
         }
     }
 }

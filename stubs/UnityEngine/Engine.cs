@@ -157,11 +157,11 @@ namespace UnityEngine
             if (tBehaviour.mAwoken) return;
             tBehaviour.mAwoken = true;
             sBehaviours.Add(tBehaviour);
-            InvokeMessage(tBehaviour, "Awake", null, false);
+            InvokeMessage(tBehaviour, "Awake", null);
             if (!tBehaviour.mDestroyed && tBehaviour.m_Enabled && tBehaviour.gameObject.activeInHierarchy)
             {
                 tBehaviour.mOnEnableCalled = true;
-                InvokeMessage(tBehaviour, "OnEnable", null, false);
+                InvokeMessage(tBehaviour, "OnEnable", null);
             }
         }
 
@@ -184,7 +184,7 @@ namespace UnityEngine
                 else if (tBehaviour.m_Enabled && !tBehaviour.mOnEnableCalled)
                 {
                     tBehaviour.mOnEnableCalled = true;
-                    InvokeMessage(tBehaviour, "OnEnable", null, false);
+                    InvokeMessage(tBehaviour, "OnEnable", null);
                 }
             }
             foreach (Transform tChild in pGo.mTransform.mChildren.ToArray())
@@ -210,7 +210,7 @@ namespace UnityEngine
                 if (tBehaviour.mOnEnableCalled)
                 {
                     tBehaviour.mOnEnableCalled = false;
-                    InvokeMessage(tBehaviour, "OnDisable", null, false);
+                    InvokeMessage(tBehaviour, "OnDisable", null);
                 }
                 StopCoroutines(tBehaviour);
             }
@@ -228,12 +228,12 @@ namespace UnityEngine
             if (tBehaviour.m_Enabled && !tBehaviour.mOnEnableCalled)
             {
                 tBehaviour.mOnEnableCalled = true;
-                InvokeMessage(tBehaviour, "OnEnable", null, false);
+                InvokeMessage(tBehaviour, "OnEnable", null);
             }
             else if (!tBehaviour.m_Enabled && tBehaviour.mOnEnableCalled)
             {
                 tBehaviour.mOnEnableCalled = false;
-                InvokeMessage(tBehaviour, "OnDisable", null, false);
+                InvokeMessage(tBehaviour, "OnDisable", null);
             }
         }
 
@@ -297,10 +297,10 @@ namespace UnityEngine
                 if (tBehaviour.mOnEnableCalled)
                 {
                     tBehaviour.mOnEnableCalled = false;
-                    InvokeMessage(tBehaviour, "OnDisable", null, false);
+                    InvokeMessage(tBehaviour, "OnDisable", null);
                 }
                 StopCoroutines(tBehaviour);
-                if (tBehaviour.mAwoken) InvokeMessage(tBehaviour, "OnDestroy", null, false);
+                if (tBehaviour.mAwoken) InvokeMessage(tBehaviour, "OnDestroy", null);
                 sBehaviours.RemoveAll(delegate(MonoBehaviour pItem) { return ReferenceEquals(pItem, tBehaviour); });
             }
             else
@@ -332,7 +332,7 @@ namespace UnityEngine
             {
                 if (tBehaviour.mStarted || !tBehaviour.isActiveAndEnabled) continue;
                 tBehaviour.mStarted = true;
-                InvokeMessage(tBehaviour, "Start", null, false);
+                InvokeMessage(tBehaviour, "Start", null);
             }
 
             Tick(sPreUpdateTickers);
@@ -340,7 +340,7 @@ namespace UnityEngine
             foreach (MonoBehaviour tBehaviour in sBehaviours.ToArray())
             {
                 if (!tBehaviour.mStarted || !tBehaviour.isActiveAndEnabled) continue;
-                InvokeMessage(tBehaviour, "Update", null, false);
+                InvokeMessage(tBehaviour, "Update", null);
             }
 
             StepCoroutines(false);
@@ -350,13 +350,13 @@ namespace UnityEngine
             foreach (MonoBehaviour tBehaviour in sBehaviours.ToArray())
             {
                 if (!tBehaviour.mStarted || !tBehaviour.isActiveAndEnabled) continue;
-                InvokeMessage(tBehaviour, "LateUpdate", null, false);
+                InvokeMessage(tBehaviour, "LateUpdate", null);
             }
 
             foreach (MonoBehaviour tBehaviour in sBehaviours.ToArray())
             {
                 if (!tBehaviour.isActiveAndEnabled) continue;
-                InvokeMessage(tBehaviour, "OnGUI", null, false);
+                InvokeMessage(tBehaviour, "OnGUI", null);
             }
 
             StepCoroutines(true);
@@ -388,7 +388,7 @@ namespace UnityEngine
             if (QuitRequested) return;
             foreach (MonoBehaviour tBehaviour in sBehaviours.ToArray())
             {
-                if (tBehaviour.isActiveAndEnabled) InvokeMessage(tBehaviour, "OnApplicationQuit", null, false);
+                if (tBehaviour.isActiveAndEnabled) InvokeMessage(tBehaviour, "OnApplicationQuit", null);
             }
             PlayerPrefs.Save();
             QuitRequested = true;
@@ -435,12 +435,6 @@ namespace UnityEngine
             {
                 pCoroutine.mWaitUntil = Time + ((WaitForSeconds)tYielded).mSeconds;
             }
-            else if (tYielded is IEnumerator)
-            {
-                Coroutine tNested = new Coroutine(pCoroutine.mOwner, (IEnumerator)tYielded);
-                pCoroutine.mWaitFor = tNested;
-                StartCoroutine(tNested);
-            }
         }
 
         private static bool IsReady(Coroutine pCoroutine, bool pEndOfFrame, int pPhaseStamp)
@@ -452,8 +446,6 @@ namespace UnityEngine
             if (tWait == null) return true;
             if (tWait is WaitForSeconds) return Time >= pCoroutine.mWaitUntil - 1e-4f;
             if (tWait is Coroutine) return ((Coroutine)tWait).mDone;
-            if (tWait is AsyncOperation) return ((AsyncOperation)tWait).isDone;
-            if (tWait is WWW) return ((WWW)tWait).isDone;
             return true;
         }
 
@@ -499,7 +491,7 @@ namespace UnityEngine
         /// Calls a message method if the behaviour has one; a method returning IEnumerator runs as a
         /// coroutine. Returns whether the method exists.
         /// </summary>
-        internal static bool InvokeMessage(MonoBehaviour pBehaviour, string pName, object pValue, bool pPassValue)
+        internal static bool InvokeMessage(MonoBehaviour pBehaviour, string pName, object pValue)
         {
             MethodInfo tMethod = FindMethod(pBehaviour.GetType(), pName);
             if (tMethod == null) return false;

@@ -17,7 +17,6 @@ namespace UnityEngine
                 if (sSkin == null) sSkin = new GUISkin();
                 return sSkin;
             }
-            set { sSkin = value; }
         }
 
         public static void DrawTexture(Rect pPosition, Texture pImage)
@@ -36,7 +35,6 @@ namespace UnityEngine
         public GUIStyle label
         {
             get { return m_label; }
-            set { m_label = value ?? new GUIStyle(); }
         }
     }
 
@@ -52,7 +50,6 @@ namespace UnityEngine
 
         public GUIStyle(GUIStyle pOther)
         {
-            if (pOther == null) return;
             m_Alignment = pOther.m_Alignment;
             m_FontSize = pOther.m_FontSize;
         }

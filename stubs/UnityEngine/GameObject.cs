@@ -147,8 +147,7 @@ namespace UnityEngine
         /// </summary>
         public Component GetComponentInChildren(Type pType)
         {
-            if (!activeInHierarchy && !mIsAsset) return null;
-            if (mIsAsset && !mActiveSelf) return null;
+            if (!activeInHierarchy) return null;
             Component tFound = GetComponent(pType);
             if (tFound != null) return tFound;
             foreach (Transform tChild in mTransform.mChildren)
@@ -203,7 +202,7 @@ namespace UnityEngine
             {
                 MonoBehaviour tBehaviour = tComponent as MonoBehaviour;
                 if (tBehaviour == null || tBehaviour.mDestroyed) continue;
-                if (Engine.InvokeMessage(tBehaviour, pMethodName, pValue, true)) tReceived = true;
+                if (Engine.InvokeMessage(tBehaviour, pMethodName, pValue)) tReceived = true;
             }
             if (!tReceived && pOptions == SendMessageOptions.RequireReceiver)
             {
@@ -213,26 +212,9 @@ namespace UnityEngine
         #endregion
 
         #region Lookups
-        /// <summary>
-        /// An active object by name, or by a path such as "Root/Child" from a root object.
-        /// </summary>
+        /// <summary>An active object by name.</summary>
         public static GameObject Find(string pName)
         {
-            if (string.IsNullOrEmpty(pName)) return null;
-            if (pName.IndexOf('/') >= 0)
-            {
-                string tPath = pName.TrimStart('/');
-                int tSlash = tPath.IndexOf('/');
-                string tRootName = tSlash < 0 ? tPath : tPath.Substring(0, tSlash);
-                foreach (GameObject tGo in Engine.SceneObjects)
-                {
-                    if (tGo.mTransform.mParent != null || tGo.name != tRootName || !tGo.activeInHierarchy) continue;
-                    if (tSlash < 0) return tGo;
-                    Transform tFound = tGo.mTransform.Find(tPath.Substring(tSlash + 1));
-                    if (tFound != null && tFound.gameObject.activeInHierarchy) return tFound.gameObject;
-                }
-                return null;
-            }
             foreach (GameObject tGo in Engine.SceneObjects)
             {
                 if (tGo.name == pName && tGo.activeInHierarchy) return tGo;

@@ -32,7 +32,7 @@ namespace UnityEngine
         /// </summary>
         public static void SetTouches(params Touch[] pTouches)
         {
-            sTouches = pTouches == null ? new Touch[0] : (Touch[])pTouches.Clone();
+            sTouches = (Touch[])pTouches.Clone();
             sTouchesFrame = Engine.FrameCount + 1;
         }
         #endregion
@@ -58,22 +58,15 @@ namespace UnityEngine
     /// <summary>One finger on the screen during one frame (pixels, origin bottom left).</summary>
     public struct Touch
     {
-        public Touch(int pFingerId, Vector2 pPosition, Vector2 pDeltaPosition, TouchPhase pPhase) : this()
+        public Touch(int pFingerId, Vector2 pPosition, TouchPhase pPhase) : this()
         {
             fingerId = pFingerId;
             position = pPosition;
-            deltaPosition = pDeltaPosition;
-            deltaTime = Time.deltaTime;
-            tapCount = 1;
             phase = pPhase;
         }
 
         public int fingerId { get; set; }
         public Vector2 position { get; set; }
-        /// <summary>The move since the previous frame.</summary>
-        public Vector2 deltaPosition { get; set; }
-        public float deltaTime { get; set; }
-        public int tapCount { get; set; }
         public TouchPhase phase { get; set; }
     }
 

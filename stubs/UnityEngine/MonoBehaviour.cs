@@ -41,9 +41,9 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// A running coroutine. It resumes in the frame loop once what it yielded is done: null the
-    /// next frame, WaitForSeconds after the time, WaitForEndOfFrame at the end of the frame, a
-    /// Coroutine, IEnumerator, WWW or AsyncOperation when it finishes.
+    /// A running coroutine. It resumes in the frame loop once what it yielded is done: null (or an
+    /// AsyncOperation, done at once here) the next frame, WaitForSeconds after the time,
+    /// WaitForEndOfFrame at the end of the frame, a Coroutine when it finishes.
     /// </summary>
     public sealed class Coroutine : YieldInstruction
     {
@@ -81,18 +81,11 @@ namespace UnityEngine
     {
     }
 
+    /// <summary>An asset operation; here each one is done when it is made.</summary>
     public class AsyncOperation : YieldInstruction
     {
-        internal bool mIsDone;
-
-        internal AsyncOperation(bool pIsDone)
+        internal AsyncOperation()
         {
-            mIsDone = pIsDone;
-        }
-
-        public virtual bool isDone
-        {
-            get { return mIsDone; }
         }
     }
 }

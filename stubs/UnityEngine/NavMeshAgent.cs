@@ -34,35 +34,23 @@ namespace UnityEngine
             get { return m_AngularSpeed; }
             set { m_AngularSpeed = value; }
         }
-
-        public bool updatePosition { get; set; }
-        public bool updateRotation { get; set; }
-
-        public NavMeshAgent()
-        {
-            updatePosition = true;
-            updateRotation = true;
-        }
         #endregion
 
         #region Path
         public Vector3 destination
         {
             get { return mHasPath ? mDestination : transform.position; }
-            set { SetDestination(value); }
-        }
-
-        public bool SetDestination(Vector3 pTarget)
-        {
-            if (!isActiveAndEnabled)
+            set
             {
-                Debug.LogError("\"SetDestination\" can only be called on an active agent that has been placed on a NavMesh.");
-                return false;
+                if (!isActiveAndEnabled)
+                {
+                    Debug.LogError("\"SetDestination\" can only be called on an active agent that has been placed on a NavMesh.");
+                    return;
+                }
+                mDestination = value;
+                mHasPath = true;
+                mStopped = false;
             }
-            mDestination = pTarget;
-            mHasPath = true;
-            mStopped = false;
-            return true;
         }
 
         /// <summary>Paths are found at once here.</summary>
@@ -80,7 +68,6 @@ namespace UnityEngine
         public Vector3 velocity
         {
             get { return mVelocity; }
-            set { mVelocity = value; }
         }
 
         public void Stop()
@@ -89,7 +76,7 @@ namespace UnityEngine
             mVelocity = Vector3.zero;
         }
 
-        public void ResetPath()
+        private void ResetPath()
         {
             mHasPath = false;
             mVelocity = Vector3.zero;
@@ -111,7 +98,7 @@ namespace UnityEngine
         /// <summary>One frame of walking: at most speed × deltaTime nearer, arriving exactly.</summary>
         internal override void OnEngineTick()
         {
-            if (!m_Enabled || !mHasPath || mStopped || !updatePosition)
+            if (!m_Enabled || !mHasPath || mStopped)
             {
                 mVelocity = Vector3.zero;
                 return;
@@ -123,7 +110,7 @@ namespace UnityEngine
             tTrans.position = tNext;
 
             Vector3 tFlat = new Vector3(tNext.x - tPosition.x, 0f, tNext.z - tPosition.z);
-            if (updateRotation && tFlat.sqrMagnitude > 1e-8f)
+            if (tFlat.sqrMagnitude > 1e-8f)
             {
                 tTrans.rotation = Quaternion.RotateTowards(tTrans.rotation, Quaternion.LookRotation(tFlat), m_AngularSpeed * Time.deltaTime);
             }

@@ -11,7 +11,6 @@ namespace UnityEngine
         [SerializeField] private bool m_Looping = true;
         [SerializeField] private bool m_PlayOnAwake = true;
         [SerializeField] private float m_StartDelay;
-        [SerializeField] private float m_StartLifetime = 5f;
         [SerializeField] private float m_EmissionRate = 10f;
         [SerializeField] private float m_PlaybackSpeed = 1f;
 

@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine.Physics (Unity is not available here): rays tested against the world
 // boxes of the enabled colliders on active objects whose layer is in the mask; the nearest hit
-// wins. Also RaycastHit and LayerMask.
+// wins. Also RaycastHit.
 using System;
 using System.Collections.Generic;
 
@@ -61,13 +61,11 @@ namespace UnityEngine
         public Vector3 point
         {
             get { return m_Point; }
-            set { m_Point = value; }
         }
 
         public float distance
         {
             get { return m_Distance; }
-            set { m_Distance = value; }
         }
 
         public Collider collider
@@ -78,25 +76,6 @@ namespace UnityEngine
         public Transform transform
         {
             get { return m_Collider == null ? null : m_Collider.transform; }
-        }
-    }
-
-    /// <summary>A set of layers as bits.</summary>
-    [Serializable]
-    public struct LayerMask
-    {
-        [SerializeField] private int m_Mask;
-
-        public static implicit operator int(LayerMask pMask)
-        {
-            return pMask.m_Mask;
-        }
-
-        public static implicit operator LayerMask(int pValue)
-        {
-            LayerMask tMask = new LayerMask();
-            tMask.m_Mask = pValue;
-            return tMask;
         }
     }
 }

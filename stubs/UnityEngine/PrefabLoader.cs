@@ -6,10 +6,9 @@
 // degrees), "scale": [x,y,z], "components": [ { "type": "TypeName", field: value, ... } ],
 // "children": [ prefab, ... ] }. Fields left out keep their initializers; a component may also set
 // a public property of a stand-in (e.g. "spriteName").
-// Values: numbers, booleans and strings; enums by name ("A, B" for flags) or number; vectors,
-// quaternions and colours as arrays ([x,y,z], a quaternion [x,y,z] is Euler angles, a colour may be
-// "#RRGGBB" or "#RRGGBBAA"), Rect as [x,y,w,h]; arrays and lists as arrays; [Serializable] classes
-// as objects (a "type" key picks a subclass). A UnityEngine.Object field takes "#" (the prefab's
+// Values: numbers, booleans and strings; enums by name; vectors as arrays ([x,y,z], values left
+// out are 0), a quaternion as Euler angles [x,y,z]; arrays and lists as arrays; [Serializable]
+// classes as objects (a "type" key picks a subclass). A UnityEngine.Object field takes "#" (the prefab's
 // root) or "#path/to/child" (an object of this prefab; a component-typed field gets that object's
 // component), any other string is a Resources name loaded with the field's type, and an object
 // makes a new asset of the field's type (or its "type") with those fields, such as an
@@ -18,7 +17,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
 using System.Reflection;
 using Newtonsoft.Json.Linq;
@@ -109,8 +107,8 @@ namespace UnityEngine
             {
                 foreach (JToken tToken in tComponents)
                 {
-                    JObject tComponentJson = tToken as JObject;
-                    string tTypeName = tComponentJson != null ? (string)tComponentJson["type"] : (string)tToken;
+                    JObject tComponentJson = (JObject)tToken;
+                    string tTypeName = (string)tComponentJson["type"];
                     Type tType = FindType(tTypeName);
                     if (tType == null || !typeof(Component).IsAssignableFrom(tType))
                     {
@@ -119,7 +117,7 @@ namespace UnityEngine
                     }
                     Component tComponent = tType == typeof(Transform) ? tTrans : (Component)Activator.CreateInstance(tType, true);
                     if (!(tComponent is Transform)) tGo.AttachComponent(tComponent);
-                    if (tComponentJson != null) pPending.Add(new KeyValuePair<Component, JObject>(tComponent, tComponentJson));
+                    pPending.Add(new KeyValuePair<Component, JObject>(tComponent, tComponentJson));
                 }
             }
 
@@ -189,24 +187,12 @@ namespace UnityEngine
 
         private static object ReadValue(JToken pToken, Type pType, Context pContext)
         {
-            if (pToken == null || pToken.Type == JTokenType.Null)
-            {
-                // Unity never hands out null strings or arrays
-                if (pType == typeof(string)) return string.Empty;
-                if (pType.IsArray) return Array.CreateInstance(pType.GetElementType(), 0);
-                return pType.IsValueType ? Activator.CreateInstance(pType) : null;
-            }
             if (pType == typeof(string)) return (string)pToken;
-            if (pType.IsEnum)
-            {
-                if (pToken.Type == JTokenType.String) return Enum.Parse(pType, (string)pToken);
-                return Enum.ToObject(pType, (long)pToken);
-            }
+            if (pType.IsEnum) return Enum.Parse(pType, (string)pToken);
             if (pType.IsPrimitive) return pToken.ToObject(pType);
-            if (pType == typeof(Vector2) || pType == typeof(Vector3) || pType == typeof(Vector4) || pType == typeof(Quaternion)
-                || pType == typeof(Color) || pType == typeof(Color32) || pType == typeof(Rect))
+            if (pType == typeof(Vector3) || pType == typeof(Vector4) || pType == typeof(Quaternion))
             {
-                return ReadStruct(pToken, pType);
+                return ReadStruct((JArray)pToken, pType);
             }
             if (pType.IsArray)
             {
@@ -226,11 +212,7 @@ namespace UnityEngine
             {
                 return ReadObjectReference(pToken, pType, pContext);
             }
-            JObject tJson = pToken as JObject;
-            if (tJson == null)
-            {
-                return pToken.ToObject(pType);
-            }
+            JObject tJson = (JObject)pToken;
             Type tActualType = SubType(tJson, pType, pContext);
             object tValue = Serialization.CreateInstance(tActualType);
             SetMembers(tValue, tJson, pContext);
@@ -294,55 +276,14 @@ namespace UnityEngine
             return tLoaded;
         }
 
-        private static object ReadStruct(JToken pToken, Type pType)
+        /// <summary>A vector, or a rotation as Euler angles, written as an array.</summary>
+        private static object ReadStruct(JArray pArray, Type pType)
         {
-            if (pToken.Type == JTokenType.String)
-            {
-                string tText = (string)pToken;
-                Color tColor = ParseColor(tText);
-                if (pType == typeof(Color32)) return (Color32)tColor;
-                return tColor;
-            }
-            float[] tValues;
-            JArray tArray = pToken as JArray;
-            if (tArray != null)
-            {
-                tValues = new float[tArray.Count];
-                for (int i = 0; i < tArray.Count; ++i) tValues[i] = (float)tArray[i];
-            }
-            else
-            {
-                JObject tJson = (JObject)pToken;
-                string[] tKeys = pType == typeof(Color) || pType == typeof(Color32) ? new[] { "r", "g", "b", "a" }
-                               : pType == typeof(Rect) ? new[] { "x", "y", "width", "height" }
-                               : new[] { "x", "y", "z", "w" };
-                List<float> tList = new List<float>();
-                foreach (string tKey in tKeys)
-                {
-                    if (tJson[tKey] == null) break;
-                    tList.Add((float)tJson[tKey]);
-                }
-                tValues = tList.ToArray();
-            }
-            Func<int, float, float> tAt = delegate(int pIndex, float pDefault) { return pIndex < tValues.Length ? tValues[pIndex] : pDefault; };
-            if (pType == typeof(Vector2)) return new Vector2(tAt(0, 0f), tAt(1, 0f));
-            if (pType == typeof(Vector3)) return new Vector3(tAt(0, 0f), tAt(1, 0f), tAt(2, 0f));
-            if (pType == typeof(Vector4)) return new Vector4(tAt(0, 0f), tAt(1, 0f), tAt(2, 0f), tAt(3, 0f));
-            if (pType == typeof(Quaternion))
-            {
-                if (tValues.Length == 4) return new Quaternion(tValues[0], tValues[1], tValues[2], tValues[3]);
-                return Quaternion.Euler(tAt(0, 0f), tAt(1, 0f), tAt(2, 0f));
-            }
-            if (pType == typeof(Rect)) return new Rect(tAt(0, 0f), tAt(1, 0f), tAt(2, 0f), tAt(3, 0f));
-            if (pType == typeof(Color32)) return new Color32((byte)tAt(0, 0f), (byte)tAt(1, 0f), (byte)tAt(2, 0f), (byte)tAt(3, 255f));
-            return new Color(tAt(0, 0f), tAt(1, 0f), tAt(2, 0f), tAt(3, 1f));
-        }
-
-        private static Color ParseColor(string pText)
-        {
-            string tHex = pText.TrimStart('#');
-            Func<int, float> tByte = delegate(int pIndex) { return int.Parse(tHex.Substring(pIndex * 2, 2), NumberStyles.HexNumber) / 255f; };
-            return new Color(tByte(0), tByte(1), tByte(2), tHex.Length >= 8 ? tByte(3) : 1f);
+            float[] tValues = new float[4];
+            for (int i = 0; i < pArray.Count; ++i) tValues[i] = (float)pArray[i];
+            if (pType == typeof(Vector4)) return new Vector4(tValues[0], tValues[1], tValues[2], tValues[3]);
+            if (pType == typeof(Quaternion)) return Quaternion.Euler(tValues[0], tValues[1], tValues[2]);
+            return new Vector3(tValues[0], tValues[1], tValues[2]);
         }
     }
 }

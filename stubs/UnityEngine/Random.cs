@@ -17,12 +17,11 @@ namespace UnityEngine
             get { return (float)(s_Rng.Next() / (double)(int.MaxValue - 1)); }
         }
 
-        // max is exclusive; returns min when min == max. When min > max the result is in (max, min].
+        // max is exclusive; returns min when min == max.
         public static int Range(int min, int max)
         {
             if (min == max) return min;
-            if (min < max) return s_Rng.Next(min, max);
-            return (int)(max + 1L + (long)(s_Rng.NextDouble() * ((long)min - max)));
+            return s_Rng.Next(min, max);
         }
 
         // Both ends included.

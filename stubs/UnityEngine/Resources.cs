@@ -40,7 +40,7 @@ namespace UnityEngine
 
         /// <summary>
         /// The file of that name whose kind fits the type: .prefab (JSON, see PrefabLoader) for a
-        /// GameObject, .png for a texture, .wav for a sound, .txt or .bytes for a TextAsset.
+        /// GameObject, .png for a texture, .wav for a sound, .txt for a TextAsset.
         /// </summary>
         private static Object LoadFromFile(string pPath, Type pType)
         {
@@ -58,12 +58,9 @@ namespace UnityEngine
             {
                 return AudioClip.FromWavFile(tBase + ".wav", tName);
             }
-            foreach (string tExtension in new string[] { ".txt", ".bytes" })
+            if (pType.IsAssignableFrom(typeof(TextAsset)) && File.Exists(tBase + ".txt"))
             {
-                if (pType.IsAssignableFrom(typeof(TextAsset)) && File.Exists(tBase + tExtension))
-                {
-                    return new TextAsset(tName, File.ReadAllBytes(tBase + tExtension));
-                }
+                return new TextAsset(tName, File.ReadAllBytes(tBase + ".txt"));
             }
             return null;
         }
@@ -85,7 +82,7 @@ namespace UnityEngine
 
         public static AsyncOperation UnloadUnusedAssets()
         {
-            return new AsyncOperation(true);
+            return new AsyncOperation();
         }
     }
 }

@@ -16,28 +16,10 @@ namespace UnityEngine
             get { return 768; }
         }
 
-        public static ScreenOrientation orientation { get; set; }
-
-        public static int sleepTimeout { get; set; }
-
-        public static bool autorotateToLandscapeLeft { get; set; }
-        public static bool autorotateToLandscapeRight { get; set; }
-
-        public static bool fullScreen { get; set; }
-
-        static Screen()
+        public static ScreenOrientation orientation
         {
-            orientation = ScreenOrientation.LandscapeLeft;
-            sleepTimeout = SleepTimeout.SystemSetting;
-            autorotateToLandscapeLeft = true;
-            autorotateToLandscapeRight = true;
-            fullScreen = true;
+            get { return ScreenOrientation.LandscapeLeft; }
         }
-    }
-
-    public static class SleepTimeout
-    {
-        public const int SystemSetting = -2;
     }
 
     public enum ScreenOrientation

@@ -20,9 +20,8 @@ namespace UnityEngine
 
         public static Shader Find(string pName)
         {
-            if (string.IsNullOrEmpty(pName)) return null;
             Shader tShader;
-            if (!sShaders.TryGetValue(pName, out tShader) || tShader == null)
+            if (!sShaders.TryGetValue(pName, out tShader))
             {
                 tShader = new Shader(pName);
                 sShaders[pName] = tShader;

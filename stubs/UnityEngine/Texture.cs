@@ -10,16 +10,14 @@ namespace UnityEngine
         [SerializeField] internal int m_Height;
         [SerializeField] private int m_AnisoLevel = 1;
 
-        public virtual int width
+        public int width
         {
             get { return m_Width; }
-            set { throw new Exception("not implemented"); }
         }
 
-        public virtual int height
+        public int height
         {
             get { return m_Height; }
-            set { throw new Exception("not implemented"); }
         }
 
         public int anisoLevel

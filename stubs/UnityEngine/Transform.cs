@@ -22,10 +22,11 @@ namespace UnityEngine
         public Transform parent
         {
             get { return mParent; }
-            set { SetParent(value, true); }
+            set { SetParent(value); }
         }
 
-        public void SetParent(Transform pParent, bool pWorldPositionStays)
+        /// <summary>The new parent keeps the world position, rotation and scale, as in Unity.</summary>
+        private void SetParent(Transform pParent)
         {
             if (pParent == mParent) return;
             for (Transform tTrans = pParent; tTrans != null; tTrans = tTrans.mParent)
@@ -42,13 +43,10 @@ namespace UnityEngine
             mParent = pParent;
             if (mParent != null) mParent.mChildren.Add(this);
 
-            if (pWorldPositionStays)
-            {
-                position = tPosition;
-                rotation = tRotation;
-                Vector3 tParentScale = mParent == null ? Vector3.one : mParent.lossyScale;
-                m_LocalScale = new Vector3(Divide(tScale.x, tParentScale.x), Divide(tScale.y, tParentScale.y), Divide(tScale.z, tParentScale.z));
-            }
+            position = tPosition;
+            rotation = tRotation;
+            Vector3 tParentScale = mParent == null ? Vector3.one : mParent.lossyScale;
+            m_LocalScale = new Vector3(Divide(tScale.x, tParentScale.x), Divide(tScale.y, tParentScale.y), Divide(tScale.z, tParentScale.z));
 
             bool tIsActive = mGameObject.activeInHierarchy;
             if (tWasActive != tIsActive)
@@ -194,7 +192,6 @@ namespace UnityEngine
         public Vector3 forward
         {
             get { return rotation * Vector3.forward; }
-            set { rotation = Quaternion.LookRotation(value); }
         }
 
         public Vector3 TransformPoint(Vector3 pPosition)
@@ -209,22 +206,10 @@ namespace UnityEngine
         #endregion
 
         #region Moving
-        public void Rotate(Vector3 pEulerAngles, Space pRelativeTo)
-        {
-            Quaternion tRotation = Quaternion.Euler(pEulerAngles);
-            if (pRelativeTo == Space.Self)
-            {
-                m_LocalRotation = m_LocalRotation * tRotation;
-            }
-            else
-            {
-                rotation = tRotation * rotation;
-            }
-        }
-
+        /// <summary>Turns by Euler angles about the object's own axes.</summary>
         public void Rotate(float pX, float pY, float pZ)
         {
-            Rotate(new Vector3(pX, pY, pZ), Space.Self);
+            m_LocalRotation = m_LocalRotation * Quaternion.Euler(pX, pY, pZ);
         }
 
         public void LookAt(Vector3 pWorldPosition)
@@ -239,15 +224,5 @@ namespace UnityEngine
             rotation = Quaternion.LookRotation(tForward, pWorldUp);
         }
         #endregion
-
-        internal override void OnObjectDestroyed()
-        {
-            base.OnObjectDestroyed();
-        }
-    }
-
-    public enum Space
-    {
-        Self = 1,
     }
 }

@@ -40,10 +40,7 @@ namespace UnityEngine
         {
             if (pUrl.StartsWith("file://", StringComparison.OrdinalIgnoreCase))
             {
-                string tPath = Uri.UnescapeDataString(pUrl.Substring("file://".Length));
-                // file:///C:/x on Windows
-                if (tPath.Length > 2 && tPath[0] == '/' && tPath[2] == ':') tPath = tPath.Substring(1);
-                return tPath;
+                return Uri.UnescapeDataString(pUrl.Substring("file://".Length));
             }
             if (pUrl.IndexOf("://", StringComparison.Ordinal) >= 0) return null;
             return pUrl;

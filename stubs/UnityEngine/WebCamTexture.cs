@@ -33,18 +33,6 @@ namespace UnityEngine
             get { return (WebCamDevice[])sDevices.Clone(); }
         }
 
-        public override int width
-        {
-            get { return m_Width; }
-            set { }
-        }
-
-        public override int height
-        {
-            get { return m_Height; }
-            set { }
-        }
-
         /// <summary>Starts the camera; its frames have the requested size (640 x 480 if none).</summary>
         public void Play()
         {

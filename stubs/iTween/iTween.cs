@@ -20,7 +20,7 @@ public class iTween : MonoBehaviour
     private float mTime;
     private bool mIsLocal;
     private bool mIsPaused;
-    private bool mStarted;
+    private bool mIsStarted;
     private float mElapsed;
     private Vector3 mFrom;
     private Vector3 mTo;
@@ -84,7 +84,7 @@ public class iTween : MonoBehaviour
     /// <summary>The start is where the object is when the tween begins.</summary>
     private void Begin()
     {
-        mStarted = true;
+        mIsStarted = true;
         mFrom = CurrentPosition;
         mTo = mArgs.Contains("position") ? (Vector3)mArgs["position"] : mFrom;
         Vector3[] tPath = mArgs["path"] as Vector3[];
@@ -114,7 +114,7 @@ public class iTween : MonoBehaviour
     void Update()
     {
         if (mArgs == null || mIsPaused) return;
-        if (!mStarted) Begin();
+        if (!mIsStarted) Begin();
         mElapsed += Time.deltaTime;
         float tPercent = mTime > 0f ? Mathf.Clamp01(mElapsed / mTime) : 1f;
         float tValue = Ease(mEaseType, tPercent);

@@ -12,12 +12,6 @@ public static class EtceteraAndroid
         Engine.Log("plugin", "EtceteraAndroid." + pMessage);
     }
 
-    /// <summary>Logs a dialog; its answer will come to the manager object, which is made now.</summary>
-    private static void ShowDialog(string pMessage)
-    {
-        if (EtceteraAndroidManager.Instance != null) Log(pMessage);
-    }
-
     public static void initTTS()
     {
         Log("initTTS");
@@ -31,19 +25,19 @@ public static class EtceteraAndroid
     /// <summary>Shows an alert with one button; the answer comes through EtceteraAndroidManager.</summary>
     public static void showAlert(string pTitle, string pMessage, string pPositiveButton)
     {
-        ShowDialog("showAlert title=\"" + pTitle + "\" message=\"" + pMessage + "\" buttons=\"" + pPositiveButton + "\"");
+        Log("showAlert title=\"" + pTitle + "\" message=\"" + pMessage + "\" buttons=\"" + pPositiveButton + "\"");
     }
 
     /// <summary>Shows an alert with two buttons; the answer comes through EtceteraAndroidManager.</summary>
     public static void showAlert(string pTitle, string pMessage, string pPositiveButton, string pNegativeButton)
     {
-        ShowDialog("showAlert title=\"" + pTitle + "\" message=\"" + pMessage + "\" buttons=\"" + pPositiveButton + "\",\"" + pNegativeButton + "\"");
+        Log("showAlert title=\"" + pTitle + "\" message=\"" + pMessage + "\" buttons=\"" + pPositiveButton + "\",\"" + pNegativeButton + "\"");
     }
 
     /// <summary>Opens the album picker; the chosen file comes through EtceteraAndroidManager.</summary>
     public static void promptForPictureFromAlbum(string pName)
     {
-        ShowDialog("promptForPictureFromAlbum " + pName);
+        Log("promptForPictureFromAlbum " + pName);
     }
 
     /// <summary>Adds the image file to the gallery; false when there is no such file.</summary>

@@ -3,7 +3,6 @@
 // would, a frame later. The billing stand-in answers unpaid: a purchase fails and nothing is owned,
 // unless a test sets AnswersPaid.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using Newtonsoft.Json.Linq;
@@ -68,7 +67,7 @@ public static class Unibiller
             tState = UnibillState.CRITICAL_ERROR;
         }
         Engine.Log("plugin", "Unibill Initialise: " + sItems.Length + " products, " + tState);
-        Later(delegate
+        NativeCallbacks.Later(delegate
         {
             if (onBillerReady != null) onBillerReady(tState);
         });
@@ -82,7 +81,7 @@ public static class Unibiller
     {
         bool tPaid = AnswersPaid;
         Engine.Log("plugin", "Unibill initiatePurchase " + pItem.LocalId + " -> " + (tPaid ? "paid" : "failed (unpaid)"));
-        Later(delegate
+        NativeCallbacks.Later(delegate
         {
             if (!tPaid)
             {
@@ -101,7 +100,7 @@ public static class Unibiller
     public static void restoreTransactions()
     {
         Engine.Log("plugin", "Unibill restoreTransactions");
-        Later(delegate
+        NativeCallbacks.Later(delegate
         {
             foreach (PurchasableItem tItem in sItems)
             {
@@ -115,29 +114,4 @@ public static class Unibiller
     {
         if (onPurchaseCompleteEvent != null) onPurchaseCompleteEvent(new PurchaseEvent(pItem, "{\"productId\":\"" + pItem.LocalId + "\"}"));
     }
-
-    #region The next frame
-    /// <summary>Runs the store's answers a frame later, as the store's callbacks arrive.</summary>
-    private sealed class StoreCallbacks : MonoBehaviour
-    {
-        public IEnumerator Run(Action pAction)
-        {
-            yield return null;
-            pAction();
-        }
-    }
-
-    private static StoreCallbacks sCallbacks;
-
-    private static void Later(Action pAction)
-    {
-        if (sCallbacks == null)
-        {
-            GameObject tGo = new GameObject("Unibiller");
-            UnityEngine.Object.DontDestroyOnLoad(tGo);
-            sCallbacks = tGo.AddComponent<StoreCallbacks>();
-        }
-        sCallbacks.StartCoroutine(sCallbacks.Run(pAction));
-    }
-    #endregion
 }
