@@ -97,7 +97,10 @@ public static class FirstScene
             tGesturePanel.gestureIconTranses[i] = tIcon.transform;
         }
 
-        GameObject tShelf = Child(tRoot, "More Apps", "MoreApps_AppShelf");
+        // The shelf's shown and hidden places (local y 50 and -100) are measured from the bottom edge.
+        GameObject tBottom = Child(tRoot, "Bottom Anchor");
+        tBottom.transform.localPosition = new Vector3(0f, -Screen.height / 2f, 0f);
+        GameObject tShelf = Child(tBottom, "More Apps", "MoreApps_AppShelf");
         tShelf.transform.localPosition = new Vector3(-62f, -100f, 0f);
         GameObject tShelfButton = Child(tShelf, "Texture_MoreApp");
         UITexture tShelfTexture = tShelfButton.AddComponent<UITexture>();

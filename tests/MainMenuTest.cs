@@ -62,6 +62,7 @@ public class MainMenuTest
             Assert.Contains("moreApps", tGame.Run("click Texture_MoreApp"));
             tGame.Run("click Main_Start");
             Assert.Contains("app shelf: y -100", tGame.Screen());
+            Assert.DoesNotContain("moreApps", tGame.Run("tap 450 284"));
             tGame.AssertNoErrors();
         }
     }
