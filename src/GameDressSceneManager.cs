@@ -442,8 +442,7 @@ public class GameDressSceneManager : GameSceneManagerBase
                 // Random style items load asynchronously. The DressPrepare state applies them once
                 // they are ready.
                 mDressController.PrepareRandomStyleItems();
-                // The idle timer is paused while items load. It is not restarted when loading
-                // ends.
+                // The idle timer is paused while items load.
                 ResetDressIconPanelIdleTime(false);
                 mPlayStatus = PlayStatus.DressPrepare;
                 break;
@@ -514,6 +513,7 @@ public class GameDressSceneManager : GameSceneManagerBase
                     mCharacterPetDressedEffectIsPlaying = true;
                     mCharacterPetShouldShowDressEffect = false;
                 }
+                ResetDressIconPanelIdleTime(true);
                 mPlayStatus = PlayStatus.DressPlay;
                 break;
 

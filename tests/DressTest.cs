@@ -73,6 +73,8 @@ public class DressTest
 
             Assert.Contains("sprite=dress_b", tGame.Run("click " + Dress, "wait 5", "screen"));
             Assert.DoesNotContain("sprite=dress_", tGame.Run("wait 2", "screen"));
+            // wearing an item restarts the idle time
+            Assert.DoesNotContain("sprite=hair_", tGame.Run("click " + Hair, "click " + HairB, "wait 8", "screen"));
             tGame.AssertNoErrors();
         }
     }
