@@ -128,12 +128,18 @@ public class GameHost : MarshalByRefObject
                     RunFrames(FramesPerCommand);
                     break;
                 case "album":
-                    if (tRest == "cancel") EtceteraAndroidManager.Instance.albumChooserCancelled(string.Empty);
+                    if (tRest.Length == 0) Print("missing file in: " + pLine);
+                    else if (tRest == "cancel") EtceteraAndroidManager.Instance.albumChooserCancelled(string.Empty);
                     else EtceteraAndroidManager.Instance.albumChooserSucceeded(Path.GetFullPath(tRest));
                     RunFrames(FramesPerCommand);
                     break;
                 case "wait":
                     RunFrames(Mathf.CeilToInt(Number(tWords, 1) / Engine.FrameTime));
+                    break;
+                case "pause":
+                case "resume":
+                    Engine.Pause(tWords[0] == "pause");
+                    RunFrames(FramesPerCommand);
                     break;
                 case "screen":
                     Print(ScreenReport.Describe());
@@ -142,7 +148,7 @@ public class GameHost : MarshalByRefObject
                     Application.Quit();
                     break;
                 default:
-                    Print("unknown command: " + tWords[0] + " (click NAME, tap X Y, drag X1 Y1 X2 Y2, drag2 X1 Y1 X2 Y2, pinch X Y DELTA, swipe X Y DX DY, back, answer TITLE, album FILE, album cancel, wait SECONDS, screen, quit)");
+                    Print("unknown command: " + tWords[0] + " (click NAME, tap X Y, drag X1 Y1 X2 Y2, drag2 X1 Y1 X2 Y2, pinch X Y DELTA, swipe X Y DX DY, back, answer TITLE, album FILE, album cancel, pause, resume, wait SECONDS, screen, quit)");
                     break;
             }
         }

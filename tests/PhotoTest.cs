@@ -82,6 +82,7 @@ public class PhotoTest
             {
                 Enter(tGame, "Dress_ImagePhoto");
                 Assert.Contains("promptForPictureFromAlbum", tGame.Run("click Photo_ImageAlbum"));
+                Assert.Contains("missing file in: album", tGame.Run("album"));
                 Assert.Equal("bg_02", Backgrounds(tGame.Run("album cancel", "screen")));
 
                 tGame.Run("click Photo_ImageAlbum", "album " + tPicture);

@@ -117,6 +117,7 @@ public class WeddingTest
             Assert.Matches(@"stage role wedding_role_bouquet plays hunliqian, wears penghua0\d_body", tStart);
             Assert.Contains("stage role wedding_role_pastor plays hunli,", tStart);
             Assert.DoesNotContain("wedding_role_ring", tStart);
+            Assert.DoesNotContain("Wedding_Replay", tStart);
             // the first clip's camera path of the level; the later clips have none there
             Assert.Matches(@"camera at \([0-9.]+, 5\.0, -20\.0\)", tStart);
 
@@ -144,10 +145,16 @@ public class WeddingTest
             Assert.Contains("character: nvjiezi01_body, penghua0", tFreeWalk);
             Assert.Contains("stage role wedding_role_bridegroom plays daiji", tFreeWalk);
             Assert.DoesNotContain("stage effect", tFreeWalk);
+            Assert.Contains("button Wedding_Replay", tFreeWalk);
 
             tGame.Run("click Common_Back");
             Assert.Contains("button Dress_Wedding sprite=dressup_btn_wedding \"0\"", tGame.Screen());
             tGame.AssertNoErrors();
+
+            // sent to the background, the game saves the spent invitation
+            tGame.Run("pause");
+            tGame.Restart();
+            Assert.Contains("dressup_btn_wedding \"0\"", tGame.Run("click Main_Start", "wait 3", "screen"));
         }
     }
 
@@ -188,6 +195,7 @@ public class WeddingTest
             Assert.Contains("music: 5.2 playing", tReplay);
             Assert.Contains("stage role Player plays hunliqian", tReplay);
             Assert.DoesNotContain("pet:", tReplay);
+            Assert.DoesNotContain("Wedding_Replay", tReplay);
 
             tGame.Run("back");
             string tDress = tGame.Screen();

@@ -386,12 +386,23 @@ namespace UnityEngine
         internal static void Quit()
         {
             if (QuitRequested) return;
-            foreach (MonoBehaviour tBehaviour in sBehaviours.ToArray())
-            {
-                if (tBehaviour.isActiveAndEnabled) InvokeMessage(tBehaviour, "OnApplicationQuit", null);
-            }
+            SendToActiveBehaviours("OnApplicationQuit", null);
             PlayerPrefs.Save();
             QuitRequested = true;
+        }
+
+        /// <summary>The phone sends the game to the background (true) or brings it back (false).</summary>
+        public static void Pause(bool pPause)
+        {
+            SendToActiveBehaviours("OnApplicationPause", pPause);
+        }
+
+        private static void SendToActiveBehaviours(string pName, object pValue)
+        {
+            foreach (MonoBehaviour tBehaviour in sBehaviours.ToArray())
+            {
+                if (tBehaviour.isActiveAndEnabled) InvokeMessage(tBehaviour, pName, pValue);
+            }
         }
         #endregion
 
