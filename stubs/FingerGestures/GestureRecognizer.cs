@@ -1,8 +1,7 @@
 // Stand-in for FingerGestures 3.x's gesture recognizer bases and gestures (FingerGestures is not
 // available here): a recognizer is a component that reads the touches of Input in its Update and
-// raises OnGesture with the gestures it recognizes. An exclusive recognizer only recognizes while
-// exactly its RequiredFingerCount fingers are down; a non-exclusive one while at least that many are.
-using System;
+// raises OnGesture with the gestures it recognizes, only while exactly its RequiredFingerCount
+// fingers are down (the game makes every recognizer exclusive).
 using UnityEngine;
 
 public enum ContinuousGesturePhase
@@ -33,7 +32,10 @@ public abstract class GestureRecognizer : MonoBehaviour
 
     [SerializeField] int mRequiredFingerCount = 1;
 
-    /// <summary>Recognizes only while exactly RequiredFingerCount fingers are down.</summary>
+    /// <summary>
+    /// Set by the game on every recognizer; the stand-in always recognizes only while exactly
+    /// RequiredFingerCount fingers are down.
+    /// </summary>
     public bool IsExclusive = false;
 
     /// <summary>
@@ -49,17 +51,13 @@ public abstract class GestureRecognizer : MonoBehaviour
     }
 
     /// <summary>
-    /// The touches of this frame that the recognizer works with: the first RequiredFingerCount
-    /// ones, or null when there are too few (or, exclusive, not exactly that many).
+    /// The touches of this frame that the recognizer works with, or null when there are not
+    /// exactly RequiredFingerCount of them.
     /// </summary>
     protected Touch[] GetFingers()
     {
         Touch[] tTouches = Input.touches;
-        int tCount = RequiredFingerCount;
-        if (tTouches.Length < tCount || (IsExclusive && tTouches.Length != tCount)) return null;
-        Touch[] tFingers = new Touch[tCount];
-        Array.Copy(tTouches, tFingers, tCount);
-        return tFingers;
+        return tTouches.Length == RequiredFingerCount ? tTouches : null;
     }
 
     /// <summary>Whether one of the fingers went down in this frame.</summary>

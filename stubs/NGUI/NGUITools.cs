@@ -17,7 +17,7 @@ public static class NGUITools
         return tComp;
     }
 
-    /// <summary>The camera that draws the layer: a UI camera first, then the main camera, then any.</summary>
+    /// <summary>The camera that draws the layer: a UI camera first, then the main camera.</summary>
     public static Camera FindCameraForLayer(int pLayer)
     {
         int tLayerMask = 1 << pLayer;
@@ -27,12 +27,7 @@ public static class NGUITools
             if (tCamera != null && (tCamera.cullingMask & tLayerMask) != 0) return tCamera;
         }
         Camera tMain = Camera.main;
-        if (tMain != null && (tMain.cullingMask & tLayerMask) != 0) return tMain;
-        foreach (Camera tCamera in Camera.allCameras)
-        {
-            if (tCamera != null && tCamera.enabled && (tCamera.cullingMask & tLayerMask) != 0) return tCamera;
-        }
-        return null;
+        return tMain != null && (tMain.cullingMask & tLayerMask) != 0 ? tMain : null;
     }
 
     #region Active state
@@ -49,15 +44,10 @@ public static class NGUITools
 
     #region Sound
     /// <summary>Plays the clip once on an AudioSource of the main camera (the listener).</summary>
-    public static AudioSource PlaySound(AudioClip pClip, float pVolume, float pPitch)
+    public static AudioSource PlaySound(AudioClip pClip)
     {
-        if (pClip == null || pVolume <= 0.01f) return null;
+        if (pClip == null) return null;
         Camera tListener = Camera.main;
-        if (tListener == null)
-        {
-            Camera[] tCameras = Camera.allCameras;
-            if (tCameras.Length > 0) tListener = tCameras[0];
-        }
         if (tListener == null) return null;
         AudioSource tSource = tListener.GetComponent<AudioSource>();
         if (tSource == null)
@@ -65,8 +55,7 @@ public static class NGUITools
             tSource = tListener.gameObject.AddComponent<AudioSource>();
             tSource.playOnAwake = false;
         }
-        tSource.pitch = pPitch;
-        tSource.PlayOneShot(pClip, pVolume);
+        tSource.PlayOneShot(pClip);
         return tSource;
     }
     #endregion

@@ -6,7 +6,7 @@ using UnityEngine;
 
 public class UIAtlas : MonoBehaviour
 {
-    [HideInInspector][SerializeField] List<UISpriteData> mSprites = new List<UISpriteData>();
+    [SerializeField] List<UISpriteData> mSprites = new List<UISpriteData>();
 
     public List<UISpriteData> spriteList
     {
@@ -30,7 +30,6 @@ public class UIAtlas : MonoBehaviour
 public class UISpriteData
 {
     public string name = "Sprite";
-    public int x = 0;
     public int width = 0;
     public int height = 0;
 }

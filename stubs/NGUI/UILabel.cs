@@ -4,7 +4,7 @@ using UnityEngine;
 
 public class UILabel : UIWidget
 {
-    [HideInInspector][SerializeField] string mText = string.Empty;
+    [SerializeField] string mText = string.Empty;
 
     public string text
     {

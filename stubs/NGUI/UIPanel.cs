@@ -5,9 +5,9 @@ using UnityEngine;
 
 public class UIPanel : MonoBehaviour
 {
-    [HideInInspector][SerializeField] UIDrawCall.Clipping mClipping = UIDrawCall.Clipping.None;
-    [HideInInspector][SerializeField] Vector4 mClipRange = new Vector4(0f, 0f, 300f, 200f);
-    [HideInInspector][SerializeField] Vector2 mClipOffset = Vector2.zero;
+    [SerializeField] UIDrawCall.Clipping mClipping = UIDrawCall.Clipping.None;
+    [SerializeField] Vector4 mClipRange = new Vector4(0f, 0f, 300f, 200f);
+    [SerializeField] Vector2 mClipOffset = Vector2.zero;
 
     public UIDrawCall.Clipping clipping
     {

@@ -1,7 +1,7 @@
 // Stand-in for NGUI's UIScrollView (NGUI is not available here): a clipped panel whose content the
 // finger drags. A drag (from the UIDragScrollView of an item) moves the panel along its movement
 // and moves the panel's clipOffset back by as much, so the clipped region stays where it is on the
-// screen while the content slides under it; with restrictWithinPanel the content stops at its ends.
+// screen while the content slides under it; on release the content moves back within its ends.
 using System;
 using UnityEngine;
 
@@ -14,8 +14,6 @@ public class UIScrollView : MonoBehaviour
     }
 
     public Movement movement = Movement.Horizontal;
-    /// <summary>Whether the content stops where its ends meet the panel's clipped region.</summary>
-    public bool restrictWithinPanel = true;
 
     private UIPanel panel
     {
@@ -64,12 +62,11 @@ public class UIScrollView : MonoBehaviour
     }
 
     /// <summary>
-    /// With restrictWithinPanel, moves the content back so that it covers the clipped region where
+    /// Moves the content back so that it covers the clipped region where
     /// it is larger than it, or stays inside it where it is smaller.
     /// </summary>
     private void RestrictWithinBounds()
     {
-        if (!restrictWithinPanel) return;
         Vector2 tContentMin, tContentMax, tClipMin, tClipMax;
         if (!ContentRect(out tContentMin, out tContentMax)) return;
         if (!ClipRect(out tClipMin, out tClipMax)) return;

@@ -4,8 +4,8 @@ using UnityEngine;
 
 public class UISprite : UIWidget
 {
-    [HideInInspector][SerializeField] UIAtlas mAtlas;
-    [HideInInspector][SerializeField] string mSpriteName = string.Empty;
+    [SerializeField] UIAtlas mAtlas;
+    [SerializeField] string mSpriteName = string.Empty;
 
     public UIAtlas atlas
     {

@@ -4,10 +4,10 @@ using UnityEngine;
 
 public class UITexture : UIWidget
 {
-    [HideInInspector][SerializeField] Rect mRect = new Rect(0f, 0f, 1f, 1f);
-    [HideInInspector][SerializeField] Texture mTexture;
-    [HideInInspector][SerializeField] Material mMat;
-    [HideInInspector][SerializeField] Shader mShader;
+    [SerializeField] Rect mRect = new Rect(0f, 0f, 1f, 1f);
+    [SerializeField] Texture mTexture;
+    [SerializeField] Material mMat;
+    [SerializeField] Shader mShader;
 
     public Texture mainTexture
     {

@@ -5,10 +5,10 @@ using UnityEngine;
 
 public class UIWidget : MonoBehaviour
 {
-    [HideInInspector][SerializeField] protected Color mColor = Color.white;
-    [HideInInspector][SerializeField] protected int mWidth = 100;
-    [HideInInspector][SerializeField] protected int mHeight = 100;
-    [HideInInspector][SerializeField] protected int mDepth = 0;
+    [SerializeField] protected Color mColor = Color.white;
+    [SerializeField] protected int mWidth = 100;
+    [SerializeField] protected int mHeight = 100;
+    [SerializeField] protected int mDepth = 0;
 
     #region Appearance
     public Color color

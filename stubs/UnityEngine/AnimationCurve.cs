@@ -1,10 +1,9 @@
 // Stand-in for UnityEngine.AnimationCurve (Unity is not available here): Hermite curve through keys.
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    // Keys are kept sorted by time. Between two keys the curve is a cubic Hermite spline using
+    // Keys are in time order. Between two keys the curve is a cubic Hermite spline using
     // the left key's outTangent and the right key's inTangent; outside the keys it is clamped.
     [Serializable]
     public class AnimationCurve
@@ -18,30 +17,13 @@ namespace UnityEngine
 
         public AnimationCurve(params Keyframe[] keys)
         {
-            m_Keys = SortedCopy(keys);
+            m_Keys = keys;
         }
 
         // A copy of the keys (changing the returned array does not change the curve).
         public Keyframe[] keys
         {
             get { return m_Keys == null ? new Keyframe[0] : (Keyframe[])m_Keys.Clone(); }
-        }
-
-        private static Keyframe[] SortedCopy(Keyframe[] keys)
-        {
-            if (keys == null) return new Keyframe[0];
-            List<Keyframe> list = new List<Keyframe>(keys);
-            // Stable sort by time.
-            Keyframe[] result = new Keyframe[list.Count];
-            int[] order = new int[list.Count];
-            for (int i = 0; i < order.Length; i++) order[i] = i;
-            Array.Sort(order, delegate (int a, int b)
-            {
-                int c = list[a].time.CompareTo(list[b].time);
-                return c != 0 ? c : a.CompareTo(b);
-            });
-            for (int i = 0; i < order.Length; i++) result[i] = list[order[i]];
-            return result;
         }
 
         public float Evaluate(float time)
@@ -58,11 +40,6 @@ namespace UnityEngine
             Keyframe k1 = k[i + 1];
             float dt = k1.time - k0.time;
             if (dt <= 0f) return k1.value;
-            if (float.IsInfinity(k0.outTangent) || float.IsInfinity(k1.inTangent))
-            {
-                // Stepped key.
-                return k0.value;
-            }
             float s = (time - k0.time) / dt;
             float s2 = s * s;
             float s3 = s2 * s;

@@ -1,6 +1,5 @@
 // Stand-in for UnityEngine.AudioSource (Unity is not available here): which clip
 // plays, for how long and with which settings, advanced in the frame loop; nothing is heard.
-using System;
 
 namespace UnityEngine
 {
@@ -9,7 +8,6 @@ namespace UnityEngine
         [SerializeField] private AudioClip m_AudioClip;
         [SerializeField] private bool m_PlayOnAwake = true;
         [SerializeField] private bool m_Loop;
-        [SerializeField] private float m_Pitch = 1f;
 
         private bool mPlaying;
         private float mTime;
@@ -37,12 +35,6 @@ namespace UnityEngine
         {
             get { return m_Loop; }
             set { m_Loop = value; }
-        }
-
-        public float pitch
-        {
-            get { return m_Pitch; }
-            set { m_Pitch = value; }
         }
         #endregion
 
@@ -74,11 +66,6 @@ namespace UnityEngine
 
         /// <summary>Plays a clip once on top of the source's own clip; isPlaying does not change.</summary>
         public void PlayOneShot(AudioClip pClip)
-        {
-            PlayOneShot(pClip, 1f);
-        }
-
-        public void PlayOneShot(AudioClip pClip, float pVolumeScale)
         {
             // a one-shot sound leaves the source's own clip playing or not; nothing is heard here
         }
@@ -113,7 +100,7 @@ namespace UnityEngine
                 return;
             }
             float tLength = m_AudioClip.length;
-            mTime += Time.deltaTime * Math.Abs(m_Pitch);
+            mTime += Time.deltaTime;
             if (mTime < tLength) return;
             if (m_Loop && tLength > 0f)
             {

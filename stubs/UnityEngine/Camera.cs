@@ -1,8 +1,6 @@
 // Stand-in for UnityEngine.Camera (Unity is not available here): the settings of a camera and the
 // maths between world, viewport and screen points (perspective and orthographic; left-handed, the
 // camera looks along its transform.forward); nothing is drawn.
-using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -31,28 +29,6 @@ namespace UnityEngine
                     }
                 }
                 return null;
-            }
-        }
-
-        /// <summary>The enabled cameras on active objects, by depth.</summary>
-        public static Camera[] allCameras
-        {
-            get
-            {
-                List<Camera> tFound = new List<Camera>();
-                foreach (GameObject tGo in Engine.SceneObjects)
-                {
-                    if (!tGo.activeInHierarchy) continue;
-                    foreach (Camera tCamera in tGo.GetComponents<Camera>())
-                    {
-                        if (tCamera.m_Enabled) tFound.Add(tCamera);
-                    }
-                }
-                Camera[] tCameras = tFound.ToArray();
-                float[] tDepths = new float[tCameras.Length];
-                for (int i = 0; i < tCameras.Length; ++i) tDepths[i] = tCameras[i].m_Depth;
-                Array.Sort(tDepths, tCameras);
-                return tCameras;
             }
         }
         #endregion

@@ -32,7 +32,6 @@ namespace UnityEngine
         public static float Time { get; private set; }
         public static bool QuitRequested { get; internal set; }
         public static string LoadedLevelName { get; private set; }
-        public static int LoadedLevelIndex { get; private set; }
 
         /// <summary>The errors and exceptions logged since the last Reset.</summary>
         public static IList<string> Errors
@@ -61,7 +60,6 @@ namespace UnityEngine
             Time = 0f;
             QuitRequested = false;
             LoadedLevelName = string.Empty;
-            LoadedLevelIndex = 0;
             Random.Reset(0);
         }
 
@@ -114,7 +112,6 @@ namespace UnityEngine
                 DestroyNow(tGo);
             }
             LoadedLevelName = pName;
-            LoadedLevelIndex = tIndex;
             sLevels[tIndex].Value();
         }
         #endregion

@@ -112,7 +112,7 @@ namespace UnityEngine
             Vector3 tFlat = new Vector3(tNext.x - tPosition.x, 0f, tNext.z - tPosition.z);
             if (tFlat.sqrMagnitude > 1e-8f)
             {
-                tTrans.rotation = Quaternion.RotateTowards(tTrans.rotation, Quaternion.LookRotation(tFlat), m_AngularSpeed * Time.deltaTime);
+                tTrans.rotation = Quaternion.LookRotation(tFlat);
             }
             if (tNext == mDestination) mVelocity = Vector3.zero;
         }

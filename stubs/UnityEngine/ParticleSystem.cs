@@ -10,9 +10,7 @@ namespace UnityEngine
         [SerializeField] private float m_Duration = 5f;
         [SerializeField] private bool m_Looping = true;
         [SerializeField] private bool m_PlayOnAwake = true;
-        [SerializeField] private float m_StartDelay;
         [SerializeField] private float m_EmissionRate = 10f;
-        [SerializeField] private float m_PlaybackSpeed = 1f;
 
         private bool mPlaying;
         private float mTime;
@@ -107,8 +105,8 @@ namespace UnityEngine
         internal override void OnEngineTick()
         {
             if (!mPlaying) return;
-            mTime += Time.deltaTime * m_PlaybackSpeed;
-            if (!m_Looping && mTime >= m_StartDelay + m_Duration) StopOne();
+            mTime += Time.deltaTime;
+            if (!m_Looping && mTime >= m_Duration) StopOne();
         }
         #endregion
     }

@@ -50,10 +50,6 @@ namespace UnityEngine
                         int tInt;
                         if (int.TryParse(tValue, NumberStyles.Integer, CultureInfo.InvariantCulture, out tInt)) sValues[tKey] = tInt;
                         break;
-                    case "float":
-                        float tFloat;
-                        if (float.TryParse(tValue, NumberStyles.Float, CultureInfo.InvariantCulture, out tFloat)) sValues[tKey] = tFloat;
-                        break;
                     case "string":
                         sValues[tKey] = tValue;
                         break;
@@ -70,10 +66,8 @@ namespace UnityEngine
             foreach (string tKey in tKeys)
             {
                 object tValue = tValues[tKey];
-                string tType = tValue is int ? "int" : tValue is float ? "float" : "string";
-                string tValueText = tValue is float ? ((float)tValue).ToString("R", CultureInfo.InvariantCulture)
-                              : tValue is int ? ((int)tValue).ToString(CultureInfo.InvariantCulture)
-                              : (string)tValue;
+                string tType = tValue is int ? "int" : "string";
+                string tValueText = tValue is int ? ((int)tValue).ToString(CultureInfo.InvariantCulture) : (string)tValue;
                 tFile.Append(tType).Append('\t').Append(Escape(tKey)).Append('\t').Append(Escape(tValueText)).Append('\n');
             }
             Directory.CreateDirectory(Path.GetDirectoryName(sFilePath));

@@ -56,7 +56,6 @@ namespace UnityEngine
         public Vector3 eulerAngles
         {
             get { return ToEuler(this); }
-            set { this = Euler(value); }
         }
 
         private static Vector3 ToEuler(Quaternion q)
@@ -133,7 +132,8 @@ namespace UnityEngine
             return LookRotation(forward, Vector3.up);
         }
 
-        // Rotation whose +Z looks along 'forward' and whose +Y is as close to 'upwards' as possible.
+        // Rotation whose +Z looks along 'forward' and whose +Y is as close to 'upwards' as possible
+        // (none when the two are parallel).
         public static Quaternion LookRotation(Vector3 forward, Vector3 upwards)
         {
             Vector3 f = forward.normalized;
@@ -144,8 +144,7 @@ namespace UnityEngine
             Vector3 r = Vector3.Cross(upwards, f);
             if (r.sqrMagnitude < 1e-10f)
             {
-                // 'upwards' is parallel to 'forward': take the shortest rotation from +Z.
-                return FromToRotation(Vector3.forward, f);
+                return identity;
             }
             r.Normalize();
             Vector3 u = Vector3.Cross(f, r);
@@ -193,87 +192,6 @@ namespace UnityEngine
                 qz = 0.25 * s;
             }
             return Normalize(new Quaternion((float)qx, (float)qy, (float)qz, (float)qw));
-        }
-
-        public static Quaternion FromToRotation(Vector3 fromDirection, Vector3 toDirection)
-        {
-            Vector3 a = fromDirection.normalized;
-            Vector3 b = toDirection.normalized;
-            if (a.sqrMagnitude < 0.5f || b.sqrMagnitude < 0.5f)
-            {
-                return identity;
-            }
-            float d = Vector3.Dot(a, b);
-            if (d >= 1f - 1e-6f)
-            {
-                return identity;
-            }
-            if (d <= -1f + 1e-6f)
-            {
-                Vector3 axis = Vector3.Cross(Vector3.right, a);
-                if (axis.sqrMagnitude < 1e-6f)
-                {
-                    axis = Vector3.Cross(Vector3.up, a);
-                }
-                return AngleAxis(180f, axis);
-            }
-            Vector3 c = Vector3.Cross(a, b);
-            return Normalize(new Quaternion(c.x, c.y, c.z, 1f + d));
-        }
-
-        // Angle in degrees between two rotations.
-        public static float Angle(Quaternion a, Quaternion b)
-        {
-            // Relative rotation r = conj(a) * b; angle = 2 * atan2(|r.xyz|, |r.w|), which stays
-            // accurate for tiny angles (acos of a dot product near 1 does not).
-            double ax = -a.x, ay = -a.y, az = -a.z, aw = a.w;
-            double rx = aw * b.x + ax * b.w + ay * b.z - az * b.y;
-            double ry = aw * b.y + ay * b.w + az * b.x - ax * b.z;
-            double rz = aw * b.z + az * b.w + ax * b.y - ay * b.x;
-            double rw = aw * b.w - ax * b.x - ay * b.y - az * b.z;
-            double v = Math.Sqrt(rx * rx + ry * ry + rz * rz);
-            return (float)(2.0 * Math.Atan2(v, Math.Abs(rw)) * (180.0 / Math.PI));
-        }
-
-        public static Quaternion SlerpUnclamped(Quaternion a, Quaternion b, float t)
-        {
-            double d = Dot(a, b);
-            if (d < 0.0)
-            {
-                // Take the short way round.
-                b = new Quaternion(-b.x, -b.y, -b.z, -b.w);
-                d = -d;
-            }
-            double wa, wb;
-            if (d > 0.9995)
-            {
-                wa = 1.0 - t;
-                wb = t;
-            }
-            else
-            {
-                double theta = Math.Acos(Math.Min(d, 1.0));
-                double sin = Math.Sin(theta);
-                wa = Math.Sin((1.0 - t) * theta) / sin;
-                wb = Math.Sin(t * theta) / sin;
-            }
-            Quaternion r = new Quaternion(
-                (float)(wa * a.x + wb * b.x),
-                (float)(wa * a.y + wb * b.y),
-                (float)(wa * a.z + wb * b.z),
-                (float)(wa * a.w + wb * b.w));
-            return Normalize(r);
-        }
-
-        public static Quaternion RotateTowards(Quaternion from, Quaternion to, float maxDegreesDelta)
-        {
-            float angle = Angle(from, to);
-            if (angle == 0f)
-            {
-                return to;
-            }
-            float t = Math.Min(1f, maxDegreesDelta / angle);
-            return SlerpUnclamped(from, to, t);
         }
 
         public static Quaternion operator *(Quaternion lhs, Quaternion rhs)

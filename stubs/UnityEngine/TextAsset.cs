@@ -1,6 +1,5 @@
 // Stand-in for UnityEngine.TextAsset (Unity is not available here): the bytes of a text file in
 // Resources or an asset bundle, and their UTF-8 text.
-using System;
 using System.Text;
 
 namespace UnityEngine
@@ -27,11 +26,6 @@ namespace UnityEngine
                 string tText = Encoding.UTF8.GetString(m_Bytes);
                 return tText.Length > 0 && tText[0] == '\uFEFF' ? tText.Substring(1) : tText;
             }
-        }
-
-        public override string ToString()
-        {
-            return text;
         }
     }
 }

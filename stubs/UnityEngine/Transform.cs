@@ -144,24 +144,10 @@ namespace UnityEngine
         #endregion
 
         #region World space
-        public Matrix4x4 localToWorldMatrix
-        {
-            get
-            {
-                Matrix4x4 tLocal = Matrix4x4.TRS(m_LocalPosition, m_LocalRotation, m_LocalScale);
-                return mParent == null ? tLocal : mParent.localToWorldMatrix * tLocal;
-            }
-        }
-
-        public Matrix4x4 worldToLocalMatrix
-        {
-            get { return localToWorldMatrix.inverse; }
-        }
-
         public Vector3 position
         {
-            get { return mParent == null ? m_LocalPosition : mParent.localToWorldMatrix.MultiplyPoint3x4(m_LocalPosition); }
-            set { m_LocalPosition = mParent == null ? value : mParent.worldToLocalMatrix.MultiplyPoint3x4(value); }
+            get { return mParent == null ? m_LocalPosition : mParent.TransformPoint(m_LocalPosition); }
+            set { m_LocalPosition = mParent == null ? value : mParent.InverseTransformPoint(value); }
         }
 
         public Quaternion rotation
@@ -194,14 +180,18 @@ namespace UnityEngine
             get { return rotation * Vector3.forward; }
         }
 
+        /// <summary>Scaled, turned and moved by this object, then by each parent in turn.</summary>
         public Vector3 TransformPoint(Vector3 pPosition)
         {
-            return localToWorldMatrix.MultiplyPoint3x4(pPosition);
+            Vector3 tPoint = m_LocalPosition + m_LocalRotation * Vector3.Scale(m_LocalScale, pPosition);
+            return mParent == null ? tPoint : mParent.TransformPoint(tPoint);
         }
 
         public Vector3 InverseTransformPoint(Vector3 pPosition)
         {
-            return worldToLocalMatrix.MultiplyPoint3x4(pPosition);
+            Vector3 tPoint = mParent == null ? pPosition : mParent.InverseTransformPoint(pPosition);
+            Vector3 tTurnedBack = Quaternion.Inverse(m_LocalRotation) * (tPoint - m_LocalPosition);
+            return new Vector3(Divide(tTurnedBack.x, m_LocalScale.x), Divide(tTurnedBack.y, m_LocalScale.y), Divide(tTurnedBack.z, m_LocalScale.z));
         }
         #endregion
 
