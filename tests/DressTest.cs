@@ -2,8 +2,8 @@ using System.Text.RegularExpressions;
 using Xunit;
 
 /// <summary>
-/// The dressing room's jobs: categories, wearing and taking off, skin, pet, random, locked items,
-/// the view, the daily present, the wedding, the photo buttons and back.
+/// The dressing room's jobs: the start, categories, wearing and taking off, skin, pet, random,
+/// locked items, the view, the daily present, the wedding, the photo buttons and back.
 /// </summary>
 public class DressTest
 {
@@ -24,12 +24,17 @@ public class DressTest
         return tGame;
     }
 
+    /// <summary>
+    /// Main → Start: the dress bundles load from StreamingAssets and the dressing room opens behind
+    /// the curtain, with the bride in a random basic outfit (one basic item per category).
+    /// </summary>
     [Fact]
-    public void TheFirstEntryOfADayPresentsAnInvitationOnce()
+    public void StartOpensTheRoomWithABasicOutfitAndTheFirstEntryOfADayPresentsAnInvitationOnce()
     {
         using (GameSession tGame = new GameSession())
         {
             string tPresent = tGame.Run("click Main_Start", "screen");
+            Assert.Contains("InterstitialShow", tPresent);
             Assert.Contains("mask: alpha 0.75 (blocks touches)", tPresent);
             Assert.Contains("label Count \"+1\"", tPresent);
             Assert.Contains("dressup_btn_wedding \"0\"", tPresent);
@@ -40,6 +45,14 @@ public class DressTest
             Assert.DoesNotContain("Count", tClosed);
             Assert.DoesNotContain("mask:", tClosed);
             Assert.Contains("dressup_btn_wedding \"1\"", tClosed);
+            foreach (string tButton in new string[] { "Common_Back", "Dress_Random", "Dress_Store", "Dress_ImagePhoto", "Dress_CameraPhoto" })
+            {
+                Assert.Contains("button " + tButton + " sprite=", tClosed);
+            }
+            Assert.Contains("button category 000 sprite=dressup_btn_faxing", tClosed);
+            // the only basic hair and dress, each with the texture of its model pack
+            Assert.Contains("character: hair_a (hair_01_hair_a_d), dress_a (dress_01_dress_a_d)", tClosed);
+            Assert.Contains("pet: tianshi01_body", tClosed);
             tGame.AssertNoErrors();
 
             tGame.Restart();
