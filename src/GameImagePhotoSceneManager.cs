@@ -2,6 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using SwipeDirection = FingerGestures.SwipeDirection;
 
 public class GameImagePhotoSceneManager : GamePhotoSceneManager
 {
@@ -541,8 +542,8 @@ public class GameImagePhotoSceneManager : GamePhotoSceneManager
 
 		switch(pSwipeGesture.Direction)
 		{
-		case FingerGestures.SwipeDirection.Left:
-		case FingerGestures.SwipeDirection.Right:
+		case SwipeDirection.Left:
+		case SwipeDirection.Right:
 			float	verticity = pSwipeGesture.Velocity;
 			Vector3	screenBackgroundPos = mMainCamera.WorldToScreenPoint(mBackgroundRootTrans.position);
 			// Faster swipes scroll quicker. Velocity/500 is clamped to 1..3, giving 1 to 3
@@ -551,7 +552,7 @@ public class GameImagePhotoSceneManager : GamePhotoSceneManager
 
 			// scroll movement is the half size of the swipe velocity
 			verticity *= 0.5f;
-			if(pSwipeGesture.Direction == FingerGestures.SwipeDirection.Left)
+			if(pSwipeGesture.Direction == SwipeDirection.Left)
 			{
 				verticity = -verticity;
 				--mBackgroundMaxPageCount;

@@ -66,11 +66,11 @@ public class TallenorUIWidget<T> : MonoBehaviour where T : TallenorUIWidgetData
     /// <summary>
     /// Receives NGUI's press message (down, then up) and forwards it to onWidgetPressed.
     /// </summary>
-    protected void OnPress(bool isDown)
+    protected void OnPress(bool pIsDown)
     {
         if (onWidgetPressed != null)
         {
-            onWidgetPressed(this, isDown);
+            onWidgetPressed(this, pIsDown);
         }
     }
     #endregion
