@@ -155,6 +155,7 @@ public class WeddingTest
             tGame.Run("pause");
             tGame.Restart();
             Assert.Contains("dressup_btn_wedding \"0\"", tGame.Run("click Main_Start", "wait 3", "screen"));
+            tGame.AssertNoErrors();
         }
     }
 
