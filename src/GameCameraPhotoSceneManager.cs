@@ -336,9 +336,11 @@ public class GameCameraPhotoSceneManager : GamePhotoSceneManager
     {
       mNextWebCamTexture.Play();
       // Before a camera starts delivering frames the texture reports a tiny placeholder size, so
-      // sizes under 64 mean not ready yet.
-      while (mNextWebCamTexture.width < 64 ||
-          mNextWebCamTexture.height < 64)
+      // sizes under 64 mean not ready yet. A camera that fails to start (no permission, device
+      // busy) stops playing, and the wait ends without its frames.
+      while (mNextWebCamTexture.isPlaying &&
+          (mNextWebCamTexture.width < 64 ||
+          mNextWebCamTexture.height < 64))
       {
         yield return new WaitForEndOfFrame();
       }

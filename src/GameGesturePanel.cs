@@ -36,7 +36,7 @@ public class GameGesturePanel : MonoBehaviour
 	{
 		if (!GestureIconMaps.ContainsKey(pGestureType)) return;
 		// An icon that is already hidden is not laid out again.
-		if (!GestureIconMaps[pGestureType].gameObject.activeInHierarchy) return;
+		if (!GestureIconMaps[pGestureType].gameObject.activeSelf) return;
 
 		GestureIconMaps[pGestureType].gameObject.SetActive(false);
 		ResetGestureIconPositions();
@@ -66,13 +66,14 @@ public class GameGesturePanel : MonoBehaviour
 
 	void ResetGestureIconPositions ()
 	{
-		// Visible icons are laid out from x 0 in array order: with a spacing of 110, the positions
-		// are 0, 110 and 220.
+		// Shown icons are laid out from x 0 in array order: with a spacing of 110, the positions
+		// are 0, 110 and 220. While the panel is inactive they are put there at once.
 		Vector3 iconPos = Vector3.zero;
 		foreach(Transform gestureIconTrans in gestureIconTranses)
 		{
-			if (!gestureIconTrans.gameObject.activeInHierarchy) continue;
-			StartCoroutine(MoveGestureIcon(gestureIconTrans, iconPos));
+			if (!gestureIconTrans.gameObject.activeSelf) continue;
+			if (gameObject.activeInHierarchy) StartCoroutine(MoveGestureIcon(gestureIconTrans, iconPos));
+			else gestureIconTrans.localPosition = iconPos;
 			iconPos.x += gestureIconSpacing;
 		}
 	}

@@ -17,6 +17,7 @@ public class GameImagePhotoSceneManager : GamePhotoSceneManager
 		private UITexture mUiBackground;
 		private LinkedListNode<TallenorAssetRefData> mLinkedAssetDataNode;
 		private bool mIsCleaned;
+		private int mCleanCount;
 
 		public SceneBackground(	UITexture			pUiBackground,
 								LinkedListNode<TallenorAssetRefData> pLinkedAssetDataNode)
@@ -31,6 +32,8 @@ public class GameImagePhotoSceneManager : GamePhotoSceneManager
 
 		public void CleanBackground()
 		{
+			// Counted so that a load still downloading knows it was overtaken.
+			++mCleanCount;
 			// A background whose texture never loaded holds no asset use, so there is nothing to
 			// release.
 			if(mUiBackground.mainTexture == null)
@@ -118,16 +121,16 @@ public class GameImagePhotoSceneManager : GamePhotoSceneManager
 			{
 				yield break;
 			}
+			int cleanCount = mCleanCount;
 
 			// Waiting until asset to be downloaded
 			while(!assetData.IsDownloaded)
 			{
 				yield return (new WaitForEndOfFrame());
 			}
-			// A background recycled while its asset was downloading is marked cleaned, so a stale
-			// load does not overwrite it. SwitchLinkedAssetDataNode clears the flag again before
-			// it starts the new load.
-			if(!mIsCleaned)
+			// A background cleaned or recycled while its asset was downloading takes nothing from
+			// this stale load, which would hold an asset use that nothing releases.
+			if(!mIsCleaned && cleanCount == mCleanCount)
 			{
 				UpdateBackgroundTexture();
 			}

@@ -215,7 +215,8 @@ public class GameMainSceneManager : GameSceneManagerBase
 			mMusicButton.onWidgetPressed -= OnSwitchSpriteButtonPressed;
 			
 			// Sprite buttons.
-			GameUISpriteIDButton[] buttons = mUiRootTrans.GetComponentsInChildren<GameUISpriteIDButton>();
+			// Buttons that InitUI hid are included.
+			GameUISpriteIDButton[] buttons = mUiRootTrans.GetComponentsInChildren<GameUISpriteIDButton>(true);
 			foreach(GameUISpriteIDButton button in buttons)
 			{
 				button.onWidgetClicked -= OnSpriteButtonClicked;

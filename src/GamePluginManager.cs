@@ -116,7 +116,7 @@ public class GamePluginManager : MonoBehaviour
 		//android version >= 4, init Etcetra with richUI
 		int androidVersion = 0;
 		string androidVersionStr = SystemInfo.operatingSystem.Replace("Android OS ",string.Empty);
-		int.TryParse(androidVersionStr.Substring(0,1),out androidVersion);	
+		int.TryParse(androidVersionStr.Split('.', ' ')[0],out androidVersion);	
 		if(androidVersion >= 4) 
 		{
 		#if !UNITY_WEBPLAYER && !UNITY_EDITOR
@@ -299,7 +299,7 @@ public class GamePluginManager : MonoBehaviour
     {
         get
         {
-            return "<a href=\"" + mAppLinkUrl + "\">(" + Localization.Get("txt_app_display_name") + ")<a>";
+            return "<a href=\"" + mAppLinkUrl + "\">(" + Localization.Get("txt_app_display_name") + ")</a>";
         }
     }
 

@@ -62,8 +62,10 @@ public abstract class GameSceneContentInteraction : MonoBehaviour {
 
 	private IEnumerator LaunchInteraction()
 	{
-		// Reset per run so onInteractionFinished reports only this run's interrupt.
+		// Reset per run so onInteractionFinished reports only this run's interrupt, and a request
+		// that the last run never took does not interrupt this one.
 		mIsInterrupted = false;
+		mWantInterrputed = false;
 		mIsProcessing = true;
 		
 		yield return StartCoroutine(ProcessInteraction());

@@ -50,8 +50,8 @@ public class GameSceneContentInteractionPlayRoleAnimation : GameSceneContentInte
 		if (playWithMainCharacter)
 		{
 			Vector3 targetPos = TargetTriggerPosition;
-			// The trigger point's height is added to the character's current height.
-			targetPos.y += targetTrans.position.y;
+			// The character keeps its own height.
+			targetPos.y = targetTrans.position.y;
 			targetTrans.position = targetPos;
 			
 			Vector3 targetEulerAngles = transform.eulerAngles;

@@ -36,9 +36,13 @@ public class GameSceneContentInteractionPresentHiddenDress : GameSceneContentInt
 	void OnDestroy()
 	{
 		// mPopupPanel is only set while ShowPresentPopup runs, so this removes a popup left open
-		// when the object is destroyed partway through.
+		// when the object is destroyed partway through, and lets the mask and later popups go.
 		if (null != mPopupPanel)
 		{
+			GameMainController gameController		= GameMainController.SharedController;
+			gameController.MainScreenMask.onMaskClicked				-= OnPopupOutsideClicked;
+			gameController.MainScreenMask.ColliderEnabled			= false;
+			gameController.ScreenPopupIsShowing 					= false;
 			Destroy(mPopupPanel.gameObject);
 			mPopupPanel														= null;
 		}

@@ -7,7 +7,7 @@ using System.Collections.Generic;
 /// clips, then switches to free walk where taps move the character with a NavMeshAgent and trigger
 /// scene interactions.
 /// </summary>
-[AddComponentMenu("Game/Global/Scene Manager - Main")]
+[AddComponentMenu("Game/Global/Scene Manager - Wedding")]
 public class GameWeddingSceneManager : GameSceneManagerBase
 {
 	/// <summary>
@@ -1343,9 +1343,12 @@ public class GameWeddingSceneManager : GameSceneManagerBase
 		{
 			mHasWaitingContent = false;
 			
-			ProcessSceneHitContent(mExpectedMovePoint, mExpectedInteraction);
-			
+			// Cleared first, as a tap outside an interaction does, so an interaction out of reach
+			// stays expected until the walk reaches it.
+			GameSceneContentInteraction waitingInteraction = mExpectedInteraction;
 			mExpectedInteraction = null;
+			
+			ProcessSceneHitContent(mExpectedMovePoint, waitingInteraction);
 		}
 	}
 

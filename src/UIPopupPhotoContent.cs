@@ -5,6 +5,7 @@ public class UIPopupPhotoContent : MonoBehaviour
 {
 	public GameObject photoBackground										= null;		
 	private UITexture mUITexture											= null;
+	private bool mBackgroundIsGrown											= false;
   
 	public Texture TextureContent
 	{
@@ -54,11 +55,15 @@ public class UIPopupPhotoContent : MonoBehaviour
 		if (null != photoBackground)
 		{
 			UIWidget uiWidget											= photoBackground.GetComponent<UIWidget>();
-			// The background keeps a horizontal margin equal to its vertical one, then grows 30
-			// taller and moves 15 down.
-			uiWidget.width												= mUITexture.width + (uiWidget.height - mUITexture.height);
-			uiWidget.height												+= 30;
-			uiWidget.transform.localPosition							+= 15.0f * Vector3.down;
+			// The background keeps a horizontal margin equal to its vertical one, then, the first
+			// time only, grows 30 taller and moves 15 down.
+			uiWidget.width												= mUITexture.width + (uiWidget.height - (mBackgroundIsGrown ? 30 : 0) - mUITexture.height);
+			if (false == mBackgroundIsGrown)
+			{
+				uiWidget.height											+= 30;
+				uiWidget.transform.localPosition						+= 15.0f * Vector3.down;
+				mBackgroundIsGrown										= true;
+			}
 		}
 	}
 }

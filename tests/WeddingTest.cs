@@ -254,8 +254,8 @@ public class WeddingTest
     {
         using (GameSession tGame = FreeWalkInFurnishedChurch())
         {
-            // the bride stops as she enters the area, then stands on its spot facing its way
-            tGame.Run("tap 165 198");
+            // walked into the area, the bride stands on its spot at her own height, facing its way
+            tGame.Run("tap 186 72", "tap 481 271");
             string tBlessing = tGame.Screen();
             Assert.Contains("stage: bride at (6.0, 0.0, 0.0)", tBlessing);
             Assert.Contains("stage role Player plays daiji_01", tBlessing);
@@ -267,6 +267,10 @@ public class WeddingTest
             Assert.Contains("stage role wedding_role_pastor plays daiji,", tInterrupted);
             Assert.Contains("stage: bride at (9.0, 0.0, 3.0)", tInterrupted);
             Assert.Contains("stage role Player plays zoulu_daiji", tInterrupted);
+
+            // a tap meanwhile on an interaction out of reach is walked to and played
+            tGame.Run("tap 594 311", "tap 616 340");
+            Assert.Contains("stage effect particle_system_wedding_celebration_01", tGame.Screen());
             tGame.AssertNoErrors();
         }
     }
@@ -321,7 +325,8 @@ public class WeddingTest
     /// <summary>
     /// Run in the game: the church level, when it loads, holds besides its ground the camera's
     /// paths for the first clip, a wall (layer 12) behind the camera's free-walk start and an
-    /// interaction at each side of the bride, as a level would.
+    /// interaction at each side of the bride, as a level would. The blessing's point is half a unit
+    /// above the floor.
     /// </summary>
     private static void FurnishChurch()
     {
@@ -344,6 +349,7 @@ public class WeddingTest
             tBlessing.roleAnimName = "hunli";
             tBlessing.playWithMainCharacter = true;
             tBlessing.mainCharacterAnimName = "daiji_01";
+            tBlessing.triggerArea.transform.localPosition = new Vector3(0f, 0.5f, 0f);
 
             Interaction<GameSceneContentInteractionPlayAudio>(tEnvironment, "Song", new Vector3(-6f, 0f, 0f)).audioClipResourceName = "3.4";
 

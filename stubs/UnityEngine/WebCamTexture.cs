@@ -18,6 +18,7 @@ namespace UnityEngine
 
         private readonly int mRequestedWidth;
         private readonly int mRequestedHeight;
+        private bool mIsPlaying;
 
         public WebCamTexture(string pDeviceName, int pRequestedWidth, int pRequestedHeight, int pRequestedFPS)
         {
@@ -33,9 +34,15 @@ namespace UnityEngine
             get { return (WebCamDevice[])sDevices.Clone(); }
         }
 
+        public bool isPlaying
+        {
+            get { return mIsPlaying; }
+        }
+
         /// <summary>Starts the camera; its frames have the requested size (640 x 480 if none).</summary>
         public void Play()
         {
+            mIsPlaying = true;
             m_Width = mRequestedWidth > 0 ? mRequestedWidth : 640;
             m_Height = mRequestedHeight > 0 ? mRequestedHeight : 480;
         }
@@ -43,10 +50,12 @@ namespace UnityEngine
         /// <summary>No frame comes while paused or stopped; the last one, blank, stays.</summary>
         public void Pause()
         {
+            mIsPlaying = false;
         }
 
         public void Stop()
         {
+            mIsPlaying = false;
         }
     }
 
