@@ -477,11 +477,10 @@ public class TallenorDressAssetManager
         // detail data
 
         TallenorDressStyleItemInfo itemInfo = (TallenorDressStyleItemInfo)(pItemData.itemInfo);
-        // Returns 0.1 while the model pack itself is still missing. This is the same value as
-        // "pack ready, nothing loaded yet", so callers cannot tell those two states apart.
+        // Nothing counts while the model pack itself is still missing.
         if (!ModelPackDataIsReady(itemInfo.modelPack))
         {
-            return 0.1f;
+            return 0.0f;
         }
 
         // The resolved pack and model item are cached on the item data, so the linear searches
@@ -522,9 +521,9 @@ public class TallenorDressAssetManager
                     loadedTexturesCount += 1;
                 }
             }
-            // Multiplying 0.6 by the integer count first keeps the division in float. If there are
-            // no textures, 0 / 0 makes progress NaN.
-            progress += 0.6f * loadedTexturesCount / textureNames.Count;
+            // Multiplying 0.6 by the integer count first keeps the division in float. With no
+            // textures the whole stage is done.
+            progress += (textureNames.Count > 0) ? 0.6f * loadedTexturesCount / textureNames.Count : 0.6f;
             if (loadedTexturesCount < textureNames.Count)
             {
                 return progress;
@@ -822,9 +821,8 @@ public class TallenorDressAssetManager
         }
         else if (pStylePackInfo.itemNewFlags.Length < flagsLen)
         {
-            // Growing the array starts a new zeroed array, so any flags already set in the shorter
-            // array are dropped.
-            pStylePackInfo.itemNewFlags = new byte[flagsLen];
+            // Growing the array keeps the flags already set in the shorter one.
+            Array.Resize(ref pStylePackInfo.itemNewFlags, flagsLen);
         }
         foreach (TallenorDressStyleItemInfo itemInfo in pStylePackInfo.items)
         {

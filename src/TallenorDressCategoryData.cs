@@ -21,8 +21,8 @@ public abstract class TallenorDressCategoryData
 
     public override string ToString()
     {
-        // Throws if uiItemData is null, although ShouldShowInPanel allows null.
-        return "[" + this.GetType() + "]: ui item data: {" + uiItemData.ToString() + "}\n";
+        // uiItemData may be null, as ShouldShowInPanel allows.
+        return "[" + this.GetType() + "]: ui item data: {" + uiItemData + "}\n";
     }
 }
 

@@ -701,6 +701,8 @@ public class TallenorDressController : MonoBehaviour
 			// The old material is released before the new one is taken, so a shared shader keeps
 			// its count in balance.
 			bundleData.UnuseMaterial(materialInfo.shaderName);
+			// The material made for the old skin goes with it.
+			Destroy(itemData.linkedModelRenderer.material);
 			itemData.linkedModelRenderer.material = StyleItemGenerateMaterial(materialInfo, mWillSwitchedSkinName, bundleData);
 			List<string> usedTexNames = mAssetManager.StyleItemMaterialTextureNames(itemData.linkedModelItemInfo.materialInfo, willChangeSkinName);				
 			foreach (string texName in usedTexNames)
@@ -919,7 +921,7 @@ public class TallenorDressController : MonoBehaviour
 		if (!pIsShowed)
 		{
 			mCharacterSuitEffect.Stop();
-            mCharacterSuitEffectId = -1;
+            ++mCharacterSuitEffectId;
             if (mCharacterSuitEffect.audio != null)
             {
                 mCharacterSuitEffect.audio.Stop();

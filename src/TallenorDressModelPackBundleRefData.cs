@@ -24,8 +24,8 @@ public class TallenorDressModelPackBundleRefData : TallenorAssetBundleRefData {
 
     protected override bool HasUsingDatas {
         get {
-            // Loaded pack info alone counts as in use; the per-asset maps are checked only after
-            // the info is gone.
+            // Loaded pack info counts as in use; CleanUnusedDatas lets it go once all the pack's
+            // assets are cleaned.
             if (mInfo != null) {
                 return true;
             }
@@ -88,6 +88,9 @@ public class TallenorDressModelPackBundleRefData : TallenorAssetBundleRefData {
                 mLoadedTextureBundleDatas.Clear();
                 mLoadedTextureBundleDatas = null;
             }
+        }
+        if (mLoadedModelBundleDatas == null && mLoadedMaterialBundleDatas == null && mLoadedTextureBundleDatas == null) {
+            mInfo = null;
         }
         // Runs after the asset maps so that the base class cleans last.
         base.CleanUnusedDatas();

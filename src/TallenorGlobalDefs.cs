@@ -66,13 +66,14 @@ public class TallenorGlobalDefs
     }
 
     /// <summary>
-    /// Returns the first collider hit within the camera's culling mask, or null if nothing is hit.
+    /// Returns the first collider hit within both the camera's culling mask and layerMask, or null
+    /// if nothing is hit.
     /// </summary>
     public static GameObject PickObject( Camera pCamera, Vector2 pScreenPos, int layerMask = -5 )
     {
         Ray pScreenRay = pCamera.ScreenPointToRay(pScreenPos);
         RaycastHit hit;
-        if (Physics.Raycast(pScreenRay, out hit, Mathf.Infinity, pCamera.cullingMask))
+        if (Physics.Raycast(pScreenRay, out hit, Mathf.Infinity, pCamera.cullingMask & layerMask))
         {
             return hit.collider.gameObject;
         }
@@ -97,7 +98,7 @@ public class TallenorGlobalDefs
     {
         Ray pScreenRay = pCamera.ViewportPointToRay(pViewportPos);
         RaycastHit hit;
-        if (Physics.Raycast(pScreenRay, out hit, Mathf.Infinity, pCamera.cullingMask))
+        if (Physics.Raycast(pScreenRay, out hit, Mathf.Infinity, pCamera.cullingMask & layerMask))
         {
             return hit.collider.gameObject;
         }

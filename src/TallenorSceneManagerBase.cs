@@ -197,17 +197,17 @@ public class TallenorSceneManagerBase : MonoBehaviour
 			// start transtition if it has valid status
 			if (ContainElementCategory(mHidedSceneElementTypes, SceneElementType.Background))
 			{
-				RemoveElementCategory(mHidedSceneElementTypes, SceneElementType.Background);
+				RemoveElementCategory(ref mHidedSceneElementTypes, SceneElementType.Background);
 				StartCoroutine(BackgroundTransition(true));
 			}
 			if (ContainElementCategory(mHidedSceneElementTypes, SceneElementType.Content))
 			{
-				RemoveElementCategory(mHidedSceneElementTypes, SceneElementType.Content);
+				RemoveElementCategory(ref mHidedSceneElementTypes, SceneElementType.Content);
 				StartCoroutine(ContentTransition(true));
 			}
 			if (ContainElementCategory(mHidedSceneElementTypes, SceneElementType.UI))
 			{
-				RemoveElementCategory(mHidedSceneElementTypes, SceneElementType.UI);
+				RemoveElementCategory(ref mHidedSceneElementTypes, SceneElementType.UI);
 				StartCoroutine(UITransition(true));
 			}
 
@@ -241,18 +241,18 @@ public class TallenorSceneManagerBase : MonoBehaviour
 			{
 				if (ContainElementCategory(mShowedSceneElementTypes, SceneElementType.Background))
 				{
-					RemoveElementCategory(mShowedSceneElementTypes, SceneElementType.Background);
+					RemoveElementCategory(ref mShowedSceneElementTypes, SceneElementType.Background);
 					StartCoroutine(BackgroundTransition(false));
 				}
 				if (ContainElementCategory(mShowedSceneElementTypes, SceneElementType.Content))
 				{
-					RemoveElementCategory(mShowedSceneElementTypes, SceneElementType.Content);
+					RemoveElementCategory(ref mShowedSceneElementTypes, SceneElementType.Content);
 					StartCoroutine(ContentTransition(false));
 				}
 			}
 			if (ContainElementCategory(mShowedSceneElementTypes, SceneElementType.UI))
 			{
-				RemoveElementCategory(mShowedSceneElementTypes, SceneElementType.UI);
+				RemoveElementCategory(ref mShowedSceneElementTypes, SceneElementType.UI);
 				StartCoroutine(UITransition(false));
 			}
 
@@ -283,6 +283,7 @@ public class TallenorSceneManagerBase : MonoBehaviour
 		{
 			Debug.LogError(GetType() + "("+name+")->Init: I need a Main Controller!!");
 			Destroy(this);
+			return;
 		}
 		InitSceneElementTypes();
 		InitSceneGestures();
@@ -294,9 +295,14 @@ public class TallenorSceneManagerBase : MonoBehaviour
 	/// </summary>
 	protected virtual void Clean ()
 	{
-		// When the object is destroyed before a normal exit, retention is cleared so that the
-		// background and content are cleaned too.
-		if (SceneStatus.SceneEnd != mSceneStatus)
+		// Destroyed in play, the scene's gesture handlers go with it.
+		if (SceneStatus.ScenePlay == mSceneStatus)
+		{
+			UnregisterTouchEvents();
+		}
+		// When the object is destroyed after InitScene but before a normal exit, retention is
+		// cleared so that the background and content are cleaned too.
+		if (SceneStatus.SceneEnter <= mSceneStatus && SceneStatus.SceneEnd != mSceneStatus)
 		{
 			IsSceneRetained = false;
 			CleanScene();
@@ -313,7 +319,7 @@ public class TallenorSceneManagerBase : MonoBehaviour
 		// its parts.
 		return ((pTypes & pSpecialCategory) == pSpecialCategory);
 	}
-	protected void RemoveElementCategory(SceneElementType pTypes, SceneElementType pSpecialCategory)
+	protected void RemoveElementCategory(ref SceneElementType pTypes, SceneElementType pSpecialCategory)
 	{
 		pTypes &= (~pSpecialCategory);
 	}
@@ -505,7 +511,7 @@ public class TallenorSceneManagerBase : MonoBehaviour
 			Destroy(mUiRootTrans.gameObject);
 			mUiRootTrans = null;
 		}
-		RemoveElementCategory(mOwnedSceneElementTypes, SceneElementType.UI);
+		RemoveElementCategory(ref mOwnedSceneElementTypes, SceneElementType.UI);
 	}
 	
 	/// <summary>
@@ -534,7 +540,7 @@ public class TallenorSceneManagerBase : MonoBehaviour
 	/// </summary>
 	protected virtual void CleanContent ()
 	{
-		RemoveElementCategory(mOwnedSceneElementTypes, SceneElementType.Content);
+		RemoveElementCategory(ref mOwnedSceneElementTypes, SceneElementType.Content);
 	}
 
 	/// <summary>
@@ -568,7 +574,7 @@ public class TallenorSceneManagerBase : MonoBehaviour
 	protected virtual void CleanBackground ()
 	{
 		if (null != mBackgroundRootTrans) mBackgroundRootTrans.collider.enabled = false;
-		RemoveElementCategory(mOwnedSceneElementTypes, SceneElementType.Background);
+		RemoveElementCategory(ref mOwnedSceneElementTypes, SceneElementType.Background);
 	}
 
 	/// <summary>

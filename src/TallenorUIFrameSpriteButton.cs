@@ -71,7 +71,7 @@ public class TallenorUIFrameSpriteButton : TallenorUIWidget<TallenorUISpriteButt
             if (frameTarget != null)
             {
                 frameTarget.depth = value;
-                target.depth = value + 1;
+                if (target != null) target.depth = value + 1;
             }
         }
     }
@@ -120,7 +120,7 @@ public class TallenorUIFrameSpriteButton : TallenorUIWidget<TallenorUISpriteButt
         mScale = transform.localScale;
 
         frameTarget.MakePixelPerfect();
-        target.MakePixelPerfect();
+        if (target != null) target.MakePixelPerfect();
     }
 }
 [System.Serializable]

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-[AddComponentMenu("Tallenor Common/Global Common/UI/Sprite Button")]
+[AddComponentMenu("Tallenor Common/Global Common/UI/Sprite Button (String ID)")]
 public class TallenorUISpriteButtonWithStringID : TallenorUISpriteButton, ITallenorUIStringIdentifier
 {
     public string stringId;

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-[AddComponentMenu("Tallenor Common/Global Common/UI/Sprite Button")]
+[AddComponentMenu("Tallenor Common/Global Common/UI/Sprite Button - Switch (String ID)")]
 public class TallenorUISwitchSpriteButtonWithStringID : TallenorUISwitchSpriteButton, ITallenorUIStringIdentifier
 {
     public string stringId;

@@ -115,8 +115,11 @@ public class DressTest
             string tSuit = tGame.Screen();
             Assert.Contains("character: hair_b (hair_01_hair_b_d), dress_b (dress_01_dress_b_d)\n", tSuit);
             Assert.Contains("effects: suit on", tSuit);
+            // taken off and put on again within its ten seconds, the suit's new effect runs its own time
+            Assert.Contains("effects: suit off", tGame.Run("click " + Hair, "click " + HairB, "screen"));
+            Assert.Contains("effects: suit on", tGame.Run("click " + HairB, "wait 5", "screen"));
             // still worn after going back to the main menu and in again
-            Assert.Contains("character: hair_b (hair_01_hair_b_d), dress_b (dress_01_dress_b_d)\n", tGame.Run("click Common_Back", "click Main_Start", "wait 1", "screen"));
+            Assert.Contains("character: dress_b (dress_01_dress_b_d), hair_b (hair_01_hair_b_d)\n", tGame.Run("click Common_Back", "click Main_Start", "wait 1", "screen"));
             tGame.AssertNoErrors();
         }
     }
