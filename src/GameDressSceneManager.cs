@@ -131,13 +131,13 @@ public class GameDressSceneManager : GameSceneManagerBase
 
         // Screen Y of the background's top and bottom edges at start. FitToBackgroundEdges later
         // keeps panned or zoomed content from exposing space beyond these edges.
-        float pyLen = (mBackgroundTrans.localScale.y * mBackground.height) / 2.0f;
+        float halfHeight = (mBackgroundTrans.localScale.y * mBackground.height) / 2.0f;
         Vector3 upEdge = mBackgroundTrans.localPosition;
-        upEdge.y += pyLen;
+        upEdge.y += halfHeight;
         upEdge = mBackgroundRootTrans.TransformPoint(upEdge);
         mBackgroundUpperEdgeScreenPosY = mMainCamera.WorldToScreenPoint(upEdge).y;
         Vector3 downEdge = mBackgroundTrans.localPosition;
-        downEdge.y -= pyLen;
+        downEdge.y -= halfHeight;
         downEdge = mBackgroundRootTrans.TransformPoint(downEdge);
         mBackgroundLowerEdgeScreenPosY = mMainCamera.WorldToScreenPoint(downEdge).y;
     }
@@ -209,12 +209,12 @@ public class GameDressSceneManager : GameSceneManagerBase
         }
 
         GameObject uiDressCategoryPanelObject = GameObject.FindGameObjectWithTag("UIPanel_DressCategory");
-        mUiDressCategoryPanel = (UIDressPanel)uiDressCategoryPanelObject.GetComponent<UIDressPanel>();
+        mUiDressCategoryPanel = uiDressCategoryPanelObject.GetComponent<UIDressPanel>();
         // Category items are built once here and torn down in CleanUI.
         SwitchUiDressCategoryItems(mUiDressCategoryPanel, mDressAssetManager.DressCategoryDatas);
 
         GameObject uiDressIconPanelObject = GameObject.FindGameObjectWithTag("UIPanel_DressIcon");
-        mUiDressIconPanel = (UIDressPanel)uiDressIconPanelObject.GetComponent<UIDressPanel>();
+        mUiDressIconPanel = uiDressIconPanelObject.GetComponent<UIDressPanel>();
         mUiDressIconPanel.onDressPanelAppeared += OnDressIconPanelAppeared;
         mUiDressIconPanel.onDressPanelDisappeared += OnDressIconPanelDisappeared;
         // The icon panel pushes the content sideways only, never vertically, when it appears.
@@ -566,7 +566,6 @@ public class GameDressSceneManager : GameSceneManagerBase
                 mGameMainController.RequestCleanAssets();
                 mPlayStatus = PlayStatus.DressPlay;
                 ResetDressIconPanelIdleTime(true);
-                mPlayStatus = PlayStatus.DressPlay;
                 break;
         }
     }
@@ -741,7 +740,6 @@ public class GameDressSceneManager : GameSceneManagerBase
                     itemWidget.onWidgetClicked += OnDressIconItemClicked;
                     itemWidget.onWidgetPressed += OnDressIconItemPressed;
                     itemWidget.ItemData = itemData;
-                    itemWidget.ItemData.linkedUiIconItem = itemWidget;
                     itemWidget.Selected = mDressController.StyleItemIsSkinned(eachKeyPair.Key);
                     item.name = eachKeyPair.Key;
                     itemWidget.Depth = depth;
@@ -1015,9 +1013,9 @@ public class GameDressSceneManager : GameSceneManagerBase
     {
         if (mBackgroundTrans == null || mContentRootTrans == null) return;
 
-        float pyLen = (mBackgroundTrans.localScale.y * mBackground.height) / 2.0f;
+        float halfHeight = (mBackgroundTrans.localScale.y * mBackground.height) / 2.0f;
         Vector3 upEdge = mBackgroundTrans.localPosition;
-        upEdge.y += pyLen;
+        upEdge.y += halfHeight;
         upEdge = mBackgroundRootTrans.TransformPoint(upEdge);
         Vector3 upEdgeScreenPos = mMainCamera.WorldToScreenPoint(upEdge);
         if (upEdgeScreenPos.y < mBackgroundUpperEdgeScreenPosY)
@@ -1034,7 +1032,7 @@ public class GameDressSceneManager : GameSceneManagerBase
         else
         {
             Vector3 downEdge = mBackgroundTrans.localPosition;
-            downEdge.y -= pyLen;
+            downEdge.y -= halfHeight;
             downEdge = mBackgroundRootTrans.TransformPoint(downEdge);
             Vector3 downEdgeScreenPos = mMainCamera.WorldToScreenPoint(downEdge);
             if (downEdgeScreenPos.y > mBackgroundLowerEdgeScreenPosY)
@@ -1187,11 +1185,11 @@ public class GameDressSceneManager : GameSceneManagerBase
             case ContinuousGesturePhase.Updated:
                 // Each update scales by 1 + delta * 0.008, clamped to 1..2.5. For example, at 1.5
                 // with a delta of 50 the scale becomes 1.5 * 1.4 = 2.1.
-                float mScale = Mathf.Clamp(mContentRootTrans.localScale.x * (1.0f + pPinchGesture.Delta * 0.008f), 1.0f, 2.5f);
+                float newScale = Mathf.Clamp(mContentRootTrans.localScale.x * (1.0f + pPinchGesture.Delta * 0.008f), 1.0f, 2.5f);
                 // The grab offset scales with the content, so the pinch point stays under the
                 // fingers.
-                mHitPointOffset *= mScale / mContentRootTrans.localScale.x;
-                mContentRootTrans.localScale = Vector3.one * mScale;
+                mHitPointOffset *= newScale / mContentRootTrans.localScale.x;
+                mContentRootTrans.localScale = Vector3.one * newScale;
 
                 // At minimum scale the content snaps back to its original y and z, because panning
                 // is only meant for the zoomed view.
