@@ -157,7 +157,7 @@ public class GameImagePhotoSceneManager : GamePhotoSceneManager
 			if(textureObject != null &&
 			   mUiBackground != null)
 			{
-				mUiBackground.mainTexture = (Texture)textureObject;
+				mUiBackground.mainTexture = textureObject;
 				mUiBackground.name = textureObject.name;
 				TallenorGlobalDefs.NormalizeUITextureUVRect(mUiBackground, false);
 			}
@@ -418,12 +418,12 @@ public class GameImagePhotoSceneManager : GamePhotoSceneManager
 			Vector2	viewPos = Vector2.zero;
 			if(mUiDressHudPhotoAlbumButton != null)
 			{
-				Camera	huCamera = NGUITools.FindCameraForLayer(mUiDressHudPhotoAlbumButton.gameObject.layer);
-				if(huCamera != null)
+				Camera	hudCamera = NGUITools.FindCameraForLayer(mUiDressHudPhotoAlbumButton.gameObject.layer);
+				if(hudCamera != null)
 				{
 					// The button's screen position is passed to the picker, for use where the
 					// picker is anchored to its source button.
-					viewPos = huCamera.WorldToScreenPoint(mUiDressHudPhotoAlbumButton.transform.position);
+					viewPos = hudCamera.WorldToScreenPoint(mUiDressHudPhotoAlbumButton.transform.position);
 				}
 			}
 			StartCoroutine(GamePluginManager.ShareManager.PhotoAlbumPickImage(viewPos, BackgroundPickedFromPhotoAlbum));
@@ -499,14 +499,14 @@ public class GameImagePhotoSceneManager : GamePhotoSceneManager
 			mHitPointPos.z = 0;
 			break;
 		case ContinuousGesturePhase.Updated:
-			Vector3	deltaPos = mBackgroundRootTrans.InverseTransformPoint(TallenorGlobalDefs.GetWorldPos(mMainCamera, pDragGesture.Position, mBackgroundRootTrans.position.z));
-			deltaPos.z = 0;
+			Vector3	hitPointPos = mBackgroundRootTrans.InverseTransformPoint(TallenorGlobalDefs.GetWorldPos(mMainCamera, pDragGesture.Position, mBackgroundRootTrans.position.z));
+			hitPointPos.z = 0;
 			// Vertical movement is ignored. The y value is pinned so only x offset moves the
 			// backgrounds.
-			deltaPos.y = mHitPointPos.y;
-			mHitPointOffset = deltaPos - mHitPointPos;
+			hitPointPos.y = mHitPointPos.y;
+			mHitPointOffset = hitPointPos - mHitPointPos;
 			mBackgroundScrollDistance += mHitPointOffset.x;
-			mHitPointPos = deltaPos;
+			mHitPointPos = hitPointPos;
 
 			// Update background position
 			MoveBackground(mHitPointOffset);
@@ -547,24 +547,24 @@ public class GameImagePhotoSceneManager : GamePhotoSceneManager
 		{
 		case SwipeDirection.Left:
 		case SwipeDirection.Right:
-			float	verticity = pSwipeGesture.Velocity;
+			float	velocity = pSwipeGesture.Velocity;
 			Vector3	screenBackgroundPos = mMainCamera.WorldToScreenPoint(mBackgroundRootTrans.position);
 			// Faster swipes scroll quicker. Velocity/500 is clamped to 1..3, giving 1 to 3
 			// seconds. Example: velocity 1000 gives 4 - 2 = 2 s.
-			mBackgroundScrollTotalTime = 4.0f - Mathf.Clamp(verticity / 500.0f, 1.0f, 3.0f);
+			mBackgroundScrollTotalTime = 4.0f - Mathf.Clamp(velocity / 500.0f, 1.0f, 3.0f);
 
 			// scroll movement is the half size of the swipe velocity
-			verticity *= 0.5f;
+			velocity *= 0.5f;
 			if(pSwipeGesture.Direction == SwipeDirection.Left)
 			{
-				verticity = -verticity;
+				velocity = -velocity;
 				--mBackgroundMaxPageCount;
 			}
 			else
 			{
 				++mBackgroundMaxPageCount;
 			}
-			screenBackgroundPos.x += verticity;
+			screenBackgroundPos.x += velocity;
 			Vector3	worldBackgroundPos = TallenorGlobalDefs.GetWorldPos(mMainCamera, screenBackgroundPos, mBackgroundRootTrans.position.z);
 			float	localBackgroundPosX = mBackgroundRootTrans.InverseTransformPoint(worldBackgroundPos).x;
 			localBackgroundPosX += mBackgroundScrollDistance;

@@ -82,8 +82,8 @@ public class GameMainSceneManager : GameSceneManagerBase
 		
 		// Others.
 		mMusicButton = mUiRootTrans.GetComponentInChildren<GameUISwitchSpriteIDButton>();
-		// The music button is also a sprite button subclass only if it derives from one; it gets
-		// its own switch handlers here.
+		// The music button is a switch button, not a GameUISpriteIDButton, so it gets its own
+		// switch handlers here.
 		mMusicButton.onWidgetClicked += OnSwitchSpriteButtonClicked;
 		mMusicButton.onWidgetPressed += OnSwitchSpriteButtonPressed;
 		
@@ -319,8 +319,8 @@ public class GameMainSceneManager : GameSceneManagerBase
 			return;
 		}
 		
-		GameUISwitchSpriteIDButton pIDButton = (GameUISwitchSpriteIDButton)pButton;
-		GameButtonId buttonId = pIDButton.buttonId;
+		GameUISwitchSpriteIDButton idButton = (GameUISwitchSpriteIDButton)pButton;
+		GameButtonId buttonId = idButton.buttonId;
 		switch (buttonId)
 		{
 		case GameButtonId.Main_Music:
@@ -355,8 +355,8 @@ public class GameMainSceneManager : GameSceneManagerBase
 			return;
 		}
 
-		GameUISpriteIDButton pIDButton = (GameUISpriteIDButton)pButton;
-		GameButtonId buttonId = pIDButton.buttonId;
+		GameUISpriteIDButton idButton = (GameUISpriteIDButton)pButton;
+		GameButtonId buttonId = idButton.buttonId;
 		switch (buttonId)
 		{
 		case GameButtonId.Main_Start:

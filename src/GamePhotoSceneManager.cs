@@ -560,10 +560,10 @@ public abstract class GamePhotoSceneManager : GameSceneManagerBase
 				{
 					break;
 				}
-				GameObject prefabObj = Instantiate(Resources.Load(screenshotCaptureObjectPrefabName)) as GameObject;
-				if (prefabObj != null)
+				GameObject captureObj = Instantiate(Resources.Load(screenshotCaptureObjectPrefabName)) as GameObject;
+				if (captureObj != null)
 				{
-					mGameScreenshotCapture = prefabObj.GetComponent<GameScreenshotCapture>();
+					mGameScreenshotCapture = captureObj.GetComponent<GameScreenshotCapture>();
 					mGameScreenshotCapture.onScreenshotProcessFinished += OnScreenshotProcessFinished;
 					
 					// Setting this flag blocks scene touches, HUD buttons and Back until
