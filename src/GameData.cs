@@ -618,8 +618,8 @@ public class GameData
 
         // ceremony
         // huanliqian 
-        List<TallenorSceneRoleAnimFlowClipInfo[]> tmpFlowClipsFor_hunliqian_hunlihou = new List<TallenorSceneRoleAnimFlowClipInfo[]>();
-        tmpFlowClipsFor_hunliqian_hunlihou.Add(new TallenorSceneRoleAnimFlowClipInfo[]
+        List<TallenorSceneRoleAnimFlowClipInfo[]> tmpFlowClipsFor_jiezhiqian_hunlihou = new List<TallenorSceneRoleAnimFlowClipInfo[]>();
+        tmpFlowClipsFor_jiezhiqian_hunlihou.Add(new TallenorSceneRoleAnimFlowClipInfo[]
             {
                 new TallenorSceneRoleAnimFlowClipInfo(
                     clipInfos: new TallenorSceneRoleAnimClipInfo[] 
@@ -667,10 +667,10 @@ public class GameData
                     },
                     cameraFollowInfos: new TallenorSceneRoleAnimFlowFollowInfoBase[] {new TallenorSceneRoleAnimFlowFollowInfoByPath("camera_motion_hunlihou3", iTween.EaseType.linear)})
             });
-        mWeddingFlowInfos.Add(GameWeddingFlowClipType.HunLiHou_JieZhiQian, tmpFlowClipsFor_hunliqian_hunlihou);
-        // jiezhiqian
-        List<TallenorSceneRoleAnimFlowClipInfo[]> tmpFlowClipsFor_jiezhiqian_hunlihou = new List<TallenorSceneRoleAnimFlowClipInfo[]>();
-        tmpFlowClipsFor_jiezhiqian_hunlihou.Add(new TallenorSceneRoleAnimFlowClipInfo[]
+        mWeddingFlowInfos.Add(GameWeddingFlowClipType.HunLiHou_JieZhiQian, tmpFlowClipsFor_jiezhiqian_hunlihou);
+        // jiezhihou
+        List<TallenorSceneRoleAnimFlowClipInfo[]> tmpFlowClipsFor_jiezhihou_hunlihou = new List<TallenorSceneRoleAnimFlowClipInfo[]>();
+        tmpFlowClipsFor_jiezhihou_hunlihou.Add(new TallenorSceneRoleAnimFlowClipInfo[]
             {
                 new TallenorSceneRoleAnimFlowClipInfo(
                     clipInfos: new TallenorSceneRoleAnimClipInfo[] 
@@ -700,7 +700,7 @@ public class GameData
                     },
                     cameraFollowInfos: new TallenorSceneRoleAnimFlowFollowInfoBase[] {new TallenorSceneRoleAnimFlowFollowInfoByPath("camera_motion_hunlihou5", iTween.EaseType.linear)})
             });
-        mWeddingFlowInfos.Add(GameWeddingFlowClipType.HunLiHou_JieZhiHou, tmpFlowClipsFor_jiezhiqian_hunlihou);
+        mWeddingFlowInfos.Add(GameWeddingFlowClipType.HunLiHou_JieZhiHou, tmpFlowClipsFor_jiezhihou_hunlihou);
         // huishou
         List<TallenorSceneRoleAnimFlowClipInfo[]> tmpFlowClipsFor_huishou_hunlihou = new List<TallenorSceneRoleAnimFlowClipInfo[]>();
         tmpFlowClipsFor_huishou_hunlihou.Add(new TallenorSceneRoleAnimFlowClipInfo[]

@@ -266,9 +266,9 @@ public class GameWeddingSceneManager : GameSceneManagerBase
 	public GameObject[] roleObjectPrefabs;
 	private Dictionary<GameWeddingContentType, GameObject> mRoleObjects;
 	private GameObject mRoleRingObj;
-	private Transform mRoleFollowMainCharacterHandLeftRoneTrans;
-	private Transform mRoleFollowMainCharacterHandRightRoneTrans;
-	private Transform mRoleFollowBridegroomRoneTrans;
+	private Transform mRoleFollowMainCharacterHandLeftBoneTrans;
+	private Transform mRoleFollowMainCharacterHandRightBoneTrans;
+	private Transform mRoleFollowBridegroomBoneTrans;
 	
 	private void InitWeddingRoles()
 	{
@@ -306,18 +306,18 @@ public class GameWeddingSceneManager : GameSceneManagerBase
 		{
 			// The left bone must come first in traversal order: the right bone is only looked for
 			// after the left one is found, and the loop stops once both are set.
-			if(mRoleFollowMainCharacterHandLeftRoneTrans == null)
+			if(mRoleFollowMainCharacterHandLeftBoneTrans == null)
 			{
 				if(t.name == roleFollowMainCharacterHandLeftBoneName)
 				{
-					mRoleFollowMainCharacterHandLeftRoneTrans = t;
+					mRoleFollowMainCharacterHandLeftBoneTrans = t;
 				}
 			}
-			else if(mRoleFollowMainCharacterHandRightRoneTrans == null)
+			else if(mRoleFollowMainCharacterHandRightBoneTrans == null)
 			{
 				if(t.name == roleFollowMainCharacterHandRightBoneName)
 				{
-					mRoleFollowMainCharacterHandRightRoneTrans = t;
+					mRoleFollowMainCharacterHandRightBoneTrans = t;
 				}
 			}
 			else
@@ -334,7 +334,7 @@ public class GameWeddingSceneManager : GameSceneManagerBase
 		{
 			if(t.name == roleFollowBridegroomBoneName)
 			{
-				mRoleFollowBridegroomRoneTrans = t;
+				mRoleFollowBridegroomBoneTrans = t;
 				break;
 			}
 		}
@@ -760,7 +760,6 @@ public class GameWeddingSceneManager : GameSceneManagerBase
 		{
 			mReplayPanel.Disappear();
 			
-			isFading = true;
 			// The rest of the switch runs while the screen is fully white, hiding the reset of the
 			// character and camera.
 			yield return StartCoroutine(mGameMainController.MainScreenMask.FadeMask(Color.white, 1f));
@@ -977,7 +976,6 @@ public class GameWeddingSceneManager : GameSceneManagerBase
 		
 		if(isFading)
 		{
-			isFading = true;
 			yield return StartCoroutine(mGameMainController.MainScreenMask.FadeMask(Color.white, 1f));
 			
 			mAnimFlowController.AnimFlowStop();
@@ -1080,13 +1078,13 @@ public class GameWeddingSceneManager : GameSceneManagerBase
 			switch (rolePackInfo.SceneIdleFollowType)
 			{
 			case GameWeddingContentIdleFollowType.MainCharacter_HandLeft:
-				roleObj.transform.parent = mRoleFollowMainCharacterHandLeftRoneTrans;
+				roleObj.transform.parent = mRoleFollowMainCharacterHandLeftBoneTrans;
 				break;
 			case GameWeddingContentIdleFollowType.MainCharacter_HandRight:
-				roleObj.transform.parent = mRoleFollowMainCharacterHandRightRoneTrans;
+				roleObj.transform.parent = mRoleFollowMainCharacterHandRightBoneTrans;
 				break;
 			case GameWeddingContentIdleFollowType.Bridegroom:
-				roleObj.transform.parent = mRoleFollowBridegroomRoneTrans;
+				roleObj.transform.parent = mRoleFollowBridegroomBoneTrans;
 				break;
 			}
 		}
@@ -1109,7 +1107,7 @@ public class GameWeddingSceneManager : GameSceneManagerBase
 				roleObj.transform.localEulerAngles = rolePackInfo.SceneIdleEulerAngles;
 				roleObj.transform.parent = mContentRootTrans;
 				
-				roleObj.layer = 0x0D;
+				roleObj.layer = 13;
 				
 				TallenorRoleIdleAnimationPlayer idlePlayer = roleObj.GetComponent<TallenorRoleIdleAnimationPlayer>();
 				if(idlePlayer == null)
