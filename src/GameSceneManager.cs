@@ -5,7 +5,7 @@ public enum GameSceneId
 	/// <summary>
 	/// None is pinned to zero, so a default-initialised field of this type reads as no scene.
 	/// </summary>
-	None = default(int),
+	None = 0,
 	Common,
 	Load,
 	Main,
@@ -23,7 +23,7 @@ public enum GameSceneId
 
 public enum GameTransitionId
 {
-	None = default(int),
+	None = 0,
 	NormalFadeIn,
 	NormalFadeOut,
 	NormalHoleIn,

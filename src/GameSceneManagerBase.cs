@@ -1,7 +1,6 @@
 using UnityEngine;
 
 using Tallenor;
-using Menu.Movies;
 
 /// <summary>
 /// Base for game scene managers; adds the scene id on top of the shared scene manager base.

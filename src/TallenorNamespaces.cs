@@ -1,3 +1,2 @@
-// Empty declarations: `using Tallenor;` and `using Menu.Movies;` (GameSceneManagerBase.cs, GameStoreSceneManager.cs) need these namespaces to exist, though no name in them is used.
+// Empty declaration: `using Tallenor;` (GameSceneManagerBase.cs, GameStoreSceneManager.cs) needs this namespace to exist, though no name in it is used.
 namespace Tallenor { }
-namespace Menu.Movies { }

@@ -39,7 +39,7 @@ public class UIPopupPhotoContent : MonoBehaviour
 			// Ratio of the image aspect to the widget aspect. For a 400x300 widget and an 800x400
 			// image, 300*800 / (400*400) = 1.5, so the width becomes 600. A null texture uses the
 			// screen aspect.
-			StretchPopup(((float)mUITexture.height * widthVal) / ((float)mUITexture.width * heightVal));
+			StretchPopup((mUITexture.height * widthVal) / (mUITexture.width * heightVal));
 		}
 	}
   
