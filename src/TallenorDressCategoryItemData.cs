@@ -40,12 +40,12 @@ public class TallenorDressCategoryStyleItemData : TallenorDressCategoryIconItemD
 		if(linkedModelItemInfo == null)
 			return false;
 		
-		TallenorDressMaterialInfo mInfo = linkedModelItemInfo.materialInfo;
-		if(mInfo.skinNames == null)
+		TallenorDressMaterialInfo materialInfo = linkedModelItemInfo.materialInfo;
+		if(materialInfo.skinNames == null)
 			return false;
 		
-		for(int i=0; i<mInfo.skinNames.Length; i++)
-			if(mInfo.skinNames[i] == pSkinName)
+		for(int i=0; i<materialInfo.skinNames.Length; i++)
+			if(materialInfo.skinNames[i] == pSkinName)
 			return true;
 		
 		return false;

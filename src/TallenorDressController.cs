@@ -739,8 +739,8 @@ public class TallenorDressController : MonoBehaviour
 		
 		// Two items clash only when they share a slot bit and, in that same slot, share a layer
 		// bit. No shared slot bit means compatible at once, so slotLayerMaskCodes is never read.
-		int uusuallyMaskCode = itemInfo.slotMaskCode & otherInfo.slotMaskCode;
-        if (uusuallyMaskCode == 0)
+		int sharedSlotMaskCode = itemInfo.slotMaskCode & otherInfo.slotMaskCode;
+        if (sharedSlotMaskCode == 0)
         {
             return true;
         }
@@ -750,7 +750,7 @@ public class TallenorDressController : MonoBehaviour
 		// shared bit. For example, a shared mask of 0b100 only checks index 2.
 		for (int i = 0, offset = 1; i < 32; i++, offset <<= 1)
 		{
-			if ((uusuallyMaskCode & offset) == 0) continue;
+			if ((sharedSlotMaskCode & offset) == 0) continue;
 			if ((itemInfo.slotLayerMaskCodes[i] & otherInfo.slotLayerMaskCodes[i]) != 0)
 			{
 				return false;
@@ -827,10 +827,10 @@ public class TallenorDressController : MonoBehaviour
 		{
 			Dictionary<TallenorDressStylePackInfo, int> packWeights = new Dictionary<TallenorDressStylePackInfo, int>();
 			
-			foreach (TallenorDressCategoryStyleItemData willAddData in mCurrStyleItemDatas.Values)
+			foreach (TallenorDressCategoryStyleItemData itemData in mCurrStyleItemDatas.Values)
 			{
-                TallenorDressStylePackInfo styleInfo = (TallenorDressStylePackInfo)willAddData.linkedIconPackBundleData.PackInfo;
-                TallenorDressStyleItemInfo itemInfo = willAddData.StyleItemInfo;
+                TallenorDressStylePackInfo styleInfo = (TallenorDressStylePackInfo)itemData.linkedIconPackBundleData.PackInfo;
+                TallenorDressStyleItemInfo itemInfo = itemData.StyleItemInfo;
                 TallenorDressGlobalCatetoryInfo categoryInfo = mAssetManager.GetDressCategoryInfo(itemInfo.category);
 				if (categoryInfo != null)
 				{
@@ -1070,11 +1070,9 @@ public class TallenorDressController : MonoBehaviour
         {
             mCharacterAnimPlayer.StopAnimation();
             mCharacterTrans.animation.Stop();
-			mCharacterAnimPlayer.enabled = false;
         }
         else
         {
-			mCharacterAnimPlayer.enabled = true;
             mCharacterTrans.animation.Play();
 			mCharacterAnimPlayer.SwitchAnimation(true);
         }

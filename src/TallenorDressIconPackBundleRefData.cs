@@ -86,8 +86,8 @@ public class TallenorDressIconPackBundleRefData : TallenorAssetBundleRefData {
         }
         TallenorAssetBundleAssetRefData<UIAtlas> lUiAtlasRefData = null;
         if (!mLoadedUiAtlasBundleDatas.ContainsKey(pName)) {
-            // Builds the sibling URL from the pack URL, e.g. ".../icons.bundle" with name "hat"
-            // becomes ".../icons_hat" plus the atlas extension.
+            // Builds the sibling URL from the pack URL, e.g. ".../style_01.info" with name "icons"
+            // becomes ".../style_01_icons" plus the atlas extension.
             string lUiAtlasBundleUrl = mUrl.Substring(0, mUrl.LastIndexOf('/') + 1) + Path.GetFileNameWithoutExtension(mUrl) + "_" + pName + TallenorDressAssetHelper.DressBundleUiAtlasExtension;
             lUiAtlasRefData = new TallenorAssetBundleUiAtlasAssetRefData(lUiAtlasBundleUrl, mVersion);
             mLoadedUiAtlasBundleDatas.Add(pName, lUiAtlasRefData);

@@ -117,8 +117,8 @@ public class TallenorDressModelPackBundleRefData : TallenorAssetBundleRefData {
         }
         TallenorAssetBundleAssetRefData<TallenorDressModelHolder> lAssetRefData = null;
         if (!mLoadedModelBundleDatas.ContainsKey(pName)) {
-            // E.g. pack ".../dress.bundle" with name "skirt" gives ".../dress_skirt" plus the
-            // model extension; the name is used as is, unlike materials.
+            // E.g. pack ".../dress_01.model" with name "dress_a" gives ".../dress_01_dress_a" plus
+            // the model extension; the name is used as is, unlike materials.
             string lModelBundleUrl = mUrl.Substring(0, mUrl.LastIndexOf('/') + 1) + Path.GetFileNameWithoutExtension(mUrl) + "_" + pName + TallenorDressAssetHelper.DressBundleModelExtension;
             lAssetRefData = new TallenorAssetBundleAssetRefData<TallenorDressModelHolder>(lModelBundleUrl, mVersion);
             mLoadedModelBundleDatas.Add(pName, lAssetRefData);
@@ -212,10 +212,10 @@ public class TallenorDressModelPackBundleRefData : TallenorAssetBundleRefData {
         }
         TallenorAssetBundleAssetRefData<Texture> lAssetRefData = null;
         if (!mLoadedTextureBundleDatas.ContainsKey(pName)) {
-            // E.g. ".../dress.bundle" with "print" gives ".../dress_print" plus the texture
-            // extension.
-            string lModelBundleUrl = mUrl.Substring(0, mUrl.LastIndexOf('/') + 1) + Path.GetFileNameWithoutExtension(mUrl) + "_" + pName + TallenorDressAssetHelper.DressBundleTextureExtension;
-            lAssetRefData = new TallenorAssetBundleAssetRefData<Texture>(lModelBundleUrl, mVersion);
+            // E.g. ".../dress_01.model" with "dress_a_d" gives ".../dress_01_dress_a_d" plus the
+            // texture extension.
+            string lTextureBundleUrl = mUrl.Substring(0, mUrl.LastIndexOf('/') + 1) + Path.GetFileNameWithoutExtension(mUrl) + "_" + pName + TallenorDressAssetHelper.DressBundleTextureExtension;
+            lAssetRefData = new TallenorAssetBundleAssetRefData<Texture>(lTextureBundleUrl, mVersion);
             mLoadedTextureBundleDatas.Add(pName, lAssetRefData);
         } else {
             lAssetRefData = mLoadedTextureBundleDatas[pName];

@@ -60,9 +60,9 @@ public class TallenorGlobalDefs
     /// </summary>
     public static Vector3 GetWorldPos( Camera pCamera, Vector2 pScreenPos, float pZ )
     {
-        Ray pScreenRay = pCamera.ScreenPointToRay(pScreenPos);
-        float dir = (pZ - pScreenRay.origin.z) / pScreenRay.direction.z;
-        return pScreenRay.GetPoint(dir);
+        Ray screenRay = pCamera.ScreenPointToRay(pScreenPos);
+        float distance = (pZ - screenRay.origin.z) / screenRay.direction.z;
+        return screenRay.GetPoint(distance);
     }
 
     /// <summary>
@@ -71,9 +71,9 @@ public class TallenorGlobalDefs
     /// </summary>
     public static GameObject PickObject( Camera pCamera, Vector2 pScreenPos, int layerMask = -5 )
     {
-        Ray pScreenRay = pCamera.ScreenPointToRay(pScreenPos);
+        Ray screenRay = pCamera.ScreenPointToRay(pScreenPos);
         RaycastHit hit;
-        if (Physics.Raycast(pScreenRay, out hit, Mathf.Infinity, pCamera.cullingMask & layerMask))
+        if (Physics.Raycast(screenRay, out hit, Mathf.Infinity, pCamera.cullingMask & layerMask))
         {
             return hit.collider.gameObject;
         }
@@ -89,16 +89,16 @@ public class TallenorGlobalDefs
     /// </summary>
     public static Vector3 GetWorldPosFromViewport( Camera pCamera, Vector2 pViewportPos, float pZ )
     {
-        Ray pScreenRay = pCamera.ViewportPointToRay(pViewportPos);
-        float dir = (pZ - pScreenRay.origin.z) / pScreenRay.direction.z;
-        return pScreenRay.GetPoint(dir);
+        Ray viewportRay = pCamera.ViewportPointToRay(pViewportPos);
+        float distance = (pZ - viewportRay.origin.z) / viewportRay.direction.z;
+        return viewportRay.GetPoint(distance);
     }
 
     public static GameObject PickObjectFromViewport( Camera pCamera, Vector2 pViewportPos, int layerMask = -5 )
     {
-        Ray pScreenRay = pCamera.ViewportPointToRay(pViewportPos);
+        Ray viewportRay = pCamera.ViewportPointToRay(pViewportPos);
         RaycastHit hit;
-        if (Physics.Raycast(pScreenRay, out hit, Mathf.Infinity, pCamera.cullingMask & layerMask))
+        if (Physics.Raycast(viewportRay, out hit, Mathf.Infinity, pCamera.cullingMask & layerMask))
         {
             return hit.collider.gameObject;
         }
@@ -153,7 +153,7 @@ public class TallenorGlobalDefs
         Texture texture = pUiTexture.mainTexture;
         // Abs keeps the ratio positive when a scale is negative, as it is for a mirrored widget.
         float widgetRatio = Mathf.Abs(scale.x * pUiTexture.width / (scale.y * pUiTexture.height));
-        float textureRatio = (float)texture.width / (float)texture.height;
+        float textureRatio = (float)texture.width / texture.height;
         if (widgetRatio > textureRatio)
         {
             float height = textureRatio / widgetRatio;

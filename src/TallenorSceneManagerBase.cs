@@ -700,10 +700,10 @@ public class TallenorSceneManagerBase : MonoBehaviour
 		// to {Drag} give Tap with priority Drag and Drag with priority Pinch. When several
 		// superiors list the same inferior, their flags are ORed together.
 		mPriorityGestureMaps = new Dictionary<TallenorGestureType, TallenorGestureType>();
-		foreach(KeyValuePair<TallenorGestureType, TallenorGestureType[]> inferiorityGestureMaps in mInferiorityGestureMaps)
+		foreach(KeyValuePair<TallenorGestureType, TallenorGestureType[]> inferiorityGestureMap in mInferiorityGestureMaps)
 		{
-			TallenorGestureType superiorGestureTypes = inferiorityGestureMaps.Key;
-			TallenorGestureType[] inferiorGestureTypes = inferiorityGestureMaps.Value;
+			TallenorGestureType superiorGestureTypes = inferiorityGestureMap.Key;
+			TallenorGestureType[] inferiorGestureTypes = inferiorityGestureMap.Value;
 
 			// A null inferior list gives no entries.
 			if (null == inferiorGestureTypes) continue;

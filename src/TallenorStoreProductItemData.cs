@@ -11,7 +11,7 @@ public class TallenorStoreProductItemData
     private string mBundleId;
     private string mTitle;
     private TallenorUISpriteButtonData mUIData;
-    // always empty in GameData; kept as given (inferred: a preview picture's name)
+    // always empty in GameData
     private string mPreviewName;
     private TallenorStoreProductItemContentBaseData[] mContents;
 
