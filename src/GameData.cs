@@ -292,61 +292,61 @@ public class GameData
         // hair
         tmpCategoryDatas.Add(new TallenorDressCategoryStyleData(
                                         button: new TallenorUIFrameSpriteButtonData(
-                                                                    OverrideStateSpriteName: "dressup_btn_faxing",
-                                                                    InitStateSpriteName: "dressup_btn_normal",
-                                                                    DisabledStateSpriteName: "dressup_btn_select"),
+                                                                    pSprite: "dressup_btn_faxing",
+                                                                    pFrameNormalSprite: "dressup_btn_normal",
+                                                                    pFrameSelectedSprite: "dressup_btn_select"),
                                         categories: new string[]{ "Hair" }));
         tmpCategoryDatas.Add(new TallenorDressCategoryStyleData(
                                         button: new TallenorUIFrameSpriteButtonData(
-                                                                    OverrideStateSpriteName: "dressup_btn_tousha",
-                                                                    InitStateSpriteName: "dressup_btn_normal",
-                                                                    DisabledStateSpriteName: "dressup_btn_select"),
+                                                                    pSprite: "dressup_btn_tousha",
+                                                                    pFrameNormalSprite: "dressup_btn_normal",
+                                                                    pFrameSelectedSprite: "dressup_btn_select"),
                                         categories: new string[]{ "Veil", "Glove" }));
         tmpCategoryDatas.Add(new TallenorDressCategoryStyleData(
                                         button: new TallenorUIFrameSpriteButtonData(
-                                                                    OverrideStateSpriteName: "dressup_btn_hunsha",
-                                                                    InitStateSpriteName: "dressup_btn_normal",
-                                                                    DisabledStateSpriteName: "dressup_btn_select"),
+                                                                    pSprite: "dressup_btn_hunsha",
+                                                                    pFrameNormalSprite: "dressup_btn_normal",
+                                                                    pFrameSelectedSprite: "dressup_btn_select"),
                                         categories: new string[]{ "Dress" }));
         tmpCategoryDatas.Add(new TallenorDressCategoryStyleData(
                                         button: new TallenorUIFrameSpriteButtonData(
-                                                                    OverrideStateSpriteName: "dressup_btn_xiezi",
-                                                                    InitStateSpriteName: "dressup_btn_normal",
-                                                                    DisabledStateSpriteName: "dressup_btn_select"),
+                                                                    pSprite: "dressup_btn_xiezi",
+                                                                    pFrameNormalSprite: "dressup_btn_normal",
+                                                                    pFrameSelectedSprite: "dressup_btn_select"),
                                         categories: new string[]{ "Shoe" }));
         // jewelry
         tmpCategoryDatas.Add(new TallenorDressCategoryStyleData(
                                         button: new TallenorUIFrameSpriteButtonData(
-                                                                    OverrideStateSpriteName: "dressup_btn_xianglian",
-                                                                    InitStateSpriteName: "dressup_btn_normal",
-                                                                    DisabledStateSpriteName: "dressup_btn_select"),
+                                                                    pSprite: "dressup_btn_xianglian",
+                                                                    pFrameNormalSprite: "dressup_btn_normal",
+                                                                    pFrameSelectedSprite: "dressup_btn_select"),
                                         categories: new string[]{ "Earring", "Headwear", "Necklace" }));
         // eyes
         tmpCategoryDatas.Add(new TallenorDressCategoryStyleData(
                                         button: new TallenorUIFrameSpriteButtonData(
-                                                                    OverrideStateSpriteName: "dressup_btn_tongkong",
-                                                                    InitStateSpriteName: "dressup_btn_normal",
-                                                                    DisabledStateSpriteName: "dressup_btn_select"),
+                                                                    pSprite: "dressup_btn_tongkong",
+                                                                    pFrameNormalSprite: "dressup_btn_normal",
+                                                                    pFrameSelectedSprite: "dressup_btn_select"),
                                         categories: new string[]{ "Eye" }));
         tmpCategoryDatas.Add(new TallenorDressCategoryStyleData(
                                         button: new TallenorUIFrameSpriteButtonData(
-                                                                    OverrideStateSpriteName: "dressup_btn_jiemao",
-                                                                    InitStateSpriteName: "dressup_btn_normal",
-                                                                    DisabledStateSpriteName: "dressup_btn_select"),
+                                                                    pSprite: "dressup_btn_jiemao",
+                                                                    pFrameNormalSprite: "dressup_btn_normal",
+                                                                    pFrameSelectedSprite: "dressup_btn_select"),
                                         categories: new string[]{ "Lash" }));
         // basic 
         tmpCategoryDatas.Add(new TallenorDressCategoryStyleData(
                                         button: new TallenorUIFrameSpriteButtonData(
-                                                                    OverrideStateSpriteName: string.Empty,
-                                                                    InitStateSpriteName: string.Empty,
-                                                                    DisabledStateSpriteName: string.Empty),
+                                                                    pSprite: string.Empty,
+                                                                    pFrameNormalSprite: string.Empty,
+                                                                    pFrameSelectedSprite: string.Empty),
                                         categories: new string[]{ "Face", "Body", "Other" }));
         // skin color
         tmpCategoryDatas.Add(new TallenorDressCategorySkinData(
                                                 new TallenorUIFrameSpriteButtonData(
-                                                                    OverrideStateSpriteName: "dressup_btn_fuse",
-                                                                    InitStateSpriteName: "dressup_btn_normal",
-                                                                    DisabledStateSpriteName: "dressup_btn_select")));
+                                                                    pSprite: "dressup_btn_fuse",
+                                                                    pFrameNormalSprite: "dressup_btn_normal",
+                                                                    pFrameSelectedSprite: "dressup_btn_select")));
         // model packs
         Dictionary<string, TallenorDressModelPackConfigurationData> tmpConfigurations = new Dictionary<string, TallenorDressModelPackConfigurationData>();
         tmpConfigurations.Add("basic_01", new TallenorDressModelPackConfigurationData(false, false));

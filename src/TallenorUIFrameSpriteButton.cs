@@ -131,11 +131,11 @@ public class TallenorUIFrameSpriteButtonData : TallenorUIWidgetData
     public string frameSelectedSprite;
 
     #region Contructors
-    public TallenorUIFrameSpriteButtonData( string OverrideStateSpriteName, string InitStateSpriteName = "dressup_btn_normal", string DisabledStateSpriteName = "dressup_btn_select" )
+    public TallenorUIFrameSpriteButtonData( string pSprite, string pFrameNormalSprite = "dressup_btn_normal", string pFrameSelectedSprite = "dressup_btn_select" )
     {
-        sprite = OverrideStateSpriteName;
-        frameNormalSprite = InitStateSpriteName;
-        frameSelectedSprite = DisabledStateSpriteName;
+        sprite = pSprite;
+        frameNormalSprite = pFrameNormalSprite;
+        frameSelectedSprite = pFrameSelectedSprite;
     }
     #endregion
 

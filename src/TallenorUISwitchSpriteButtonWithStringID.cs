@@ -11,10 +11,4 @@ public class TallenorUISwitchSpriteButtonWithStringID : TallenorUISwitchSpriteBu
         set { stringId = value; }
     }
     #endregion
-    protected override void Init()
-    {
-        base.Init();
-        // Routes the serialized id through the property once base Init has run.
-        StringIdentifier = stringId;
-    }
 }
